@@ -7,5 +7,13 @@ namespace MivaTro
     /// </summary>
     public partial class App : Application
     {
+        public MainController MainController;
+
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            MainController = new MainController();
+            MainController.InitMivaTro();
+        }
     }
 }

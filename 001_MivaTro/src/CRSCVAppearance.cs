@@ -45,7 +45,7 @@ namespace MivaTro
         public static Mat face3(Mat image)
         {        
             //脸部磨皮
-            HaarDetectionType flags = HaarDetectionType.Zero;
+            HaarDetectionTypes flags = 0;
             string path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\elmerio\\Config\\haarcascade_frontalface_default.xml";
             CascadeClassifier cascadeFace = new CascadeClassifier(path);
             var faces = cascadeFace.DetectMultiScale(

@@ -2,7 +2,6 @@ using AForge.Video;
 using AForge.Video.DirectShow;
 using OpenCvSharp;
 using OpenCvSharp.Extensions;
-using RS.Util;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -46,7 +45,7 @@ namespace MivaTro
 
             if (VideoCapture_OS == null)
             {
-                VideoCapture_OS = VideoCapture.FromCamera(CaptureDevice.Any, m_iCameraIndex);
+                VideoCapture_OS = VideoCapture.FromCamera(m_iCameraIndex, VideoCaptureAPIs.ANY);
                 ShowSizeChange(size.Width, size.Height);
                 offsetWH = size.Width / size.Height;
             }
@@ -251,8 +250,8 @@ namespace MivaTro
         {
             if (VideoCapture_OS != null)
             {
-                VideoCapture_OS.Set(CaptureProperty.FrameWidth, w);
-                VideoCapture_OS.Set(CaptureProperty.FrameHeight, h);
+                VideoCapture_OS.Set(VideoCaptureProperties.FrameWidth, w);
+                VideoCapture_OS.Set(VideoCaptureProperties.FrameHeight, h);
             }
         }
 

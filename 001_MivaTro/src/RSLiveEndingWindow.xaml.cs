@@ -3,7 +3,6 @@ using System.Runtime.ExceptionServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MivaTro.Extention;
 
 namespace MivaTro
 {

@@ -10,17 +10,14 @@ using System;
 using System.Runtime.InteropServices;
 using NAudio.Wave;
 using OpenCvSharp.Extensions;
-using OpenCvSharp.Wpf;
 using OpenCvSharp;
 using NAudio.CoreAudioApi;
 using System.Windows;
 using System.Net.Sockets;
-using RegLib;
 using System.Windows.Interop;
 using MivaTro.Model;
 using Newtonsoft.Json;
 using System.Windows.Controls;
-using PrivateTKLives_AIF_LowLatency;
 using Newtonsoft.Json.Linq;
 namespace MivaTro
 {

@@ -15,7 +15,6 @@ using System.Net.Sockets;
 using System.Net;
 using System.Threading;
 using System.Windows;
-using RegLib;
 using Newtonsoft.Json.Linq;
 using OpenCvSharp;
 namespace MivaTro

@@ -1,4 +1,3 @@
-using MivaTro.Image;
 using MivaTro.UserControls;
 using System;
 using System.Windows;

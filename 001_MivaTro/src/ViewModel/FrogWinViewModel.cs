@@ -3,8 +3,6 @@ using MivaTro.Model;
 using System.Windows;
 using System.Runtime.CompilerServices;
 
-using MivaTro.Tools;
-using MivaTro.View;
 
 namespace MivaTro.ViewModel
 {
