@@ -142,6 +142,11 @@ namespace MivaTro
         }
 
 
+        private void ImgTimer_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            this.borderTimerSelect.Visibility = Visibility.Visible;
+        }
+
         private void ImgTimerClose_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             EndTimer();
@@ -230,6 +235,15 @@ namespace MivaTro
         #endregion
 
         #region 公告功能
+        private void ImgNotice_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            this.borderNotice.Visibility = Visibility.Visible;
+        }
+
+        private void noticelabCancel_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            this.borderNotice.Visibility = Visibility.Hidden;
+        }
 
         private void noticelabOk_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
