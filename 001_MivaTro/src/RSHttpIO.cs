@@ -14,6 +14,8 @@ namespace MivaTro
 {
    public  class RSHttpIO
     {
+        // 服务器地址设置：非空时替代按g_iSelectUrl选出的地址
+        public static string g_strServerUrl = null;
 
         public   static string  GetIQUrl()
         {
@@ -35,6 +37,7 @@ namespace MivaTro
 
         public static string GetIQThreeClasssUrl()
         {
+            if (!string.IsNullOrEmpty(g_strServerUrl)) return g_strServerUrl;
             if (false == MainApp.g_bJYLive)
             {
                 if (MainApp.g_iSelectUrl == 0) return "https://ccgateway.cloudclass.example";
@@ -53,6 +56,7 @@ namespace MivaTro
 
         public static string GetIMUrl()
         {
+            if (!string.IsNullOrEmpty(g_strServerUrl)) return g_strServerUrl;
             if (false == MainApp.g_bJYLive)
             {
                 if (MainApp.g_iSelectUrl == 0) return "https://socket.cloudclass.example";
