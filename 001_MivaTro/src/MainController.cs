@@ -24,6 +24,7 @@ namespace MivaTro
         internal RSAudioTest m_AudioTest = new RSAudioTest();
         public bool m_bMainLiveView = false;
         public short m_sAudioLine = 0;
+        public int m_iTalleNixShow = 1;
 
         public void InitMivaTro()
         {
@@ -182,7 +183,8 @@ namespace MivaTro
 
         public void TalleNixShow(int iShow)
         {
-            RSShellData.g_ShowWinHWNDinfo.bPlay = iShow != 0;
+            // 直播壳没有对应的命令帧，只记录状态
+            m_iTalleNixShow = iShow;
         }
 
         public void ShowQRCodeWin(bool bShow)
