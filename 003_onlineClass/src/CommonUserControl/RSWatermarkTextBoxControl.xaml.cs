@@ -1,8 +1,6 @@
-using onlineClass.emoji;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Wpf_FrameWork;
 
 namespace onlineClass.CommonUserControl
 {
