@@ -1,8 +1,6 @@
-using onlineClass.Classroom.Api.ServiceCall;
 using onlineClass.MainView.Model;
 using onlineClass.MainView.ModularPage;
 using onlineClass.MainView.ViewModel;
-using onlineClass.Screen.Model;
 using System;
 using System.Collections.ObjectModel;
 using System.Dynamic;

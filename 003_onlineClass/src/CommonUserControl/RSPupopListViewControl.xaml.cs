@@ -63,10 +63,10 @@ namespace onlineClass.CommonUserControl
             InitializeComponent();
             // Before Init runs the effect size is still 0, so this starts the window at 20 by 20.
             m_iWidth = m_iEffectW + 20;
-            PropertyChanged(this, new PropertyChangedEventArgs("m_iWidth"));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("m_iWidth"));
 
             m_iHeight = m_iEffectH + 20;
-            PropertyChanged(this, new PropertyChangedEventArgs("m_iHeight"));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("m_iHeight"));
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -177,13 +177,13 @@ namespace onlineClass.CommonUserControl
                 // Each row adds 30: three rows give 20 + 90 = 110, so the window becomes 130 high.
                 m_iEffectH += childStack.Height;
             }
-            PropertyChanged(this, new PropertyChangedEventArgs("m_iEffectW"));
-            PropertyChanged(this, new PropertyChangedEventArgs("m_iEffectH"));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("m_iEffectW"));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("m_iEffectH"));
 
             m_iWidth = m_iEffectW + 20;
-            PropertyChanged(this, new PropertyChangedEventArgs("m_iWidth"));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("m_iWidth"));
             m_iHeight = m_iEffectH + 20;
-            PropertyChanged(this, new PropertyChangedEventArgs("m_iHeight"));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("m_iHeight"));
         }
 
         private void GridButton_DragEnter(object sender, System.Windows.Input.MouseEventArgs e)

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Collections.ObjectModel;
 using System.Windows.Controls.Primitives;
 using onlineClass.MainView.IMPage.ViewModel;
-using onlineClass.Controls;
 
 /// <summary>
 /// Visibility转换器
