@@ -19,7 +19,7 @@ namespace onlineClass.CommonUserControl
         /// <summary>
         /// 时间
         /// </summary>
-        public static readonly DependencyProperty RSTimeLoopProperty = DependencyProperty.Register("RSTimeLoop", typeof(int), typeof(RSPasswordBoxControl), new PropertyMetadata(null));
+        public static readonly DependencyProperty RSTimeLoopProperty = DependencyProperty.Register("RSTimeLoop", typeof(int), typeof(RSPasswordBoxControl), new PropertyMetadata(0));
 
         public ObservableCollection<RSImageListViewControlViewModel> m_ImageList { get; set; }
 
