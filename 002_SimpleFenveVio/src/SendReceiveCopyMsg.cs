@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Fendavo.Framework;
 
 namespace SimpleFenveVio
 {
@@ -217,7 +216,7 @@ namespace SimpleFenveVio
             // The layout is "RSV7COMMAND_FTPUPLOADFILE@handle@file@url@destination form"; this
             // form's handle lets the download tool send its reply back here by WM_COPYDATA.
             SendCopyMsg("RSV7COMMAND_FTPUPLOADFILE" + "@" + this.Handle.ToString() + "@" +
-                            sFileName + "@" + sURL + "@" + sDesForm, (IntPtr)Win32API.FindWindow(null, "RSV7DownLoadTool"));
+                            sFileName + "@" + sURL + "@" + sDesForm, (IntPtr)FindWindow(null, "RSV7DownLoadTool"));
 
         }
         #endregion

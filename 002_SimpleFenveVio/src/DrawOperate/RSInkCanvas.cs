@@ -573,7 +573,7 @@ namespace SimpleFenveVio.DrawOperate
 					Rect oRect1 = new Rect(FoSelectRectangleStroke.StylusPoints[0].X, FoSelectRectangleStroke.StylusPoints[0].Y, 1, 1);
 					if (FoSelectRectangleStroke.StylusPoints.Count > 1)
 					{
-						oRect1 = new Rect(FoSelectRectangleStroke.StylusPoints[0], FoSelectRectangleStroke.StylusPoints[FoSelectRectangleStroke.StylusPoints.Count - 1]);
+						oRect1 = new Rect((Point)FoSelectRectangleStroke.StylusPoints[0], (Point)FoSelectRectangleStroke.StylusPoints[FoSelectRectangleStroke.StylusPoints.Count - 1]);
 					}
 					// The rectangle stroke is removed before hit testing so it cannot select
 					// itself.
@@ -830,7 +830,7 @@ namespace SimpleFenveVio.DrawOperate
 					Rect oRect1 = new Rect(FoSelectRectangleStroke.StylusPoints[0].X, FoSelectRectangleStroke.StylusPoints[0].Y, 1, 1);
 					if (FoSelectRectangleStroke.StylusPoints.Count > 1)
 					{
-						oRect1 = new Rect(FoSelectRectangleStroke.StylusPoints[0], FoSelectRectangleStroke.StylusPoints[FoSelectRectangleStroke.StylusPoints.Count - 1]);
+						oRect1 = new Rect((Point)FoSelectRectangleStroke.StylusPoints[0], (Point)FoSelectRectangleStroke.StylusPoints[FoSelectRectangleStroke.StylusPoints.Count - 1]);
 					}
 
 					FoInkCanvas.Strokes.Remove(FoSelectRectangleStroke);
@@ -1047,8 +1047,16 @@ namespace SimpleFenveVio.DrawOperate
 			
 			#endregion
 		}
+		/// <summary>
+		/// Renders the current page into its preview image, the thumbnail of the page manager.
+		/// </summary>
 		public void FlashPreview()
 		{
+			if (FbFlashPreview && FoCurPage != null && FoCurPreviewImage != null)
+			{
+				FoCurPage.FsPagePreviewFile = GetPageImg(FoCurPage, FoBoardInBoardInk.FoPageList.FoPageList.IndexOf(FoCurPage));
+				FoCurPreviewImage.Source = CommonFunction.GetImage(FoCurPage.FsPagePreviewFile);
+			}
 		}
 
 		public void ClearSelectStrokeCup()

@@ -20,7 +20,6 @@ using MessageBox = System.Windows.MessageBox;
 using SimpleFenveVio.Common;
 using SimpleFenveVio.DrawOperate;
 using SimpleFenveVio.DrawOperate.Normal;
-using SimpleFenveVio.DrawOperate.Normal.DrawImgTable4;
 using SimpleFenveVio.Tools;
 
 

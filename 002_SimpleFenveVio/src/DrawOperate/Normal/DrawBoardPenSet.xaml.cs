@@ -169,8 +169,8 @@ namespace SimpleFenveVio.DrawOperate.Normal {
 
         private void Button_Click_7(object sender, RoutedEventArgs e) {
             FoDrawGraphicInfo.FsCurMode = DrawGraphicInfo.DRAWMODE;
-            FoDrawGraphicInfo.FsPenType = DrawGraphicInfo.DTPT_PENCIL;
-            FoDrawGraphicInfo.FsDrawType = DrawGraphicInfo.DTPT_HIGHLIGHTPEN;
+            FoDrawGraphicInfo.FsPenType = DrawGraphicInfo.DTPT_HIGHLIGHTPEN;
+            FoDrawGraphicInfo.FsDrawType = DrawGraphicInfo.DT_PEN;
             SetInkCanvasDrawAttribEvent(this.strokeDemo.DefaultDrawingAttributes, null);
             this.SetBtnBmp();
         }

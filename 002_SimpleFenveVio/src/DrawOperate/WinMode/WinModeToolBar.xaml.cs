@@ -12,7 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using SimpleFenveVio.Common;
-using SimpleFenveVio.FrameOperate;
 
 namespace SimpleFenveVio.DrawOperate.WinMode
 {

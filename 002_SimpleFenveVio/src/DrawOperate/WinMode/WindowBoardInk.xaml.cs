@@ -7,8 +7,6 @@
  * so that at most one is open at a time.
  */
 using SimpleFenveVio.DrawOperate.Normal;
-using SimpleFenveVio.KnowledgeRetrieval;
-using SimpleFenveVio.Windows;
 using System;
 using System.Windows;
 using System.Windows.Controls;
