@@ -38,7 +38,7 @@ namespace SimpleFenveVio.DrawOperate
             this.btnCancel.DataContext = oStyle;
 
             FsWindowName = "CloseAsk";
-            
+            LoadLanguage();
         }
 
         private void btnOK_Click(object sender, RoutedEventArgs e)

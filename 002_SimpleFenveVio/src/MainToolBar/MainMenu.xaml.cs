@@ -3,12 +3,14 @@
  * normal and a hover image from resources, and starts on the normal one. After the images are
  * bound, the window name is set and used to load language text into the main grid. Exit needs
  * FoRSMain assigned beforehand, because it closes that board before stopping a named process and
- * shutting the application down. Help opens a PDF under the application path only if the file
+ * shutting the application down, once CloseAsk is answered yes. Export writes the current page to
+ * a JPEG file and shows a hint. Help opens a PDF under the application path only if the file
  * exists.
  */
 using System.Windows;
 using System.Windows.Media;
 using SimpleFenveVio.Common;
+using SimpleFenveVio.DrawOperate;
 using SimpleFenveVio.DrawOperate.Normal;
 
 namespace SimpleFenveVio.MainToolBar
@@ -72,6 +74,12 @@ namespace SimpleFenveVio.MainToolBar
         {
             // The order is: close the board, then stop the process, then end the application;
             // Shutdown ends the program even if other windows are still open.
+            CloseAsk oCloseAsk = new CloseAsk();
+            oCloseAsk.ShowDialog();
+            if (!oCloseAsk.FbOK)
+            {
+                return;
+            }
             this.FoRSMain.Close();
             // The process name is upper-cased before it is passed to KillProcess.
             CommonFunction.KillProcess("V7FTPDownLoad".ToUpper());
@@ -114,7 +122,16 @@ namespace SimpleFenveVio.MainToolBar
         //导出
         private void BtnOut_Click(object sender, RoutedEventArgs e)
         {
-
+            // Saves the current page, background and strokes, as a JPEG where the user chooses.
+            System.Windows.Forms.SaveFileDialog oSaveFileDialog = new System.Windows.Forms.SaveFileDialog
+            {
+                Filter = @"*.jpg|*.jpg"
+            };
+            if (oSaveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            {
+                FoRSMain.FoInkCanvasDrawOperate.GetPageImgToDesFile(FoRSMain.FoPageList.FoCurPage, oSaveFileDialog.FileName);
+                FoRSMain.FoHintMessage.ShowHint(PublicValue.ReadLanguageString(FsWindowName, "Msg1"));
+            }
         }
 
         //帮助
