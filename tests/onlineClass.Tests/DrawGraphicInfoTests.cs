@@ -28,5 +28,30 @@ namespace onlineClass.Tests
             Assert.Equal(3, info.FiPencilWidth);
             Assert.Equal(8, info.FiHighlightPenWidth);
         }
+
+        [Fact]
+        public void BrushPenKeepsItsAlphaAndScalesItsWidth()
+        {
+            var info = new DrawGraphicInfo { FsPenType = DrawGraphicInfo.DTPT_BRUSHPEN };
+            info.SetPenColor(Color.FromArgb(40, 1, 2, 3));
+            info.SetPenWidth(3);
+            Assert.Equal(Color.FromArgb(40, 1, 2, 3), info.FiBrushPenColor);
+            Assert.Equal(40, info.GetPenColorA());
+            Assert.Equal(12, info.FiBrushPenWidth);
+            Assert.Equal(Color.FromArgb(255, 255, 0, 0), info.FiPencilColor);
+        }
+
+        [Fact]
+        public void OtherPenTypesAreLeftAlone()
+        {
+            var info = new DrawGraphicInfo { FsPenType = DrawGraphicInfo.DT_SMARTPEN };
+            info.SetPenColor(Color.FromArgb(40, 1, 2, 3));
+            info.SetPenWidth(3);
+            Assert.Equal(255, info.GetPenColorA());
+            Assert.Equal(2, info.FiPencilWidth);
+            Assert.Equal(4, info.FiBrushPenWidth);
+            Assert.Equal(8, info.FiHighlightPenWidth);
+            Assert.Equal(Color.FromArgb(255, 255, 0, 0), info.FiPencilColor);
+        }
     }
 }
