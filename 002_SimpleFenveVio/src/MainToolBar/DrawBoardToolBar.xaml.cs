@@ -57,7 +57,7 @@ namespace SimpleFenveVio.MainToolBar
         /// True when btnIQ sits at the right end of the unfolded bar; folding and the edge checks
         /// use it to keep btnIQ at the same screen spot.
         /// </summary>
-        public bool IQOnRight = true;                   //小窗口是否在右端 
+        public bool IQOnRight = false;                  //小窗口是否在右端 
         /// <summary>
         /// Point inside btnIQ where the press landed; each move event measures its offset from
         /// here.
