@@ -149,8 +149,13 @@ namespace MivaTro
                 return;
             }
             if (m_SecLiveWin == null)
+            {
                 m_SecLiveWin = new RSSecLiveStreamWindow();
+                m_SecLiveWin.Closed += (s, e) => { m_SecLiveWin = null; };
+            }
             m_SecLiveWin.Show();
+            if (m_CameraController.m_InCamera != null)
+                m_CameraController.m_InCamera.ShowObjectChange(m_SecLiveWin.imgCamera);
             m_CameraController.CreateCVInCamera(0, m_SecLiveWin.imgCamera, m_FrogfloatWin.m_FrogWinViewModel.cbBeautyChecked);
         }
 
@@ -163,8 +168,13 @@ namespace MivaTro
                 return;
             }
             if (m_ThirdLiveWin == null)
+            {
                 m_ThirdLiveWin = new RSThirdLiveStreamWindow();
+                m_ThirdLiveWin.Closed += (s, e) => { m_ThirdLiveWin = null; };
+            }
             m_ThirdLiveWin.Show();
+            if (m_CameraController.m_OutCamera != null)
+                m_CameraController.m_OutCamera.ShowObjectChange(m_ThirdLiveWin.imgCamera);
             m_CameraController.CreateCVOutCamera(1, m_ThirdLiveWin.imgCamera);
         }
 
