@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
@@ -73,14 +74,15 @@ namespace onlineClass.Tests
         }
 
         [Fact]
-        public void IMToolFrameIsTagThenIMInfo()
+        public void IMToolGoesOutAsTagThenIMInfo()
         {
             var (client, shell, listener) = Connect();
             try
             {
-                RSShellData.g_LiveIMInfo.iMode = 1;
-                RSShellData.g_LiveIMInfo.cMessage = "{\"code\":\"bomb\"}";
-                client.SendSocketCmd("#RS#CUSCMD", RSShellData.g_LiveIMInfo);
+                // The controller's camera field needs WPF types, so it is made without its field initialisers.
+                var controller = (MainController)RuntimeHelpers.GetUninitializedObject(typeof(MainController));
+                controller.m_SockClient = client;
+                controller.SendIMTool(1, "{\"code\":\"bomb\"}", false);
                 client.SendSocketCmd("#RS#LIVEED", null);
                 byte[] frame = Read(shell, 10 + 2052 + 10);
                 Assert.Equal("#RS#CUSCMD", Encoding.UTF8.GetString(frame, 0, 10));
