@@ -245,6 +245,18 @@ namespace MivaTro
             this.borderNotice.Visibility = Visibility.Hidden;
         }
 
+        private void ImgNoticeClose_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            this.borderNoticeShow.Visibility = Visibility.Collapsed;
+            this.borderNoticeHide.Visibility = Visibility.Visible;
+        }
+
+        private void ImgNoticeOpen_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            this.borderNoticeShow.Visibility = Visibility.Visible;
+            this.borderNoticeHide.Visibility = Visibility.Collapsed;
+        }
+
         private void noticelabOk_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (tbMultiLine.Text == "请输入公告内容…" || tbMultiLine.Text == "")
