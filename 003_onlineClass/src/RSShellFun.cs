@@ -7,9 +7,6 @@
  * and so on), the IM_* names and EnumChatSessionType. Methods that call FindResource or touch
  * MergedDictionaries need Application.Current to exist and must run on its thread.
  */
-using Fleck;
-using HtmlToXamlConverter;
-using Lierda.WPFHelper;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

@@ -179,7 +179,7 @@ namespace onlineClass
                     else if (element.Name == "resurl")
                     {
                         temp.m_strUrl = element.Value;
-                        temp.len = RsHttpInterface.GetFileContentLength(temp.m_strUrl);
+                        temp.len = RSShellFun.GetFileContentLength(temp.m_strUrl);
                     }
                     else if (element.Name == "ressavepath")
                     {

@@ -10,8 +10,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 
-using RSBase;
-using RSShellData;
+using static onlineClass.RSShellData;
 
 using onlineClass.DownloadView;
 #endregion

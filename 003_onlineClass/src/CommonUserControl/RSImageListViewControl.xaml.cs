@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using RSShellData;
+using static onlineClass.RSShellData;
 
 namespace onlineClass.CommonUserControl
 {

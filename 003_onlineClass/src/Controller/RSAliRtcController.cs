@@ -106,7 +106,7 @@ namespace onlineClass.Controller
             else if (cmd == RSShellData.AppNotifyCmd.CmdChatRoomTokenError)
             {
                 //单点登陆重复后重新登陆
-                RSCustomModular.RSMessageBoxNormalChanelOk dlg = new RSCustomModular.RSMessageBoxNormalChanelOk();
+                RSMessageBoxNormalChanelOk dlg = new RSMessageBoxNormalChanelOk();
                 dlg.getViewModel().strTitle = System.Windows.Application.Current.FindResource("MessageBoxTitle").ToString();
                 dlg.getViewModel().strBtnOk = System.Windows.Application.Current.FindResource("MessageBoxBtnLogin").ToString(); ;
                 dlg.getViewModel().strBtnCencel = System.Windows.Application.Current.FindResource("MessageBoxBtnClose").ToString(); ;

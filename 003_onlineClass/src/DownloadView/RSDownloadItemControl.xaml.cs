@@ -5,7 +5,6 @@
  * id, a state number and a timestamp, and they raise no notification. The list window reads the
  * state and timestamp fields, through each entry's m_ViewMode, when it orders its rows.
  */
-using Lierda.WPFHelper;
 using Newtonsoft.Json;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,4 @@
-using RSShellData;
+using static onlineClass.RSShellData;
 using System.Collections.Generic;
 using System.Windows.Input;
 using System.Windows.Media;

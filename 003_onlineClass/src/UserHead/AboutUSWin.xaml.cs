@@ -3,7 +3,7 @@ namespace onlineClass.UserHead
     using System;
     using System.Windows;
     using System.Windows.Input;
-    using RSShellData;
+    using static onlineClass.RSShellData;
     using System.Reflection;
     using System.Windows.Media;
 

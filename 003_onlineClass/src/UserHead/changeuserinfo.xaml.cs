@@ -1,6 +1,6 @@
 using onlineClass.UserHead.Model;
-using RSShellData;
-using RSShellFun;
+using static onlineClass.RSShellData;
+using static onlineClass.RSShellFun;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -1,7 +1,7 @@
 using onlineClass.CommonUserControl;
 using onlineClass.NetCenter;
 using onlineClass.PublicHandler;
-using RSShellData;
+using static onlineClass.RSShellData;
 using System;
 using System.Collections.Generic;
 using System.Linq;

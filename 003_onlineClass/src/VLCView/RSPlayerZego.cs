@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
-using RSShellData;
+using static onlineClass.RSShellData;
 using System.Windows;
 namespace onlineClass.VLCView
 {

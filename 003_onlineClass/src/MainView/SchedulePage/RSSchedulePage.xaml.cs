@@ -318,7 +318,7 @@ namespace onlineClass.MainView.SchedulePage {
             await RSScheduleModel.GetInstance().HttpGetEditScheduleContent(rSScheduleDrawerPageViewModel, rSScheduleContentItemViewModel.ScheduleID);
             var drawerPage = new RSScheduleDrawerPage();
             drawerPage.DataContext = rSScheduleDrawerPageViewModel;
-            (App.Current as App).AppController.OperateEvent(Tool.RSShellData.AppOperateEvent.DrawerPageEvent, drawerPage);
+            (App.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.DrawerPageEvent, drawerPage);
         }
 
         // GridDelSchedule

@@ -1,5 +1,5 @@
 using onlineClass.MainView.IMPage.ViewModel;
-using RSShellData;
+using static onlineClass.RSShellData;
 using System.Windows;
 using Lierda.WPFHelper;
 using System.Windows.Controls;

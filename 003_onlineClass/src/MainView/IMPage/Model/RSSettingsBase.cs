@@ -1,5 +1,5 @@
 using onlineClass.MainView.IMPage.ViewModel;
-using RSShellData;
+using static onlineClass.RSShellData;
 
 namespace onlineClass.MainView.IMPage.Model
 {

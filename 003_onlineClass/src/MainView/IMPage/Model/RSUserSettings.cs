@@ -1,5 +1,5 @@
 using onlineClass.MainView.IMPage.ViewModel;
-using RSShellData;
+using static onlineClass.RSShellData;
 using Lierda.WPFHelper;
 using System.Windows;
 using System.Windows.Controls;

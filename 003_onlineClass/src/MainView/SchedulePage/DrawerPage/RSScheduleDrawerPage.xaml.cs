@@ -1,7 +1,7 @@
 using onlineClass.MainView.IMModel;
 using onlineClass.MainView.SchedulePage.Model;
 using onlineClass.MainView.SchedulePage.ViewModel;
-using RSShellData;
+using static onlineClass.RSShellData;
 using System;
 using System.Windows;
 using System.Windows.Controls;

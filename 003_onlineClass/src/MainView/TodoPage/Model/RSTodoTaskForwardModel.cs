@@ -3,7 +3,7 @@ using onlineClass.MainView.IMModel;
 using onlineClass.MainView.TodoPage.DrawerPage;
 using onlineClass.MainView.TodoPage.ViewModel;
 using RestSharp;
-using RSShellData;
+using static onlineClass.RSShellData;
 using System;
 using System.Dynamic;
 using System.Windows;
