@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace onlineClass
 {
     //程序共用的事件、枚举、数据结构和全局状态(g_)、服务地址(g_Url, 由 RSXMLClass 读取地址配置填写)
-    public class RSShellData
+    public partial class RSShellData
     {
         public enum AppNotifyCmd
         {
@@ -422,18 +422,6 @@ namespace onlineClass
             public string m_strCourseName;
             public string m_strCoverUrl;
         }
-        public class DownLoadInfo
-        {
-            public long len;
-            public onlineClass.DownloadView.RSDownloadItemControlViewModel m_ViewMode;
-            public onlineClass.CommonUserControl.RSDownloadItemControl m_control;
-            public string m_resId;
-            public string m_strSavePath;
-            public string m_strSavePathExFile;
-            public string m_strUrl;
-            public string m_strfilename;
-            public object threadModel;
-        }
         public class HotOnlineRes
         {
             public onlineClass.RSShellData.HotResComment m_Comment;
@@ -696,7 +684,6 @@ namespace onlineClass
         public static RSAliRtcInfo g_AliRtcInfo = new RSAliRtcInfo();
         public static string g_AppKey;
         public static string g_AppVersion;
-        public static Dictionary<string, DownLoadInfo> g_DownloadItemList = new Dictionary<string, DownLoadInfo>();
         public static int g_LanguageIndex;
         public static List<SchoolInfo> g_ListSchool = new List<SchoolInfo>();
         public static RSLiveIMInfo g_LiveIMInfo;

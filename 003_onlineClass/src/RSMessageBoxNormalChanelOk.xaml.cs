@@ -8,7 +8,7 @@ using onlineClass;
 namespace onlineClass
 {
     /// <summary>
-    /// RSMessageBoxNormalCancelOk.xaml 的交互逻辑
+    /// RSMessageBoxNormalChanelOk.xaml 的交互逻辑
     /// </summary>
     public partial class RSMessageBoxNormalChanelOk : Window
     {
@@ -114,9 +114,9 @@ namespace onlineClass
         {
             e.Handled = true;
             DialogResult = true;
-            if (m_vm.cancelevent != RSShellData.AppOperateEvent.NoneEvent)
+            if (m_vm.okevent != RSShellData.AppOperateEvent.NoneEvent)
             {
-                (Application.Current as App).AppController.OperateEvent(m_vm.cancelevent);
+                (Application.Current as App).AppController.OperateEvent(m_vm.okevent);
             }
 
             Close();
