@@ -15,6 +15,8 @@ using Xunit;
 
 namespace onlineClass.Tests
 {
+    using RSShellData = MivaTro.RSShellData;
+
     // The live window's socket frames to the native shell and its HTTP calls.
     // Socket and HTTP cases share process-wide statics, so they run in one collection, one at a time.
     [CollectionDefinition("MivaTro", DisableParallelization = true)]
