@@ -1,0 +1,118 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using onlineClass.SelectUserWin.ViewModel;
+
+namespace onlineClass.SelectUserWin
+{
+    /// <summary>
+    /// RSSelectUsersWindow.xaml 的交互逻辑
+    /// </summary>
+    public partial class RSSelectUsersWindow : Window
+    {
+        private RSSelectUsersViewModel m_vm = new RSSelectUsersViewModel();
+
+        public RSSelectUsersWindow()
+        {
+            InitializeComponent();
+            this.DataContext = m_vm;
+            this.Loaded += RSSelectUsersWindow_Loaded;
+        }
+
+        /// <summary>
+        /// 设置已选择的项
+        /// </summary>
+        public void InitSelected(ObservableCollection<RSSelectUsersItemInfoViewModel> obs)
+        {
+            foreach (var item in obs)
+            {
+                if (item.IsButton)
+                    continue;
+                item.BChecked = true;
+                m_vm.ObsSelectItem.Add(item);
+            }
+        }
+
+        private void RSSelectUsersWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            SyncChecked();
+        }
+
+        //当前层级的项按已选择列表勾选
+        private void SyncChecked()
+        {
+            foreach (var item in m_vm.NodeVM.ObsItemNode)
+            {
+                if (m_vm.ObsSelectItem.Any(s => s.ItemInfo.ItemID == item.ItemInfo.ItemID))
+                    item.BChecked = true;
+            }
+        }
+
+        private void CheckItem_Click(object sender, RoutedEventArgs e)
+        {
+            var item = (sender as FrameworkElement).DataContext as RSSelectUsersItemInfoViewModel;
+            SetChecked(item, !item.BChecked);
+        }
+
+        private void RemoveSelected_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            var item = (sender as FrameworkElement).DataContext as RSSelectUsersItemInfoViewModel;
+            SetChecked(item, false);
+        }
+
+        private void SetChecked(RSSelectUsersItemInfoViewModel item, bool bChecked)
+        {
+            //已有的项不能取消
+            if (!bChecked && item.IsRequester)
+            {
+                item.BChecked = true;
+                return;
+            }
+            if (bChecked)
+            {
+                if (m_vm.SelecterTemplate == "listboxSingleCheck")
+                {
+                    foreach (var s in m_vm.ObsSelectItem)
+                        s.BChecked = false;
+                    foreach (var n in m_vm.NodeVM.ObsItemNode)
+                        n.BChecked = false;
+                    m_vm.ObsSelectItem.Clear();
+                }
+                item.BChecked = true;
+                if (!m_vm.ObsSelectItem.Any(s => s.ItemInfo.ItemID == item.ItemInfo.ItemID))
+                    m_vm.ObsSelectItem.Add(item);
+            }
+            else
+            {
+                item.BChecked = false;
+                foreach (var s in m_vm.ObsSelectItem.Where(s => s.ItemInfo.ItemID == item.ItemInfo.ItemID).ToList())
+                {
+                    s.BChecked = false;
+                    m_vm.ObsSelectItem.Remove(s);
+                }
+                foreach (var n in m_vm.NodeVM.ObsItemNode.Where(n => n.ItemInfo.ItemID == item.ItemInfo.ItemID))
+                    n.BChecked = false;
+            }
+        }
+
+        private void Node_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+        }
+
+        private void BreadCrumb_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+        }
+
+        private void BtnOk_Click(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = true;
+        }
+
+        private void BtnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            this.DialogResult = false;
+        }
+    }
+}

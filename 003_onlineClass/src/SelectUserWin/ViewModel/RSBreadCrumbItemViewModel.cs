@@ -1,0 +1,50 @@
+using System.ComponentModel;
+
+namespace onlineClass.SelectUserWin.ViewModel
+{
+    /// <summary>
+    /// 面包屑路径项
+    /// </summary>
+    public class RSBreadCrumbItemViewModel : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+        public void SetPropertyChanged(string str)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(str));
+            }
+        }
+
+        private string m_strPath;
+        public string StrPath
+        {
+            get
+            {
+                return m_strPath;
+            }
+            set
+            {
+                m_strPath = value;
+                SetPropertyChanged("StrPath");
+            }
+        }
+
+        /// <summary>
+        /// 是否为最后一级
+        /// </summary>
+        private bool m_bPathEnd;
+        public bool PathEnd
+        {
+            get
+            {
+                return m_bPathEnd;
+            }
+            set
+            {
+                m_bPathEnd = value;
+                SetPropertyChanged("PathEnd");
+            }
+        }
+    }
+}
