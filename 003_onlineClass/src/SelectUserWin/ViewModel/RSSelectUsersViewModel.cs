@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using onlineClass.MainView.AddressListPage.ViewModel;
 
 namespace onlineClass.SelectUserWin.ViewModel
 {
@@ -53,5 +54,10 @@ namespace onlineClass.SelectUserWin.ViewModel
         public ObservableCollection<RSSelectUsersItemInfoViewModel> ObsSelectItem { get; } = new ObservableCollection<RSSelectUsersItemInfoViewModel>();
 
         public RSSelectUsersNodeViewModel NodeVM { get; } = new RSSelectUsersNodeViewModel();
+
+        /// <summary>
+        /// 组织树
+        /// </summary>
+        public ObservableCollection<RSAddressListPageTreeViewModel> ObsAddressListTreeControl { get; } = new ObservableCollection<RSAddressListPageTreeViewModel>();
     }
 }
