@@ -15,7 +15,7 @@ namespace onlineClass
             if (resultJson.SelectToken("data.user") != null)
             {
                 RSShellData.g_UserHeadImgPath = resultJson["data"]["user"]["userHead"].ToString();
-                RSShellData.UserType = (UserManageController.RoleType)resultJson["data"]["user"]["userType"];
+                RSShellData.g_UserType = (int)resultJson["data"]["user"]["userType"];
 				RSShellData.g_UserRealName = resultJson["data"]["user"]["realName"].ToString();
                 RSShellData.g_UserNameID = resultJson["data"]["user"]["userName"].ToString();
                 RSShellData.g_UserID = RSShellFun.GetJTokenValue<int>(resultJson["data"]["user"], "id");

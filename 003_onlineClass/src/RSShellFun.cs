@@ -605,8 +605,8 @@ namespace onlineClass
             {
                 // An empty string means both checks passed; otherwise the text of the
                 // ForgetPwdTip7 or ForgetPwdTip9 resource is returned. The second check asks
-                // whether newpwd contains ckpwd as a substring.
-                if (newpwd.Contains(ckpwd))
+                // whether the two entries are equal.
+                if (newpwd.Equals(ckpwd))
                     return "";
                 else
                     return System.Windows.Application.Current.FindResource("ForgetPwdTip7").ToString();

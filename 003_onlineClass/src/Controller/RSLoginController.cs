@@ -182,6 +182,11 @@ namespace onlineClass.Controller
                     m_RSSecurityWin.Owner = MessageBoxViewMark.RSMainViewWindowMark.GetInstance();
                     m_RSSecurityWin.Show();
                 }
+                else if (info.m_executeSecurityAssessProject == "ImageCodeVerifyError")
+                {
+                    //验证码错误，换一张
+                    m_model.GetCode(null);
+                }
             }
             else if (cmd == RSShellData.AppNotifyCmd.CmdSafetyLoginEnd)
             {

@@ -23,10 +23,10 @@ namespace onlineClass.Log
             m_Model.GetLoginLog(1, 10);
             m_Model.GetOperateLog(1, 10);
             PageCtrl.RecordCount = m_Model.m_log.iTotalLogin;
-            PageCtrl.PageCount = m_Model.m_log.iTotalLogin / 10;
+            PageCtrl.PageCount = (m_Model.m_log.iTotalLogin + 9) / 10;
             PageCtrl.PageChanged += new EventHandler<PageChangedEventArgs>(PageChange);
             PageCtrl2.RecordCount = m_Model.m_log.iTotalOperate;
-            PageCtrl2.PageCount = m_Model.m_log.iTotalOperate / 10;
+            PageCtrl2.PageCount = (m_Model.m_log.iTotalOperate + 9) / 10;
             PageCtrl2.PageChanged += new EventHandler<PageChangedEventArgs>(PageChange2);
 
             LoginList = new ObservableCollection<RSLogWindowViewModel>();

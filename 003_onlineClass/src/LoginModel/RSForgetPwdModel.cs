@@ -62,7 +62,7 @@ namespace onlineClass.LoginModel
 
         public bool SendMobileCode()
         {
-            (m_objectViewModel as RSForgetPwdPage2ViewModel).ReSetPwdRet = "";
+            (m_objectViewModel as RSForgetPwdPage2ViewModel).SendMobileCodeRet = "";
             string strRetInfo = string.Empty;
             string strurl = RSShellData.g_UrlSendMobileCode;
             string strRet = HttpPostSendMobileCode(strurl);
@@ -79,7 +79,7 @@ namespace onlineClass.LoginModel
                 string strMsg = ((System.Object)json["msg"]).ToString();
                 if (iRetCode == 1)
                 {
-                    (m_objectViewModel as RSForgetPwdPage2ViewModel).ReSetPwdRet = strMsg;
+                    (m_objectViewModel as RSForgetPwdPage2ViewModel).SendMobileCodeRet = strMsg;
                     return true;
                 }
                 else
@@ -97,7 +97,7 @@ namespace onlineClass.LoginModel
                         }
                     }
 
-                    (m_objectViewModel as RSForgetPwdPage2ViewModel).ReSetPwdRet = strMsg;
+                    (m_objectViewModel as RSForgetPwdPage2ViewModel).SendMobileCodeRet = strMsg;
                     return false;
                 }
             }

@@ -2,7 +2,7 @@
  * Serves the second password recovery page: it requests a phone code and sets a new password
  * through RSForgetPwdModel, which is created with this view model. A new password is checked
  * locally first and reaches the model only if it passes. Local failures are reported through
- * ReSetPwdRet, while SendMobileCodeRet is not set anywhere in this class.
+ * ReSetPwdRet; the model reports the code request through SendMobileCodeRet.
  */
 using System;
 using System.ComponentModel;

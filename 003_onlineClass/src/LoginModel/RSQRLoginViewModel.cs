@@ -122,6 +122,8 @@ namespace onlineClass.LoginModel
                     RSXMLClass.ibQRAutoLogin = 0;
                 }
 
+                //下次启动默认扫码页
+                RSShellData.g_iMainPage = 1;
                 RSXMLClass.RSXmlWrite();
                 (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.LoginSuccessEvent,null);
 

@@ -89,6 +89,12 @@ namespace onlineClass.LoginPage
 
         private void Page_Loaded(object sender, RoutedEventArgs e)
         {
+            //配置要求扫码自动登录
+            if (RSShellData.g_iMainPage == 1 && RSXMLClass.ibQRAutoLogin == 1
+                && AutoLogin(RSShellData.g_UserNameID, RSShellData.g_QRAutoLoginPwdMD5))
+            {
+                return;
+            }
             m_ViewModel.GetQRImage();
             RSFramecontroler.SetPrePageUIVisibility(Visibility.Hidden);
             StartTimer();

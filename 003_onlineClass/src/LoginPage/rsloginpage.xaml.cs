@@ -13,7 +13,6 @@ using onlineClass;
 using System.Windows.Threading;
 using System.Diagnostics;
 using System.Runtime.Remoting.Contexts;
-using Lierda.WPFHelper;
 
 namespace onlineClass.LoginPage
 {
@@ -63,6 +62,12 @@ namespace onlineClass.LoginPage
 
             Lab_LoginRet.Text = ""; // 清空消息错误框
             m_strPwd = "";
+
+            //上次扫码登录，启动到扫码页
+            if (RSShellData.g_iMainPage == 1 && !bSwitch)
+            {
+                RSFramecontroler.JumpPage(RSShellData.NavigationPage.PageQRLogin);
+            }
         }
 
         /// <summary>
@@ -354,6 +359,10 @@ namespace onlineClass.LoginPage
         public void SetUserInfo()
         {
             this.UserName.Items.Clear();
+            foreach (RSUserXmlClass user in RSXMLClass.users)
+            {
+                this.UserName.Items.Add(user.name);
+            }
 
             if (RSShellData.g_bSafetyLogin)
             {

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using MivaTro;
 using onlineClass.UserHead.Model;
 
 namespace onlineClass.UserHead

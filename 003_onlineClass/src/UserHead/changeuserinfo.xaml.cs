@@ -1,3 +1,4 @@
+using MivaTro;
 using onlineClass.UserHead.Model;
 using static onlineClass.RSShellData;
 using static onlineClass.RSShellFun;

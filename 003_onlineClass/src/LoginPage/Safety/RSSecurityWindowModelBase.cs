@@ -101,7 +101,9 @@ namespace onlineClass.LoginPage.Safety
                 }
                 else if (code == -1)
                 {
-                    (App.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.SafetyLoginEndEvent, msg);
+                    Application.Current.Dispatcher.Invoke(new Action(() => {
+                        (App.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.SafetyLoginEndEvent, msg);
+                    }));
                 }
 
             }
