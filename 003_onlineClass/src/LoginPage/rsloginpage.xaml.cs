@@ -49,7 +49,7 @@ namespace onlineClass.LoginPage
         /// </summary>
         private void Page_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            
+            m_strPwd = "";
             SetUserInfo();  
             SetForgetHyperLink();
            
@@ -61,7 +61,6 @@ namespace onlineClass.LoginPage
             PwdBox.KeyUp += TextChanged;
 
             Lab_LoginRet.Text = ""; // 清空消息错误框
-            m_strPwd = "";
 
             //上次扫码登录，启动到扫码页
             if (RSShellData.g_iMainPage == 1 && !bSwitch)

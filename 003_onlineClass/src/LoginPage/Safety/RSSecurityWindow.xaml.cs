@@ -255,6 +255,7 @@ namespace onlineClass.LoginPage.Safety
             }));
             if (m_iTimer <= 0)
             {
+                ResetBtnnoStyle(false);
                 ResetBtnnoStyle(true);
             }
         }

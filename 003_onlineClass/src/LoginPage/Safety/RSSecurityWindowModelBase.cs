@@ -52,8 +52,11 @@ namespace onlineClass.LoginPage.Safety
                         GetUserInfeFromHttp();
 
                     }
-                    GetUserInfo(jsonObject);
-                    (App.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.SafetyLoginEndEvent, null);                        
+                    else
+                    {
+                        GetUserInfo(jsonObject);
+                        (App.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.SafetyLoginEndEvent, null);
+                    }
 
                 }
 
