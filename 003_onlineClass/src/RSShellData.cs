@@ -460,6 +460,7 @@ namespace onlineClass
             public string sessionId;
             public string sourcepath;
             public string sourceuid;
+            public override string ToString() { return filename; }
         }
         public struct JoinLinkData
         {

@@ -513,7 +513,7 @@ namespace onlineClass.MainView.SchedulePage.Model
                                 {
                                     item.ItemInfo.NodeType = "PARENT";
                                 }
-                                else if (userType == "STUDENT")
+                                else if (userType == "USER_STUDENT")
                                 {
                                     item.ItemInfo.NodeType = "STUDENT";
                                 }
