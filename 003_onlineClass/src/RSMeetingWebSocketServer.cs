@@ -1,4 +1,3 @@
-using Lierda.WPFHelper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
