@@ -24,13 +24,19 @@ namespace MivaTro
         private Socket m_clientSock;
         public void InitClientSocket()
         {
+            InitClientSocket(59819);
+        }
+
+        //主程序按端口连接直播壳程序(59819 直播, 59820 聊天室)
+        public void InitClientSocket(int port)
+        {
             try
             {
                 // If the connect fails, the exception is swallowed and the reader thread still
                 // starts; its first Receive then throws and the thread ends quietly.
                 IPAddress ip = IPAddress.Parse("127.0.0.1");
                 m_clientSock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                IPEndPoint point = new IPEndPoint(ip, 59819);
+                IPEndPoint point = new IPEndPoint(ip, port);
                 m_clientSock.Connect(point);
             }
             catch
@@ -41,6 +47,31 @@ namespace MivaTro
             // A background thread does not keep the process alive.
             th.IsBackground = true;
             th.Start();
+        }
+
+        public void UnInitClientSocket()
+        {
+            try
+            {
+                m_clientSock.Shutdown(SocketShutdown.Both);
+            }
+            catch
+            {
+
+            }
+            m_clientSock?.Close();
+        }
+
+        //聊天室连接: 进入(true)或离开(false)课堂 classid
+        public void InitLivingRoomSocket(bool bInit, string classid)
+        {
+            SendSocketLivingRoom("#RS#LVROOM", new JObject { ["init"] = bInit, ["classid"] = classid });
+        }
+
+        //聊天室消息: 10 字节标签后接消息的 JSON 文本
+        public void SendSocketLivingRoom(string cmd, object obj)
+        {
+            SendSocketString(cmd + Newtonsoft.Json.JsonConvert.SerializeObject(obj));
         }
 
         public static string AnsiToUnicode(string s)

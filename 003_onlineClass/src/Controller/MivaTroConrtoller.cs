@@ -1,3 +1,4 @@
+using MivaTro;
 using onlineClass.LivingRoom;
 using System;
 using System.Runtime.InteropServices;

@@ -1,3 +1,4 @@
+using MivaTro;
 using onlineClass.MainView;
 using onlineClass.VLCViewModel;
 using System;

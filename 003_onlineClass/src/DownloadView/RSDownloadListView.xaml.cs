@@ -5,7 +5,6 @@
  * remove single controls or pass in an already ordered list. Closing and clearing both end by
  * writing the list through RSXMLClass.RSDownloadListXmlWrite.
  */
-using Lierda.WPFHelper;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,7 +5,6 @@
  * hands that value back to the caller. The hover handlers only swap border colours and close
  * images.
  */
-using Lierda.WPFHelper;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -2,8 +2,6 @@ using Newtonsoft.Json.Linq;
 using RestSharp;
 using System;
 using System.Linq;
-using onlineClass.MessageManage;
-using onlineClass.Data;
 
 namespace onlineClass.LivingRoom
 {

@@ -1,4 +1,3 @@
-using Lierda.WPFHelper;
 using System;
 using System.IO;
 using System.Windows;

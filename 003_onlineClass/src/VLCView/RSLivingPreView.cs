@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using System.Windows.Controls.Primitives;
 using Vlc.DotNet.Wpf;
 using Vlc.DotNet.Core;
-using Lierda.WPFHelper;
 using System.IO;
 
 namespace onlineClass.VLCView
