@@ -70,6 +70,23 @@ namespace onlineClass.Controller
             return sb.ToString();
         }
 
+        //MivaTroAliRtc.exe 读取的 12 个参数(JY 直播再加 JYLIVE)
+        private static string AliRtcParameters(string classid)
+        {
+            return QuoteArgument(Convert.ToString(RSShellData.g_iSelectUrl)) + " " +
+                                QuoteArgument(RSShellData.g_AccessToken) + " " +
+                                QuoteArgument(RSShellData.g_AliRtcInfo.appId) + " " +
+                                QuoteArgument(RSShellData.g_AliRtcInfo.channelId) + " " +
+                                QuoteArgument(RSShellData.g_AliRtcInfo.userId) + " " +
+                                QuoteArgument(RSShellData.g_AliRtcInfo.nonce) + " " +
+                                QuoteArgument(Convert.ToString(RSShellData.g_AliRtcInfo.timeStamp)) + " " +
+                                QuoteArgument(RSShellData.g_AliRtcInfo.token) + " " +
+                                QuoteArgument(RSShellData.g_AliRtcInfo.gslb[0]) + " " +
+                                QuoteArgument(classid) + " " + 
+                                QuoteArgument(RSShellData.g_RSChatRoomLoginToken) + " " +
+                                QuoteArgument(Convert.ToString(RSShellData.g_UserNameID));
+        }
+
         public void RSIMChat(object obj)
         {
             RSShellData.RSMessageInfo mess = (RSShellData.RSMessageInfo)obj;
@@ -163,18 +180,7 @@ namespace onlineClass.Controller
             info.cbSize = Marshal.SizeOf(info);
             info.lpVerb = "open";
             info.lpFile = "MivaTroAliRtc.exe";
-            info.lpParameters = QuoteArgument(Convert.ToString(RSShellData.g_iSelectUrl)) + " " +
-                                QuoteArgument(RSShellData.g_AccessToken) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.appId) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.channelId) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.userId) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.nonce) + " " +
-                                QuoteArgument(Convert.ToString(RSShellData.g_AliRtcInfo.timeStamp)) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.token) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.gslb[0]) + " " +
-                                QuoteArgument(classid) + " " + 
-                                QuoteArgument(RSShellData.g_RSChatRoomLoginToken) + " " +
-                                QuoteArgument(Convert.ToString(RSShellData.g_UserNameID)) + " JYLIVE";
+            info.lpParameters = AliRtcParameters(classid) + " JYLIVE";
 
             info.nShow = 5;
             info.fMask = mask;
@@ -217,18 +223,7 @@ namespace onlineClass.Controller
             info.cbSize = Marshal.SizeOf(info);
             info.lpVerb = "open";
             info.lpFile = "MivaTroAliRtc.exe";
-            info.lpParameters = QuoteArgument(Convert.ToString(RSShellData.g_iSelectUrl)) + " " +
-                                QuoteArgument(RSShellData.g_AccessToken) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.appId) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.channelId) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.userId) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.nonce) + " " +
-                                QuoteArgument(Convert.ToString(RSShellData.g_AliRtcInfo.timeStamp)) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.token) + " " +
-                                QuoteArgument(RSShellData.g_AliRtcInfo.gslb[0]) + " " +
-                                QuoteArgument(classid) + " " + 
-                                QuoteArgument(RSShellData.g_RSChatRoomLoginToken) + " " +
-                                QuoteArgument(Convert.ToString(RSShellData.g_UserNameID));
+            info.lpParameters = AliRtcParameters(classid);
             info.nShow = 5;
             info.fMask = mask;
             Win32Api.ShellExecuteEx(ref info);
