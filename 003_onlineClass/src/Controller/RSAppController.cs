@@ -1,16 +1,11 @@
-using onlineClass.Controller.RSJsControl;
 using onlineClass.Http;
 using onlineClass.MainView;
-using onlineClass.RSControl;
-using onlineClass.Upgrade;
-using Sparkle;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Management;
 using System.IO;
-using DeskContainDll;
 using System.Timers;
 using System.Windows.Forms;
 
@@ -50,7 +45,7 @@ namespace onlineClass.Controller
             RSEmoji.RSEmojiClass.InitEmojiPathList();
         }
 
-        private void CheckAppVersionForUpgrade()
+        public void CheckAppVersionForUpgrade()
         {
             // 检查更新
             (System.Windows.Application.Current as onlineClass.App).AppController.OperateEvent(RSShellData.AppOperateEvent.AppCheckUpdataEvent);
@@ -727,7 +722,8 @@ namespace onlineClass.Controller
         {
             RSXMLClass.RSXmlWrite();
             RSXMLClass.RSDownloadListXmlWrite();
-            m_MainViewWinController.m_Modular.GetModel().Logout();
+            if (m_MainViewWinController != null)
+                m_MainViewWinController.m_Modular.GetModel().Logout();
             notifyListener(RSShellData.AppNotifyCmd.CmdCloseApp, null);
             // 重启程序   
             KillToLogout();

@@ -3,7 +3,6 @@ using System.Threading;
 using onlineClass.PreRunAppModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using RSBaseFun;
 
 namespace onlineClass.Controller
 {
@@ -63,10 +62,10 @@ namespace onlineClass.Controller
                         return;
                     }else
                     {
-                        Application.Current.Shutdown();
+                        Application.Current.Dispatcher.Invoke(() => Application.Current.Shutdown());
                         if(iver-iver1 <= 1)
                             return;
-                        Application.Current.Shutdown();
+                        Application.Current.Dispatcher.Invoke(() => Application.Current.Shutdown());
                     }
                     
                 }
