@@ -1,0 +1,107 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace onlineClass.Tests
+{
+    // The settings files shipped in 003_onlineClass/Config, installed and read through RSXMLClass with the
+    // settings folder (ApplicationData, XDG_CONFIG_HOME here) pointed at a test folder.
+    public class RSXMLClassTests : IDisposable
+    {
+        readonly string m_dir = Path.Combine(Path.GetTempPath(), "rsxml" + Guid.NewGuid().ToString("N"));
+
+        public RSXMLClassTests()
+        {
+            Directory.CreateDirectory(Path.Combine(m_dir, "cfg"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(m_dir, "cfg"));
+            RSXMLClass.users.Clear();
+            RSXMLClass.InstallConfig(Path.Combine(AppContext.BaseDirectory, "Config"));
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_dir, true);
+        }
+
+        static string ConfigFile(string name)
+        {
+            return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\tianwayun\" + "Config\\" + name;
+        }
+
+        [Fact]
+        public void ShippedSettingsAreInstalledAndRead()
+        {
+            RSXMLClass.RSXmlRead();
+            RSXMLClass.RSXmlReadAddress();
+            Assert.Equal(0, RSShellData.g_LanguageIndex);
+            Assert.Equal(0, RSShellData.g_iSelectUrl);
+            Assert.True(RSShellData.g_bSafetyLogin);
+            Assert.Equal(-1, RSXMLClass.iUser);
+            Assert.Empty(RSXMLClass.users);
+            Assert.Equal("http://127.0.0.1:8080/LoginPage", RSShellData.g_UrlLoginPage);
+            Assert.Equal("http://127.0.0.1:8080/ScheduleCreateGroup", RSShellData.g_UrlScheduleCreateGroup);
+        }
+
+        [Fact]
+        public void InstalledSettingsAreKept()
+        {
+            File.WriteAllText(ConfigFile("onlineClassLoginConfig.xml"), "<Users id=\"-1\" Langid=\"3\" SelectUrl=\"2\" MainPage=\"0\" qa=\"0\" bSafetyLogin=\"false\" bSafetyAutoLogin=\"0\" SafetyLoginToken=\"\" Navigation3Class=\"0\" />");
+            RSXMLClass.InstallConfig(Path.Combine(AppContext.BaseDirectory, "Config"));
+            RSXMLClass.RSXmlRead();
+            Assert.Equal(3, RSShellData.g_LanguageIndex);
+            Assert.False(RSShellData.g_bSafetyLogin);
+        }
+
+        [Theory]
+        [InlineData(0, "http://127.0.0.1:8080")]
+        [InlineData(1, "http://127.0.0.1:8081")]
+        [InlineData(2, "http://127.0.0.1:8082")]
+        public void UrlMapFollowsTheServerChoice(int iSelectUrl, string gateway)
+        {
+            RSXMLClass.RSXmlRead();
+            RSShellData.g_iSelectUrl = iSelectUrl;
+            RSXMLClass.RSXmlWrite();
+            RSXMLClass.users.Clear();
+            RSShellData.g_iSelectUrl = -1;
+
+            RSXMLClass.RSXmlRead();
+            RSXMLClass.RSXmlReadAddress();
+            Assert.Equal(iSelectUrl, RSShellData.g_iSelectUrl);
+            Assert.Equal(gateway + "/LoginGetQRImg", RSShellData.g_UrlGetQRImage);
+            Assert.Equal(gateway + "/CheckUpadta", RSShellData.g_UrlCheckUpdata);
+            Assert.Equal(gateway + "/IMGetSingleSessionInfoNew", RSShellData.g_UrlIMGetSingleSessionInfoNew);
+        }
+
+        [Fact]
+        public void SavedUsersAndSafetyLoginComeBack()
+        {
+            RSXMLClass.RSXmlRead();
+            RSXMLClass.AddRSUserXmlClassList(new RSUserXmlClass { name = "teacher1", pwd = RSEncryption.DesEncrypt("Pass1234"), bsave = 1, bauto = 0, userid = 11, dbtimestamp = "100" });
+            RSXMLClass.AddRSUserXmlClassList(new RSUserXmlClass { name = "teacher2", pwd = "", bsave = 0, bauto = 1, userid = 12, dbtimestamp = "200" });
+            RSXMLClass.iSafetyAutoLogin = 1;
+            RSShellData.g_AccessToken = "token-1";
+            RSXMLClass.RSXmlWrite();
+
+            RSXMLClass.users.Clear();
+            RSShellData.g_AccessToken = null;
+            RSXMLClass.RSXmlRead();
+            Assert.Equal(1, RSXMLClass.iUser);
+            Assert.Equal(2, RSXMLClass.users.Count);
+            Assert.Equal("teacher1", RSXMLClass.users[0].name);
+            Assert.Equal("Pass1234", RSEncryption.DesDecrypt(RSXMLClass.users[0].pwd));
+            Assert.Equal(1, RSXMLClass.users[0].bsave);
+            Assert.Equal(12, RSXMLClass.GetLastLoginUserInfo().userid);
+            Assert.Equal(1, RSXMLClass.GetLastLoginUserInfo().bauto);
+            Assert.Equal("token-1", RSShellData.g_AccessToken);
+
+            // switching account clears auto login; the saved token is then not read back
+            RSXMLClass.UndoAutoStart();
+            RSXMLClass.RSXmlWrite();
+            RSXMLClass.users.Clear();
+            RSShellData.g_AccessToken = null;
+            RSXMLClass.RSXmlRead();
+            Assert.Equal(0, RSXMLClass.users[1].bauto);
+            Assert.Null(RSShellData.g_AccessToken);
+        }
+    }
+}
