@@ -689,7 +689,7 @@ namespace onlineClass
         public static RSLiveIMInfo g_LiveIMInfo;
         public static MivaTroInfo g_LiveRoomInfo;
         public static RSSDKInfo g_LivingSdkinfo;
-        public static string g_LoginWay;
+        public static string g_LoginWay = "windows";
         public static bool g_PermissionExhibition;
         public static bool g_PermissionPatrolclass;
         public static RSPullStreamInfo g_PullStreamInfo;
@@ -846,9 +846,10 @@ namespace onlineClass
         public static int g_iNavigation3Class;
         public static int g_iSelectUrl;
         public static string[] g_strCourseType;
-        public static string g_strDownLoadPath;
+        public static string g_strDownLoadPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), "Downloads");
         public static string g_strLivingRoomID;
-        public static string[] g_strNavigationPageKey;
+        //主界面各页面的键: 1 工作台 2 通讯录 3 消息 4 课程 5 上课 6 展示 7 我的 8 待办 9 日程
+        public static string[] g_strNavigationPageKey = { "", "WorkDesktop", "AddressList", "IM", "CourseCenter", "Classroom", "Exhibition", "My", "TodoTask", "Schedule" };
         public static string g_strProductIntroductionPath;
         public static string g_strSafetyUserName;
         public static string g_strSafetyUserPwd;
