@@ -15,11 +15,8 @@ using onlineClass.Cefsharp;
 using onlineClass.MainViewModel;
 using onlineClass.MainView.ModularPage;
 using onlineClass.MainView.SwitchBar;
-using onlineClass.MainView.UploadManagerView;
 using onlineClass.MainView.SchedulePage;
-using onlineClass.NetDesk;
 using System.Windows.Controls.Primitives;
-using RSBaseFun;
 using onlineClass.MessageBoxViewMark;
 
 namespace onlineClass.Controller

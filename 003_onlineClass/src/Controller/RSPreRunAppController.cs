@@ -3,7 +3,6 @@ using System.Threading;
 using onlineClass.PreRunAppModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using RSBaseFun;
 
 namespace onlineClass.Controller
 {

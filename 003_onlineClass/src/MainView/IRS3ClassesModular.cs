@@ -12,7 +12,6 @@ using CefSharp.WinForms;
 using onlineClass.MainViewModel;
 using onlineClass.CustomButton;
 using onlineClass.Controller;
-using onlineClass.Network;
 
 
 namespace onlineClass.MainView

@@ -1,0 +1,6 @@
+namespace onlineClass.MainView
+{
+    public class RSMainViewWindowViewModel
+    {
+    }
+}
