@@ -28,7 +28,7 @@ namespace onlineClass.CommonUserControl
         public int RSNoticesType { get => (int)GetValue(RSNoticesTypeProperty); set => SetValue(RSNoticesTypeProperty, value); }
 
         public static readonly DependencyProperty RSNoticesTypeProperty =
-            DependencyProperty.Register("RSNoticesType", typeof(Int32), typeof(RSNoticeItemControl), new PropertyMetadata(null));
+            DependencyProperty.Register("RSNoticesType", typeof(Int32), typeof(RSNoticeItemControl), new PropertyMetadata(-1));
 
         string input = "";
 

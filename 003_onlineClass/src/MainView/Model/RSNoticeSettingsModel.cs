@@ -1,5 +1,4 @@
 using onlineClass.SelectUserWin.ViewModel;
-using onlineClass.Msg;
 using Newtonsoft.Json.Linq;
 using RestSharp;
 using System;

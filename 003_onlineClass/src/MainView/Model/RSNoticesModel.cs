@@ -13,7 +13,6 @@ using System.Windows.Shapes;
 using Path = System.IO.Path;
 using Application = System.Windows.Application;
 using System.Threading.Tasks;
-using WPFHelper.Shapes;
 
 namespace onlineClass.MainView.Model
 {
@@ -243,7 +242,7 @@ namespace onlineClass.MainView.Model
                     {
                         if (ctrl != null)
                         {
-                            ctrl.PageCount = json.SelectToken("data." + "total").Value<int>() / 10;
+                            ctrl.PageCount = (json.SelectToken("data." + "total").Value<int>() + 9) / 10;
                             ctrl.RecordCount = json.SelectToken("data." + "total").Value<int>();
                         }
 

@@ -6,10 +6,7 @@ using System.Windows;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using onlineClass.MainView.ViewModel;
-using Hardcodet.Wpf.TaskbarNotification;
 using System.Windows.Controls;
-using onlineClass.Common;
-using Emoji.Wpf;
 
 namespace onlineClass.MainView.Model
 {

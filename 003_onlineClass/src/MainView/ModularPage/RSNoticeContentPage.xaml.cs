@@ -71,6 +71,11 @@ namespace onlineClass.MainView.ModularPage
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 m_Model.GetNoticeContent(m_vm, m_strNoticeId);
+                //正文是HTML，交给网页控件显示
+                if (m_vm.NoticeContent != null)
+                {
+                    webctrl.NavigateToString(m_vm.NoticeContent);
+                }
             }));
         }
 

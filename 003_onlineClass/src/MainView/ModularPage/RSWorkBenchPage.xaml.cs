@@ -11,7 +11,6 @@ using onlineClass.MainView.Model;
 using onlineClass.CommonUserControl;
 using onlineClass.UploadModel;
 using System.Collections.ObjectModel;
-using onlineClass.Msg;
 namespace onlineClass.MainView.ModularPage
 {
     /// <summary>

@@ -166,7 +166,7 @@ namespace onlineClass.MainView.TodoPage
                         UCContent.DataContext = vm;
                         // 绑定分页控件
                         UCContent.PageCtrl.RecordCount = vm.TodoTaskTabItemCount;
-                        UCContent.PageCtrl.PageCount = 10;
+                        UCContent.PageCtrl.PageCount = (vm.TodoTaskTabItemCount + 9) / 10;
                         UCContent.PageCtrl.Page = 1;
                     }
                 }

@@ -5,15 +5,11 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using onlineClass.MainView.ViewModel;
 using onlineClass.MainView.Model;
-using AudioRecorder;
 using System.Windows.Media.Animation;
-using onlineClass.SelectUserWin.View;
 using onlineClass.SelectUserWin.ViewModel;
 using onlineClass.CommonUserControl;
 using onlineClass.UploadModel;
 using System.Windows.Threading;
-using onlineClass.Msg;
-using onlineClass.CutPicWin;
 
 namespace onlineClass.MainView.ModularPage.Notice
 {

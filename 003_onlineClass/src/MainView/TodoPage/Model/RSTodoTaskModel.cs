@@ -1,10 +1,7 @@
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using onlineClass.IMPage.Server;
-using onlineClass.MainView.ForbidStudentWin.ViewModel;
 using onlineClass.MainView.IMPage.ViewModel;
-using onlineClass.MainView.SchoolWebClient.Model;
 using onlineClass.MainView.TodoPage.ViewModel;
 using onlineClass.SelectUserWin.ViewModel;
 using RestSharp;
@@ -36,7 +33,7 @@ namespace onlineClass.MainView.TodoPage.Model
                 request.AddHeader("Content-Type", "application/x-www-form-urlencoded");
                 request.AddHeader("AppClientVersion", RSShellData.g_AppVersion);
 
-                var response = await client.ExecuteAsync(request).ConfigureAwait(false);
+                var response = await client.ExecuteAsync(request);
                 StrPostResult = response.Content;
 
                 //-- 解析Json
@@ -114,7 +111,7 @@ namespace onlineClass.MainView.TodoPage.Model
                 request.AddHeader("Content-Type", "application/x-www-form-urlencoded");
                 request.AddHeader("AppClientVersion", RSShellData.g_AppVersion);
 
-                var response = await client.ExecuteAsync(request).ConfigureAwait(false);
+                var response = await client.ExecuteAsync(request);
                 StrPostResult = response.Content;
 
                 //-- 解析Json
@@ -202,7 +199,7 @@ namespace onlineClass.MainView.TodoPage.Model
                 request.AddParameter("page", page);
                 request.AddParameter("rows", rows);
 
-                var response = await client.ExecuteAsync(request).ConfigureAwait(false);
+                var response = await client.ExecuteAsync(request);
                 StrPostResult = response.Content;
 
                 //-- 解析Json
@@ -430,7 +427,7 @@ namespace onlineClass.MainView.TodoPage.Model
                 request.AddHeader("AppClientVersion", RSShellData.g_AppVersion);
                 request.AddParameter("taskId", vm.TaskID);
 
-                var response = await client.ExecuteAsync(request).ConfigureAwait(false);
+                var response = await client.ExecuteAsync(request);
                 StrPostResult = response.Content;
 
                 //-- 解析Json
@@ -486,7 +483,7 @@ namespace onlineClass.MainView.TodoPage.Model
                         {
                             item.ItemInfo.NodeType = "PARENT";
                         }
-                        else if (strUserType == "STUDENT")
+                        else if (strUserType == "USER_STUDENT")
                             item.ItemInfo.NodeType = "STUDENT";
 
                         item.BChecked = true;
@@ -528,7 +525,7 @@ namespace onlineClass.MainView.TodoPage.Model
                 request.AddHeader("AppClientVersion", RSShellData.g_AppVersion);
                 request.AddParameter("taskId", vm.TodoTaskID);
 
-                var response = await client.ExecuteAsync(request).ConfigureAwait(false);
+                var response = await client.ExecuteAsync(request);
                 StrPostResult = response.Content;
 
                 //-- 解析Json

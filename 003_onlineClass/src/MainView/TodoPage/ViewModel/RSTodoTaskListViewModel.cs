@@ -1,13 +1,11 @@
-using Emoji.Wpf;
-using HtmlToXamlConverter;
 using onlineClass.MainView.TodoPage.TodoUserControl;
-using Services;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Data.SqlClient;
 using System.Dynamic;
 using System.Windows;
 using System.Windows.Controls;
-using WPFHelper;
 
 namespace onlineClass.MainView.TodoPage.ViewModel
 {
@@ -48,12 +46,12 @@ namespace onlineClass.MainView.TodoPage.ViewModel
         public int LessSevenDaysCount
         {
             get { return m_LessSevenDaysCount; }
-            set { m_LessSevenDaysCount = value; SetPropertyChanged("LessSevenDaysCount"); }
+            set { m_LessSevenDaysCount = value; SetPropertyChanged("LessSevenDaysCount"); SetPropertyChanged("LessSevenDaysTasks"); }
         }
         public int MoreSevenDaysCount
         {
             get { return m_MoreSevenDaysCount; }
-            set { m_MoreSevenDaysCount = value; SetPropertyChanged("MoreSevenDaysCount"); }
+            set { m_MoreSevenDaysCount = value; SetPropertyChanged("MoreSevenDaysCount"); SetPropertyChanged("MoreSevenDaysTasks"); }
         }
         public bool ShowLessSevenDays
         {
@@ -64,6 +62,20 @@ namespace onlineClass.MainView.TodoPage.ViewModel
         {
             get { return m_bShowMoreSevenDays; }
             set { m_bShowMoreSevenDays = value; SetPropertyChanged("ShowMoreSevenDays"); }
+        }
+        //前后7天内的任务与其余任务，分法同RSTodoTaskModel.GetSevenDaysCount，随两个计数一起通知
+        private bool InSevenDays(RSCloudDesktopTodoItemViewModel item)
+        {
+            int days = (RSShellFun.TimeStampToDateTime(item.TodoTaskStartTimeUnixTime, false).Date - System.DateTime.Now.Date).Days;
+            return days <= 7 && days >= -7;
+        }
+        public List<RSCloudDesktopTodoItemViewModel> LessSevenDaysTasks
+        {
+            get { return m_ObsTaskContent.Where(InSevenDays).ToList(); }
+        }
+        public List<RSCloudDesktopTodoItemViewModel> MoreSevenDaysTasks
+        {
+            get { return m_ObsTaskContent.Where(item => !InSevenDays(item)).ToList(); }
         }
         public ObservableCollection<RSCloudDesktopTodoItemViewModel> m_ObsTaskContent = new ObservableCollection<RSCloudDesktopTodoItemViewModel>();
         public ObservableCollection<RSCloudDesktopTodoItemViewModel> ObsTaskContent
