@@ -52,8 +52,11 @@ namespace onlineClass.LoginPage.Safety
                         GetUserInfeFromHttp();
 
                     }
-                    GetUserInfo(jsonObject);
-                    (App.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.SafetyLoginEndEvent, null);                        
+                    else
+                    {
+                        GetUserInfo(jsonObject);
+                        (App.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.SafetyLoginEndEvent, null);
+                    }
 
                 }
 
@@ -101,7 +104,9 @@ namespace onlineClass.LoginPage.Safety
                 }
                 else if (code == -1)
                 {
-                    (App.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.SafetyLoginEndEvent, msg);
+                    Application.Current.Dispatcher.Invoke(new Action(() => {
+                        (App.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.SafetyLoginEndEvent, msg);
+                    }));
                 }
 
             }
