@@ -1,10 +1,7 @@
 using onlineClass.MainView.SchedulePage.Model;
 using onlineClass.MainView.SchedulePage.ViewModel;
-using onlineClass.SelectUserWin.ViewModel;
 using System;
-using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
 
 namespace onlineClass.MainView.SchedulePage
 {
@@ -16,45 +13,6 @@ namespace onlineClass.MainView.SchedulePage
         public RSPublishScheduleWindow()
         {
             InitializeComponent();
-        }
-
-        //选择参与人按钮位于第0项
-        private void Window_Loaded(object sender, RoutedEventArgs e)
-        {
-            RSSchedulePublishViewModel vm = DataContext as RSSchedulePublishViewModel;
-            if (!vm.SelectUserVM.ObsItemSelected.Any(item => item.IsButton))
-            {
-                RSSelectUsersItemInfoViewModel buttonItem = new RSSelectUsersItemInfoViewModel();
-                buttonItem.BChecked = true;
-                buttonItem.IsButton = true;
-                buttonItem.ItemInfo.ItemName = Application.Current.FindResource("SchedulePublishAddUsers").ToString();
-                vm.SelectUserVM.ObsItemSelected.Insert(0, buttonItem);
-            }
-        }
-
-        private void BtnUser_Click(object sender, RoutedEventArgs e)
-        {
-            RSSelectUsersItemInfoViewModel item = (sender as Button).DataContext as RSSelectUsersItemInfoViewModel;
-            RSSchedulePublishViewModel vm = DataContext as RSSchedulePublishViewModel;
-            if (!item.IsButton)
-            {
-                vm.SelectUserVM.ObsItemSelected.Remove(item);
-                return;
-            }
-            var win = new onlineClass.SelectUserWin.RSSelectUsersWindow();
-            win.Owner = this;
-            vm.SelectUserVM.ObsItemSelected.Remove(item);
-            win.InitSelected(vm.SelectUserVM.ObsItemSelected);
-            if (win.ShowDialog().Value)
-            {
-                RSSelectUsersViewModel svm = win.DataContext as RSSelectUsersViewModel;
-                vm.SelectUserVM.ObsItemSelected.Clear();
-                foreach (RSSelectUsersItemInfoViewModel selected in svm.ObsSelectItem)
-                {
-                    vm.SelectUserVM.ObsItemSelected.Add(selected);
-                }
-            }
-            vm.SelectUserVM.ObsItemSelected.Insert(0, item);
         }
 
         private async void BtnOk_Click(object sender, RoutedEventArgs e)

@@ -1,3 +1,4 @@
+using MivaTro;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,3 +1,4 @@
+using MivaTro;
 using onlineClass.MainView.IMModel;
 using onlineClass.MainView.SchedulePage.Model;
 using onlineClass.MainView.SchedulePage.ViewModel;
