@@ -1,0 +1,44 @@
+using onlineClass.MainView.TodoPage.Model;
+using onlineClass.MainView.TodoPage.ViewModel;
+using System;
+using System.Windows;
+
+namespace onlineClass.MainView.TodoPage
+{
+    /// <summary>
+    /// 发布、编辑任务窗口
+    /// </summary>
+    public partial class RSPublishTaskWindow : Window
+    {
+        public RSTodoTaskPublishViewModel m_vm = new RSTodoTaskPublishViewModel();
+        private RSTodoTaskModel m_TodoModel = new RSTodoTaskModel();
+
+        public RSPublishTaskWindow()
+        {
+            InitializeComponent();
+            DataContext = m_vm;
+        }
+
+        private async void BtnOk_Click(object sender, RoutedEventArgs e)
+        {
+            DateTime end;
+            if (string.IsNullOrEmpty(m_vm.TaskTitle) || !DateTime.TryParse(m_vm.TodoTaskEndTime, out end))
+            {
+                return;
+            }
+            //编辑沿用任务id
+            string uuid = m_vm.IsEdit ? m_vm.TaskID : RSShellFun.NewUUID();
+            BtnOk.IsEnabled = false;
+            bool ret = await m_TodoModel.PublishTask(m_vm, uuid, end.ToString("yyyy-MM-dd HH:mm"), m_vm.TodoTaskRemindType);
+            BtnOk.IsEnabled = true;
+            if (ret)
+            {
+                DialogResult = true;
+            }
+            else
+            {
+                MessageBox.Show(this, m_TodoModel.m_strRet);
+            }
+        }
+    }
+}
