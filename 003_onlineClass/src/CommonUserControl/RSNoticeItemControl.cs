@@ -1,8 +1,6 @@
-using onlineClass.Classroom.Api.ServiceCall;
 using onlineClass.MainView.Model;
 using onlineClass.MainView.ModularPage;
 using onlineClass.MainView.ViewModel;
-using onlineClass.Screen.Model;
 using System;
 using System.Collections.ObjectModel;
 using System.Dynamic;
@@ -30,7 +28,7 @@ namespace onlineClass.CommonUserControl
         public int RSNoticesType { get => (int)GetValue(RSNoticesTypeProperty); set => SetValue(RSNoticesTypeProperty, value); }
 
         public static readonly DependencyProperty RSNoticesTypeProperty =
-            DependencyProperty.Register("RSNoticesType", typeof(Int32), typeof(RSNoticeItemControl), new PropertyMetadata(null));
+            DependencyProperty.Register("RSNoticesType", typeof(Int32), typeof(RSNoticeItemControl), new PropertyMetadata(-1));
 
         string input = "";
 

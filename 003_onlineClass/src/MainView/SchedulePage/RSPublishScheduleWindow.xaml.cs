@@ -1,0 +1,40 @@
+using onlineClass.MainView.SchedulePage.Model;
+using onlineClass.MainView.SchedulePage.ViewModel;
+using System;
+using System.Windows;
+
+namespace onlineClass.MainView.SchedulePage
+{
+    /// <summary>
+    /// 发布、编辑日程窗口
+    /// </summary>
+    public partial class RSPublishScheduleWindow : Window
+    {
+        public RSPublishScheduleWindow()
+        {
+            InitializeComponent();
+        }
+
+        private async void BtnOk_Click(object sender, RoutedEventArgs e)
+        {
+            RSSchedulePublishViewModel vm = DataContext as RSSchedulePublishViewModel;
+            DateTime start, end;
+            if (string.IsNullOrEmpty(vm.ScheduleTitle) || !DateTime.TryParse(vm.ScheduleStartTime, out start) || !DateTime.TryParse(vm.ScheduleEndTime, out end))
+            {
+                return;
+            }
+            int remind = CBRemind.SelectedItem is Datedict ? (CBRemind.SelectedItem as Datedict).ID : 1;
+            BtnOk.IsEnabled = false;
+            var result = await RSScheduleModel.GetInstance().HttpPublishOrEditSchedule(vm, remind);
+            BtnOk.IsEnabled = true;
+            if (result.Item1)
+            {
+                DialogResult = true;
+            }
+            else
+            {
+                MessageBox.Show(this, result.Item2);
+            }
+        }
+    }
+}
