@@ -49,6 +49,13 @@ namespace onlineClass.LoginPage
         /// </summary>
         private void Page_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
+            //上次扫码登录，启动到扫码页
+            if (RSShellData.g_iMainPage == 1 && !bSwitch)
+            {
+                m_bAutoLogin = RSXMLClass.ibQRAutoLogin;
+                RSFramecontroler.JumpPage(RSShellData.NavigationPage.PageQRLogin);
+                return;
+            }
             m_strPwd = "";
             SetUserInfo();  
             SetForgetHyperLink();
@@ -61,12 +68,6 @@ namespace onlineClass.LoginPage
             PwdBox.KeyUp += TextChanged;
 
             Lab_LoginRet.Text = ""; // 清空消息错误框
-
-            //上次扫码登录，启动到扫码页
-            if (RSShellData.g_iMainPage == 1 && !bSwitch)
-            {
-                RSFramecontroler.JumpPage(RSShellData.NavigationPage.PageQRLogin);
-            }
         }
 
         /// <summary>
