@@ -1,5 +1,6 @@
 using onlineClass.Http;
 using onlineClass.MainView;
+using onlineClass.Upgrade;
 using System;
 using System.Linq;
 using System.Runtime.InteropServices;
