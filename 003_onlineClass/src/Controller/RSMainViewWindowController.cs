@@ -45,6 +45,7 @@ namespace onlineClass.Controller
                 {
                     m_MainWin = new RSMainViewWindow(this);
                     m_MainWin.Show();                   
+                    new RSMeetingWebSocketServer().InitServer(this);
                 }
 				m_MainWin.SetUserHeadImage();                
                 if (RSShellData.g_SoftVer == 0)
@@ -118,6 +119,7 @@ namespace onlineClass.Controller
                 m_MainWin.Hide();
                 m_MainWin.ClearWin();
                 m_Modular.GetModel().ClearRSCefsharpShowWindowinfo();
+                m_MainWin.m_bCloseApp = true;
                 m_MainWin.Close();
             }
             else if (cmd == RSShellData.AppNotifyCmd.CmdShowWindow)
@@ -130,14 +132,14 @@ namespace onlineClass.Controller
             }else if(cmd == RSShellData.AppNotifyCmd.CmdSwitchBarSelectIM)
             {
                 Application.Current.Dispatcher.Invoke(new Action(() => {
-                    m_MainWin.switchbar.SelectSwitchBarByName(RSShellData.LeftSwitchBar.SwitchBarIM);
+                    m_Modular.SelectSwitchBarByName(RSShellData.LeftSwitchBar.SwitchBarIM);
                     m_Modular.SelectNavigationPageByName(RSShellData.NavigationPage.PageIM,true);
                     m_MainWin.ShowIMNewUserIdCefsharp((string)obj);
                 }));                
             }else if(cmd == RSShellData.AppNotifyCmd.CmdCheckCloudClassInfo)
             {
                 Application.Current.Dispatcher.Invoke(new Action(() => {
-                    m_MainWin.switchbar.SelectSwitchBarByName(RSShellData.LeftSwitchBar.SwitchBarWork);
+                    m_Modular.SelectSwitchBarByName(RSShellData.LeftSwitchBar.SwitchBarWork);
                     m_Modular.SelectNavigationPageByName(RSShellData.NavigationPage.PageWorkDesktop, true);
                     MainViewNewTabItemForReloadUrl((RSTabItemInfo)obj); 
                 }));
@@ -150,6 +152,10 @@ namespace onlineClass.Controller
             }
             else if(cmd == RSShellData.AppNotifyCmd.CmdSwitchSchool)
             {
+                if (obj is string)
+                {
+                    m_Modular.GetModel().SwitchSchool((string)obj);
+                }
                 RSShellFun.ChangeSkinResource();
                 SetMainViewWindowUI();
                 m_MainWin.Dispatcher.BeginInvoke(new Action(() => {

@@ -22,6 +22,7 @@ namespace onlineClass.Controller
                 m_RunAppType.IsBackground = true;
                 m_RunAppType.SetApartmentState(ApartmentState.STA);
                 m_RunAppType.Start();
+                m_RunAppType.Join();
 
             }
         }

@@ -58,6 +58,8 @@ namespace onlineClass.MainView
 			InitializeComponent();
 
 			m_Controller = (RSMainViewWindowController)ob;
+			switchbar.SetController(ob);
+			switchbar3Class.SetController(ob);
 
 			this.MaxHeight = SystemParameters.WorkArea.Height + 8;
 			this.MaxWidth = SystemParameters.WorkArea.Width + 8;
@@ -85,7 +87,7 @@ namespace onlineClass.MainView
 				{
 					foreach (TabItem item in (m_Controller.m_Modular.GetModularTabControl()[i] as TabControl).Items)
 					{
-						if ((item.Header as string) == Application.Current.FindResource("MainNavigationCloudDesktopBtn").ToString() ||
+						if ((item.Header as string) == Application.Current.FindResource("MainNavigationCloudDesktopBtnNew").ToString() ||
 							(item.Header as string) == Application.Current.FindResource("MainNavigationCourseBtn").ToString())
 						{
 							(m_Controller.m_Modular.GetModularTabControl()[i] as TabControl).Items.Clear();
@@ -149,6 +151,20 @@ namespace onlineClass.MainView
 		{
 			//  切换到个人信息界面
 			this.m_Controller.MainViewSwitchPage(RSShellData.NavigationPage.PageUserInfo);
+		}
+
+		//  鼠标点击切换学校图标，弹出学校列表
+		private void Img_UserSwitch_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+		{
+			ListControlView win = new ListControlView();
+			Point pt = Img_UserSwitch.PointToScreen(new Point(0, Img_UserSwitch.ActualHeight));
+			win.Owner = this;
+			win.Width = win.m_iWidth;
+			win.Height = win.m_iHeight;
+			win.Left = pt.X;
+			win.Top = pt.Y;
+			win.Show();
+			e.Handled = true;
 		}
 
 		//  显示个人信息的信息展示框
@@ -593,10 +609,11 @@ namespace onlineClass.MainView
 			e.Handled = true;
 		}
 
-		//  主窗口关闭时，取消关闭
+		//  主窗口关闭时，取消关闭 (退出程序时除外)
+		public bool m_bCloseApp = false;
 		private void MainWin_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = !m_bCloseApp;
 		}
 
 		/// <summary>

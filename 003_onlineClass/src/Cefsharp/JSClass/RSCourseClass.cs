@@ -46,7 +46,7 @@ namespace onlineClass.Cefsharp.JSClass
             RSShellData.DownLoadInfo info = new RSShellData.DownLoadInfo();
             info.m_resId = id;
             info.m_strUrl =url;
-            info.len = (int)Http.RsHttpInterface.GetFileContentLength(url);
+            info.len = (int)RSShellFun.GetFileContentLength(url);
             info.m_strfilename = Name;
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
