@@ -3,6 +3,7 @@ using System.Net.WebSockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using onlineClass.PreRunAppModel;
 using Xunit;
 
 namespace onlineClass.Tests
@@ -48,6 +49,38 @@ namespace onlineClass.Tests
             WebSocketReceiveResult ret = await ws.ReceiveAsync(buf, cts.Token);
             Assert.Equal(WebSocketMessageType.Text, ret.MessageType);
             Assert.Equal("#RS#twCloudOk\\r\\n", Encoding.UTF8.GetString(buf, 0, ret.Count));
+        }
+
+        // the app type after login picks the main window's modular: one "classCombine" app -> the 3-class UI (-1), several -> 0
+        [Theory]
+        [InlineData("[{\"appAlias\":\"classCombine\"}]", 0, -1)]
+        [InlineData("[{\"appAlias\":\"onlineClass\"},{\"appAlias\":\"classCombine\"}]", -1, 0)]
+        [InlineData("[]", -1, 0)]
+        public void AppRunTypeSelectsTheModular(string strData, int iBefore, int iAfter)
+        {
+            using var server = new LoopbackServer();
+            server.Replies["/apptype"] = "{\"code\":1,\"msg\":\"ok\",\"data\":" + strData + "}";
+            RSShellData.g_UrlRunAppType = server.Url + "/apptype";
+            RSShellData.g_SoftVer = iBefore;
+
+            new RSPreRunAppModel().GetAppRunType();
+
+            Assert.Equal(iAfter, RSShellData.g_SoftVer);
+        }
+
+        [Fact]
+        public void ClassPermissionsComeFromThePowerIds()
+        {
+            using var server = new LoopbackServer();
+            server.Replies["/power"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"iaConfigRolePowerDtoList\":[{\"powerId\":2}]}}";
+            RSShellData.g_UrlIQ3ClassesPermission = server.Url + "/power";
+            RSShellData.g_PermissionExhibition = false;
+            RSShellData.g_PermissionPatrolclass = false;
+
+            new RSPreRunAppModel().Get3ClassSomePermission();
+
+            Assert.False(RSShellData.g_PermissionExhibition);
+            Assert.True(RSShellData.g_PermissionPatrolclass);
         }
     }
 }
