@@ -38,7 +38,15 @@ namespace onlineClass.SelectUserWin
         private void RSSelectUsersWindow_Loaded(object sender, RoutedEventArgs e)
         {
             SyncChecked();
+            //调用方未给出可选项时，从组织架构选择
+            if (m_vm.NodeVM.ObsItemNode.Count == 0 && m_vm.ObsBreadCrumbPath.Count == 0)
+                LoadOrganization();
         }
+
+        //组织架构浏览（RSSelectUsersWindow.Organization.cs）
+        partial void LoadOrganization();
+        partial void OpenNode(RSSelectUsersItemInfoViewModel item);
+        partial void OpenPath(RSBreadCrumbItemViewModel path);
 
         //当前层级的项按已选择列表勾选
         private void SyncChecked()
@@ -99,10 +107,13 @@ namespace onlineClass.SelectUserWin
 
         private void Node_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            OpenNode((sender as FrameworkElement).DataContext as RSSelectUsersItemInfoViewModel);
         }
 
+        //返回路径中的上级
         private void BreadCrumb_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            OpenPath((sender as FrameworkElement).DataContext as RSBreadCrumbItemViewModel);
         }
 
         private void BtnOk_Click(object sender, RoutedEventArgs e)

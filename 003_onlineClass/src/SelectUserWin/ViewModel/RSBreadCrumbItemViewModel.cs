@@ -46,5 +46,12 @@ namespace onlineClass.SelectUserWin.ViewModel
                 SetPropertyChanged("PathEnd");
             }
         }
+
+        /// <summary>
+        /// 路径对应的组织节点
+        /// </summary>
+        public int NodeId { get; set; }
+        public string SchoolId { get; set; }
+        public string NodeType { get; set; }
     }
 }

@@ -11,5 +11,6 @@ namespace onlineClass.SelectUserWin.ViewModel
         public string NodeType { get; set; }
         public string OrgName { get; set; }
         public string UserType { get; set; }
+        public string SchoolId { get; set; }
     }
 }

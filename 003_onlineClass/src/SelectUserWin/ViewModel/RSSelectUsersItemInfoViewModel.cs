@@ -62,6 +62,23 @@ namespace onlineClass.SelectUserWin.ViewModel
         }
 
         /// <summary>
+        /// 是否为组织（可进入下一级）
+        /// </summary>
+        private bool m_bGroup;
+        public bool IsGroup
+        {
+            get
+            {
+                return m_bGroup;
+            }
+            set
+            {
+                m_bGroup = value;
+                SetPropertyChanged("IsGroup");
+            }
+        }
+
+        /// <summary>
         /// 添加人员按钮项
         /// </summary>
         private bool m_bButton;
