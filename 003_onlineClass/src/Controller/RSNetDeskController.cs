@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Runtime.CompilerServices;
-using onlineClass.MainView.TheNetDeskPage;
 using System.Threading;
 using onlineClass.NetDesk;
 using Newtonsoft.Json.Linq;
 using CefSharp;
 using CefSharp.WinForms;
-using RSBaseFun;
 using System.Windows.Threading;
 
 namespace onlineClass.Controller

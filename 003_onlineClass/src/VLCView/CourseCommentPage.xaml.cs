@@ -9,9 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Vlc.DotNet.Core;
-using Vlc.DotNet.Core.Interops.Signatures;
-using Vlc.DotNet.Wpf;
 
 
 namespace onlineClass.VLCView

@@ -5,8 +5,6 @@ using System.Windows.Data;
 using System.Windows.Shapes;
 using System.Windows.Threading;
 using System.Windows.Controls.Primitives;
-using Vlc.DotNet.Wpf;
-using Vlc.DotNet.Core;
 using System.IO;
 
 namespace onlineClass.VLCView

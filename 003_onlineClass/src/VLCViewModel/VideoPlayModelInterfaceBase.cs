@@ -1,4 +1,3 @@
-using onlineClass.Helper;
 using Newtonsoft.Json.Linq;
 using RestSharp;
 using System;

@@ -1,4 +1,3 @@
-using onlineClass.Cefsharp.JSClass;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,0 +1,11 @@
+namespace onlineClass.VLCViewModel
+{
+    //视频播放窗口的数据模型: 课程接口(VideoPlayModelstandard) 加直播房间信息
+    public class VideoPlayModel : VideoPlayModelstandard
+    {
+        public void HttpGetApiInfo()
+        {
+            new LivingRoom.MivaTroModel().HttpGetApiInfo();
+        }
+    }
+}
