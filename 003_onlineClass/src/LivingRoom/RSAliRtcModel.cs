@@ -104,7 +104,7 @@ namespace onlineClass.LivingRoom
 
                 // 设置参数
                 request.AddParameter("channelId", RSShellData.g_strLivingRoomID);
-                request.AddParameter("loginWay ", loginWay);
+                request.AddParameter("loginWay", loginWay);
 
                 IRestResponse response = client.Execute(request);
 
