@@ -1,6 +1,4 @@
 using onlineClass.CommonUserControl;
-using onlineClass.NetCenter;
-using onlineClass.PublicHandler;
 using static onlineClass.RSShellData;
 using System;
 using System.Collections.Generic;
