@@ -580,6 +580,7 @@ namespace onlineClass
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         public struct RSMessageInfo
         {
+            public int like;
             public string message;
             public string messageScope;
             public string messageTo;

@@ -7,6 +7,7 @@ namespace onlineClass.VLCView
     {
         VideoPlayViewModel m_vm { get; }
         UIElement PlayAreaUIControl { get; }
+        Window m_PreView { get; }
         void InitControl(VideoPlayWindow win);
         void Run(object obj);
         void UnInit();
