@@ -19,8 +19,8 @@ namespace onlineClass
         {
             base.OnStartup(e);
             AppController.Init();
-            // 配置文件不存在时安装随程序发布的默认配置
-            RSXMLClass.InstallConfig(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config"));
+            // 配置文件和图片不存在时安装随程序发布的默认文件
+            InstallAppData(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AppData"), Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
             RSXMLClass.RSXmlRead();
             RSXMLClass.RSXmlReadAddress();
             SetLanguage(RSShellData.g_LanguageIndex);
@@ -31,6 +31,20 @@ namespace onlineClass
             onlineClass.MainWindow win = new onlineClass.MainWindow();
             AppController.OperateEvent(RSShellData.AppOperateEvent.LoginViewCreateEvent, win);
             win.Show();
+        }
+
+        //把随程序发布的 AppData 目录中本机没有的文件复制到 %APPDATA%
+        private static void InstallAppData(string srcDir, string dstDir)
+        {
+            foreach (string file in Directory.GetFiles(srcDir, "*", SearchOption.AllDirectories))
+            {
+                string dst = Path.Combine(dstDir, file.Substring(srcDir.Length + 1));
+                if (!File.Exists(dst))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(dst));
+                    File.Copy(file, dst);
+                }
+            }
         }
 
         //界面文字按语言 id 选择 Lang/Lang_{id}.xaml, 没有该语言时保留默认

@@ -221,20 +221,6 @@ namespace onlineClass
             }
         }
 
-        //配置文件不存在时, 从 srcDir 复制随程序发布的默认配置
-        public static void InstallConfig(string srcDir)
-        {
-            string path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\tianwayun\" + "Config\\";
-            System.IO.Directory.CreateDirectory(path);
-            foreach (string name in new string[] { "onlineClassLoginConfig.xml", "onlineClassAddress.xml", "onlineClassDownloadListConfig.xml" })
-            {
-                if (!System.IO.File.Exists(path + name))
-                {
-                    System.IO.File.Copy(System.IO.Path.Combine(srcDir, name), path + name);
-                }
-            }
-        }
-
         //读配置
         public static void RSXmlRead()
         {

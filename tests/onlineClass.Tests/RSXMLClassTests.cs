@@ -4,8 +4,8 @@ using Xunit;
 
 namespace onlineClass.Tests
 {
-    // The settings files shipped in 003_onlineClass/Config, installed and read through RSXMLClass with the
-    // settings folder (ApplicationData, XDG_CONFIG_HOME here) pointed at a test folder.
+    // The settings files shipped in 003_onlineClass/AppData/tianwayun/Config, read and written through RSXMLClass
+    // with the settings folder (ApplicationData, XDG_CONFIG_HOME here) pointed at a test folder.
     public class RSXMLClassTests : IDisposable
     {
         readonly string m_dir = Path.Combine(Path.GetTempPath(), "rsxml" + Guid.NewGuid().ToString("N"));
@@ -15,7 +15,10 @@ namespace onlineClass.Tests
             Directory.CreateDirectory(Path.Combine(m_dir, "cfg"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(m_dir, "cfg"));
             RSXMLClass.users.Clear();
-            RSXMLClass.InstallConfig(Path.Combine(AppContext.BaseDirectory, "Config"));
+            foreach (string name in new[] { "onlineClassLoginConfig.xml", "onlineClassAddress.xml" })
+            {
+                File.Copy(Path.Combine(AppContext.BaseDirectory, "AppData", "tianwayun", "Config", name), ConfigFile(name));
+            }
         }
 
         public void Dispose()
@@ -29,7 +32,7 @@ namespace onlineClass.Tests
         }
 
         [Fact]
-        public void ShippedSettingsAreInstalledAndRead()
+        public void ShippedSettingsAreRead()
         {
             RSXMLClass.RSXmlRead();
             RSXMLClass.RSXmlReadAddress();
@@ -40,16 +43,6 @@ namespace onlineClass.Tests
             Assert.Empty(RSXMLClass.users);
             Assert.Equal("http://127.0.0.1:8080/LoginPage", RSShellData.g_UrlLoginPage);
             Assert.Equal("http://127.0.0.1:8080/ScheduleCreateGroup", RSShellData.g_UrlScheduleCreateGroup);
-        }
-
-        [Fact]
-        public void InstalledSettingsAreKept()
-        {
-            File.WriteAllText(ConfigFile("onlineClassLoginConfig.xml"), "<Users id=\"-1\" Langid=\"3\" SelectUrl=\"2\" MainPage=\"0\" qa=\"0\" bSafetyLogin=\"false\" bSafetyAutoLogin=\"0\" SafetyLoginToken=\"\" Navigation3Class=\"0\" />");
-            RSXMLClass.InstallConfig(Path.Combine(AppContext.BaseDirectory, "Config"));
-            RSXMLClass.RSXmlRead();
-            Assert.Equal(3, RSShellData.g_LanguageIndex);
-            Assert.False(RSShellData.g_bSafetyLogin);
         }
 
         [Theory]
