@@ -53,7 +53,7 @@ namespace onlineClass.Cefsharp.JSClass
         }
         public void openLiveAppJY(String classid, String roomid, String chatroomtoken)
         {
-            RSShellData.RSJYAliRtcFromJS info = default(RSShellData.RSJYAliRtcFromJS);
+            RSShellData.RSJYAliRtcFromJS info = new RSShellData.RSJYAliRtcFromJS();
             info.classid = classid;
             info.roomid = roomid;
             info.chatroomtoken = chatroomtoken;
