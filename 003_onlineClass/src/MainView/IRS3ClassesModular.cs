@@ -83,6 +83,7 @@ namespace onlineClass.MainView
             }
 
             m_Switchbar.InitBarItem(RSShellData.g_UserType);
+            Grid.SetRow(m_Switchbar, 1);
             m_control.m_MainWin.SP_Tool.Children.Add(m_Switchbar);
             m_Switchbar.Visibility = Visibility.Visible;
 

@@ -53,6 +53,7 @@ namespace onlineClass.MainView
             }
 
             m_Switchbar.InitBarItem(RSShellData.g_UserType);
+            Grid.SetRow(m_Switchbar, 1);
             ((RSMainViewWindowController)objControl).m_MainWin.SP_Tool.Children.Add(m_Switchbar);
 
             m_Switchbar.Visibility = Visibility.Visible;
