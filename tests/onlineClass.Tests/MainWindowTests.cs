@@ -8,6 +8,8 @@ using Xunit;
 
 namespace onlineClass.Tests
 {
+    // The main window's web and school-switch paths (RSMainViewModelBase.SwitchSchool/Logout, the JS objects) reach
+    // Application.Current, which needs PresentationFramework: they are checked by reading.
     public class MainWindowTests
     {
         static readonly int[] s_Ports = { 12211, 12721, 28211, 28721, 39211, 39721, 41211, 41721, 52211, 52721 };
