@@ -283,9 +283,9 @@ namespace onlineClass
         }
         public enum RSIMSessionStatus
         {
-            SessionStatusInvalid,
-            SessionStatusOutofGroup,
-            SessionStatusQuitGroup
+            SessionStatusInvalid = 0,
+            SessionStatusOutofGroup = 3,
+            SessionStatusQuitGroup = 4
         }
         public enum RSUserType
         {

@@ -3,12 +3,6 @@ using System.Windows;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Linq;
-using onlineClass.IMFootPage.Model;
-using onlineClass.Common;
-using onlineClass.HttpManager;
-using onlineClass.Model;
-using onlineClass.IMChatPage.View;
-using onlineClass.IMChatPage.ViewModel;
 using RestSharp;
 using Newtonsoft.Json.Linq;
 

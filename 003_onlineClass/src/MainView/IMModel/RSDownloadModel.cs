@@ -1,6 +1,4 @@
-using onlineClass.Common;
 using onlineClass.Controller;
-using onlineClass.Model;
 using System.IO;
 using System.Windows;
 

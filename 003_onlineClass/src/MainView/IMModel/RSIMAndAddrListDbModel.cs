@@ -7,14 +7,11 @@ using System.Windows;
 using System.Data.SQLite;
 using System.Windows.Documents;
 using onlineClass.MainView.IMPage.ViewModel;
-using onlineClass.MainView.IMPage.View;
 using onlineClass.MainView.ViewModel;
 using System.Windows.Controls;
 using static onlineClass.RSShellFun;
 using static onlineClass.RSShellData;
 using RestSharp;
-using Fleck;
-using Hardcodet.Wpf.TaskbarNotification;
 using onlineClass.MainView.IMModel;
 
 
@@ -282,6 +279,7 @@ namespace onlineClass.MainView.IMModel
         public void InitDb()
         {
             m_Sqlconnection = OpenDb();
+            ExecuteNonQuery(sqlSessionListTable);
         }
         #endregion
 
@@ -314,6 +312,7 @@ namespace onlineClass.MainView.IMModel
                             {
                                 if (userinfo.UserID != RSShellData.g_UserID)
                                 {
+                                    command.Parameters.Clear();
                                     command.Parameters.Add(new SQLiteParameter("msgid", msgid));
                                     command.Parameters.Add(new SQLiteParameter("userId", userinfo.UserID));
                                     command.Parameters.Add(new SQLiteParameter("userIcon", userinfo.ImgHeader));
@@ -500,7 +499,7 @@ namespace onlineClass.MainView.IMModel
                         command.Parameters.Add(new SQLiteParameter("sessionType", RSShellFun.RecvConterverSessionType(msg.msgCode)));
                         command.Parameters.Add(new SQLiteParameter("msgType", msg.msgType));
                         command.Parameters.Add(new SQLiteParameter("msgCode", msg.msgCode));
-                        if (RSShellFun.RecvConterverSessionType(msg.msgCode) == "IM_Group")
+                        if (RSShellFun.RecvConterverSessionType(msg.msgCode) == "IM_GROUP")
                         {
                             command.Parameters.Add(new SQLiteParameter("msgSource", msg.groupId));
                         }
@@ -529,10 +528,10 @@ namespace onlineClass.MainView.IMModel
                         command.CommandText = "update SessionListTable set latestTimeStamp = @latestTimeStamp,latestContent = @latestContent,unreadMsg = unreadMsg + 1 where sessionId = @sessionId";
                         command.Parameters.Add(new SQLiteParameter("latestTimeStamp", ToSqlText(msg.sendTime)));
                         command.Parameters.Add(new SQLiteParameter("latestContent", ToSqlText(msg.msg)));
-                        command.Parameters.Add(new SQLiteParameter("sessionId", ToSqlText(msg.sessionId)));
+                        command.Parameters.Add(new SQLiteParameter("sessionId", ToSqlText(msg.sessionGId)));
                         result = command.ExecuteNonQuery();
                         UpdateTabelTemplete("SessionListTable", "lastOperateTimeStamp", msg.sendTime,
-                            "sessionId", msg.sessionId);
+                            "sessionId", msg.sessionGId);
 
                        if (msg.msgType == "file" ||
                             msg.msgType == "img" || msg.msgType == "video")
@@ -793,6 +792,7 @@ namespace onlineClass.MainView.IMModel
                                 vm.StrIMMsgType == "img" || vm.StrIMMsgType == "video")
                             {
                                 m_opmodel.FunAnalysisAppFileAndImg(vm);
+                                command.Parameters.Clear();
                                 command.Parameters.Add(new SQLiteParameter("sessionId", vm.StrSessionId));
                                 command.Parameters.Add(new SQLiteParameter("msgid", vm.StrIMID));
                                 command.Parameters.Add(new SQLiteParameter("sourceuid", vm.FileInfo.sourceuid));
@@ -934,6 +934,7 @@ namespace onlineClass.MainView.IMModel
                                 vm.StrIMMsgType == "img" || vm.StrIMMsgType == "video")
                             {
                                 m_opmodel.FunAnalysisAppFileAndImg(vm);
+                                command.Parameters.Clear();
                                 command.Parameters.Add(new SQLiteParameter("sessionId", vm.StrSessionId));
                                 command.Parameters.Add(new SQLiteParameter("msgid", vm.StrIMID));
                                 command.Parameters.Add(new SQLiteParameter("sourceuid", vm.FileInfo.sourceuid));
@@ -980,6 +981,7 @@ namespace onlineClass.MainView.IMModel
                         foreach (RSIMContentItemViewModel vm in listmsg)
                         {
                             bool sendFlag = false;
+                            command.Parameters.Clear();
                             command.Parameters.Add(new SQLiteParameter("msgid", vm.StrIMID));
 
                             command.Parameters.Add(new SQLiteParameter("senderId", vm.IMSenderID));
@@ -1048,6 +1050,7 @@ namespace onlineClass.MainView.IMModel
                         foreach (RSIMContentItemViewModel vm in listmsg)
                         {
                             bool sendFlag = false;
+                            command.Parameters.Clear();
                             command.Parameters.Add(new SQLiteParameter("msgid", vm.StrIMID));
 
                             command.Parameters.Add(new SQLiteParameter("senderId", vm.IMSenderID));
@@ -1162,6 +1165,7 @@ namespace onlineClass.MainView.IMModel
                             }
                             foreach (RSChatSessionItemViewModel vmsession in listsession)
                             {
+                                command.Parameters.Clear();
                                 command.Parameters.Add(new SQLiteParameter("createTimeStamp", vmsession.CreateSessionUnixTime));
                                 command.Parameters.Add(new SQLiteParameter("createUser", vmsession.CreateUser));
                                 command.Parameters.Add(new SQLiteParameter("createUserName",vmsession.CreateUserName));
@@ -1213,6 +1217,7 @@ namespace onlineClass.MainView.IMModel
                                 {
                                     int pinit = 0;
                                     bool bhidesession = false;
+                                    command.Parameters.Clear();
                                     command.Parameters.Add(new SQLiteParameter("createTimeStamp", vmsession.CreateSessionUnixTime));
                                     command.Parameters.Add(new SQLiteParameter("createUser", vmsession.CreateUser));
                                     command.Parameters.Add(new SQLiteParameter("createUserName", vmsession.CreateUserName));
@@ -1562,7 +1567,7 @@ namespace onlineClass.MainView.IMModel
                         command.Parameters.Add(new SQLiteParameter("sessionNamePy", ""));
                         command.Parameters.Add(new SQLiteParameter("sessionNamePyInitial", ""));
                         command.Parameters.Add(new SQLiteParameter("sessionStatus", 1.ToString()));
-                        command.Parameters.Add(new SQLiteParameter("sessionType", RSShellFun.ConterverSessionType(msg.msgCode)));
+                        command.Parameters.Add(new SQLiteParameter("sessionType", RSShellFun.RecvConterverSessionType(msg.msgCode)));
                         command.Parameters.Add(new SQLiteParameter("unreadMsg", 1));
                         command.Parameters.Add(new SQLiteParameter("disturb", false));
                         command.Parameters.Add(new SQLiteParameter("sessionId", msg.sessionGId));
@@ -1607,6 +1612,7 @@ namespace onlineClass.MainView.IMModel
                             foreach (RSIMMessageListUserInfo userinfo in listinfo)
                             {
 
+                                command.Parameters.Clear();
                                 command.Parameters.Add(new SQLiteParameter("msgid", userinfo.Msgid));
                                 command.Parameters.Add(new SQLiteParameter("readStatus",userinfo.ReadStatus));
                                 command.Parameters.Add(new SQLiteParameter("userId", userinfo.Userid));
@@ -1639,6 +1645,7 @@ namespace onlineClass.MainView.IMModel
 
                                 foreach (RSIMMessageListUserInfo userinfo in ListInserInfo)
                                 {
+                                    command.Parameters.Clear();
                                     command.Parameters.Add(new SQLiteParameter("msgid", userinfo.Msgid));
                                     command.Parameters.Add(new SQLiteParameter("userId", userinfo.Userid));
                                     command.Parameters.Add(new SQLiteParameter("userIcon", userinfo.ImgUserHeader));

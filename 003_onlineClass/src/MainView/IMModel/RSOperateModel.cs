@@ -32,14 +32,12 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using onlineClass.Controller;
 using onlineClass.UploadModel;
-using CefSharp;
-using CefSharp.WinForms;
 using System.Windows.Controls;
-using RSImageButton;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Threading;
 using onlineClass.CommonUserControl;
+using MivaTro;
 
 namespace onlineClass.MainView.IMModel
 {
@@ -305,6 +303,7 @@ namespace onlineClass.MainView.IMModel
             vm.UCChatView.HistoryBtnClick += this.MainView.History_MouseLeftButtonDown;
             // SendButtonClicked is the command-style send path, separate from the Border-based
             // SendBtnClick wired above.
+            vm.ChatViewSendButtonClicked -= this.SendButtonClicked;
             vm.ChatViewSendButtonClicked += this.SendButtonClicked;
             // The session-wide read receipt goes out before the local counters are reset below.
             this.SendChangeSessionClickedUnReadMessageToReaded(vm);
@@ -351,7 +350,7 @@ namespace onlineClass.MainView.IMModel
                 // data.
                 this.GetGroupInfo(vm);
             }
-            else if(vm.ChatSessionType == RSShellData.EnumChatSessionType.Chat)
+            else if(vm.ChatSessionType == RSShellData.EnumChatSessionType.User)
             {
                 // The session type is converted to the string form the organisation request
                 // expects, and the other user's id is sent as text.
@@ -429,7 +428,7 @@ namespace onlineClass.MainView.IMModel
                     this.AddUsersClicked(vm.SettingsVM);
                 }
             }
-            else if (vm.ChatSessionType == RSShellData.EnumChatSessionType.Chat)
+            else if (vm.ChatSessionType == RSShellData.EnumChatSessionType.User)
             {
                 // For a one-to-one chat, the other user's name, avatar and id are wrapped in a
                 // user info model and passed to the create-group window through
@@ -573,7 +572,7 @@ namespace onlineClass.MainView.IMModel
                 // single reader.
                 content.QueryReadedClicked += this.QueryReadedClicked;
             }
-            else if (vm.ChatSessionType == RSShellData.EnumChatSessionType.Chat)
+            else if (vm.ChatSessionType == RSShellData.EnumChatSessionType.User)
             {   //点对点
                 packet.IMtype = (int)(RSShellData.EnumSocketOpCodeClient.SOCKET_IM);
                 packet.IMtypeU = (int)(RSShellData.EnumIMMsgType.RSIMTypeP2PChat);
@@ -730,7 +729,7 @@ namespace onlineClass.MainView.IMModel
                 content.MsgreadCnt = 0;//记录已读人数
                 content.QueryReadedClicked += this.QueryReadedClicked;
             }
-            else if (vm.ChatSessionType == RSShellData.EnumChatSessionType.Chat)
+            else if (vm.ChatSessionType == RSShellData.EnumChatSessionType.User)
             {   //点对点
                 packet.IMtype = (int)(RSShellData.EnumSocketOpCodeClient.SOCKET_IM);
                 packet.IMtypeU = (int)(RSShellData.EnumIMMsgType.RSIMTypeP2PChat);
@@ -874,7 +873,7 @@ namespace onlineClass.MainView.IMModel
                     content.MsgreadCnt = 0;//记录已读人数
                     content.QueryReadedClicked += this.QueryReadedClicked;
                 }
-                else if (vm.ChatSessionType == RSShellData.EnumChatSessionType.Chat)
+                else if (vm.ChatSessionType == RSShellData.EnumChatSessionType.User)
                 {   //点对点
                     packet.IMtype = (int)(RSShellData.EnumSocketOpCodeClient.SOCKET_IM);
                     packet.IMtypeU = (int)(RSShellData.EnumIMMsgType.RSIMTypeP2PChat);

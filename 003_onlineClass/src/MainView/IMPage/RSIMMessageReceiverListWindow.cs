@@ -1,6 +1,3 @@
-using CefSharp;
-using onlineClass.JavaScript;
-using onlineClass.MainView.IndexPage;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Interop;

@@ -1,7 +1,6 @@
 using onlineClass.MainView.IMPage.ViewModel;
 using static onlineClass.RSShellData;
 using System.Windows;
-using Lierda.WPFHelper;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 

@@ -1,6 +1,5 @@
 using onlineClass.MainView.IMPage.ViewModel;
 using static onlineClass.RSShellData;
-using Lierda.WPFHelper;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;

@@ -1,4 +1,3 @@
-using onlineClass.Model;
 
 namespace onlineClass.MainView.IMPage.ViewModel
 {

@@ -1,0 +1,32 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace onlineClass.MainView.IMPage.SettingsPage
+{
+    /// <summary>
+    /// 群管理页（全体禁言、设置管理员、转让群），DataContext为RSChatSessionItemSettingsViewModel
+    /// </summary>
+    public partial class RSSettingGroupPermissionPage : Page
+    {
+        public event RoutedEventHandler SettingsItemSelectd;
+        public event MouseButtonEventHandler BackClick;
+
+        public RSSettingGroupPermissionPage()
+        {
+            InitializeComponent();
+        }
+
+        private void Item_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            if (SettingsItemSelectd != null)
+                SettingsItemSelectd(this, new RSSettingsPageReportItemClickedRoutedEventArgs() { ItemDataContent = (sender as FrameworkElement).DataContext });
+        }
+
+        private void labBack_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            if (BackClick != null)
+                BackClick(sender, e);
+        }
+    }
+}
