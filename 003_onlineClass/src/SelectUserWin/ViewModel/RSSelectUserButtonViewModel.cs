@@ -20,6 +20,7 @@ namespace onlineClass.SelectUserWin.ViewModel
         public RSSelectUserButtonViewModel()
         {
             m_ObsItemSelected.Add(new RSSelectUsersItemInfoViewModel() { BChecked = true, IsButton = true });
+            m_ObsItemSelected[0].ItemInfo.UserHead = "pack://application:,,,/Image/Res/Imgadd.png";
         }
 
         private ObservableCollection<RSSelectUsersItemInfoViewModel> m_ObsItemSelected = new ObservableCollection<RSSelectUsersItemInfoViewModel>();
