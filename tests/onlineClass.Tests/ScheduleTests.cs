@@ -18,7 +18,6 @@ namespace onlineClass.Tests
 
         public ScheduleTests()
         {
-            RSShellData.g_AccessToken = "tok";
             RSShellData.g_UrlScheduleAdd = m_server.Url + "/add";
             RSShellData.g_UrlScheduleEdit = m_server.Url + "/edit";
             RSShellData.g_UrlScheduleDelete = m_server.Url + "/delete";

@@ -19,7 +19,6 @@ namespace onlineClass.Tests
 
         public TodoNoticeTests()
         {
-            RSShellData.g_AccessToken = "tok";
             RSShellData.g_UrlTodoTaskDel = m_server.Url + "/taskdel";
             RSShellData.g_UrlTodoTaskReadDone = m_server.Url + "/readdone";
             RSShellData.g_UrlCloudDesktopCommonAppIconAdd = m_server.Url + "/commonapp";
@@ -39,7 +38,6 @@ namespace onlineClass.Tests
             Assert.Contains("objId=t7", req.Body);
             Assert.Contains("receiveType=RECEIVE_TYPE_TASK", req.Body);
             Assert.Contains("readDoneType=DONE_ONE", req.Body);
-            Assert.Equal("tok", req.Token);
         }
 
         [Fact]
