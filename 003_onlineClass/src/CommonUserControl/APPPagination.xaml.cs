@@ -47,7 +47,7 @@ namespace onlineClass.CommonUserControl
             this.labName.Text = strfile;
 
             //文件大小
-            int nSize = (int)Http.RsHttpInterface.GetFileContentLength(url);
+            int nSize = (int)RSShellFun.GetFileContentLength(url);
             this.labSize.Content = RSShellFun.HumanReadableFilesize(nSize);
         }
 
