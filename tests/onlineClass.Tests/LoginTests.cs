@@ -1,0 +1,86 @@
+using System;
+using System.Reflection;
+using onlineClass.LoginModel;
+using Xunit;
+
+namespace onlineClass.Tests
+{
+    // Login models against a loopback server, the address settings pointed at it. Methods that also
+    // reach Application (message resources, app events) cannot load here, nor can RSShellFun (its
+    // WPF-constrained helpers), so a good login reply (GetUserInfo) is checked by reading.
+    [Collection("RSShellData")]
+    public class LoginTests : IDisposable
+    {
+        private readonly LoopbackServer m_server = new LoopbackServer();
+
+        public LoginTests()
+        {
+            // other test classes run alongside: fill the shared headers only where unset
+            RSShellData.g_AppKey ??= "key1";
+            RSShellData.g_LoginWay ??= "way";
+            RSShellData.g_AppVersion ??= "010000";
+            RSShellData.g_UrlLoginPage = m_server.Url + "/login";
+            RSShellData.g_UrlGetQRImage = m_server.Url + "/qr";
+            RSShellData.g_UrlQRSacnRet = m_server.Url + "/qrret";
+            RSShellData.g_UrlCheckAccount = m_server.Url + "/account";
+            RSShellData.g_UrlCheckMobileCode = m_server.Url + "/code";
+            RSShellData.g_UrlSendNewPwd = m_server.Url + "/newpwd";
+        }
+
+        public void Dispose()
+        {
+            m_server.Dispose();
+        }
+
+        [Fact]
+        public void QRCodeIsFetchedThenPolledWithItsSign()
+        {
+            m_server.Replies["/qr"] = "{\"code\":1,\"msg\":\"\",\"data\":{\"qrCodeBase64\":\"\",\"expired\":120000,\"qrCodeSign\":\"sign9\"}}";
+            m_server.Replies["/qrret"] = "{\"code\":-1,\"msg\":\"\",\"msgcode\":\"WAIT_SCAN\"}";
+            var vm = new RSQRLoginViewModel();
+            var model = new RSQRLoginModel(vm);
+
+            Assert.True(model.GetQRCodeImage());
+            Assert.Equal("terminalSrc=PC", m_server.Last("/qr").Body);
+            Assert.Equal(120, vm.iExpiredTime);
+
+            Assert.False(model.GetQRScanRet());
+            Assert.Equal("qrcSign=sign9", m_server.Last("/qrret").Body);
+        }
+
+        [Fact]
+        public void QRCodeRequestFailsOnAnErrorReply()
+        {
+            m_server.Replies["/qr"] = "{\"code\":-1,\"msg\":\"busy\"}";
+            var vm = new RSQRLoginViewModel();
+            Assert.False(new RSQRLoginModel(vm).GetQRCodeImage());
+            Assert.Equal(0, vm.iExpiredTime);
+        }
+
+        [Fact]
+        public void QRAutoLoginPostsTheSavedNameAndPasswordAndFailsOnAnErrorReply()
+        {
+            m_server.Replies["/login"] = "{\"code\":-1,\"msg\":\"wrong password\"}";
+            Assert.False(new RSQRLoginModel().AccountLogin("li01", "md5pwd"));
+            Assert.Equal("loginName=li01&loginPwd=md5pwd", m_server.Last("/login").Body);
+        }
+
+        [Fact]
+        public void ForgottenPasswordStepsCarryTheAccountsMobile()
+        {
+            var model = new RSForgetPwdModel();
+            Func<string, object[], string> post = (name, args) => (string)typeof(RSForgetPwdModel)
+                .GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(model, args);
+
+            m_server.Replies["/account"] = "{\"code\":1,\"data\":{\"sendMobilePhone\":\"138\"}}";
+            Assert.Contains("138", post("HttpPostCheckAccount", new object[] { RSShellData.g_UrlCheckAccount, "teacher01" }));
+            Assert.Equal("account=teacher01", m_server.Last("/account").Body);
+
+            RSShellData.g_AccessMobilePhone = "138";
+            post("HttpPostCheckMobileCode", new object[] { RSShellData.g_UrlCheckMobileCode, "5678" });
+            Assert.Equal("sendMobilePhone=138&inputCode=5678", m_server.Last("/code").Body);
+            post("HttpPostReSetNewPwd", new object[] { RSShellData.g_UrlSendNewPwd, "Abcdef12" });
+            Assert.Equal("sendMobilePhone=138&newPwd=Abcdef12", m_server.Last("/newpwd").Body);
+        }
+    }
+}
