@@ -3,7 +3,6 @@ using System.Threading;
 using onlineClass.PreRunAppModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using RSBaseFun;
 
 namespace onlineClass.Controller
 {
@@ -23,6 +22,7 @@ namespace onlineClass.Controller
                 m_RunAppType.IsBackground = true;
                 m_RunAppType.SetApartmentState(ApartmentState.STA);
                 m_RunAppType.Start();
+                m_RunAppType.Join();
 
             }
         }
@@ -63,10 +63,10 @@ namespace onlineClass.Controller
                         return;
                     }else
                     {
-                        Application.Current.Shutdown();
+                        Application.Current.Dispatcher.Invoke(() => Application.Current.Shutdown());
                         if(iver-iver1 <= 1)
                             return;
-                        Application.Current.Shutdown();
+                        Application.Current.Dispatcher.Invoke(() => Application.Current.Shutdown());
                     }
                     
                 }

@@ -1,3 +1,4 @@
+using MivaTro;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -5,15 +6,11 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using onlineClass.MainView.ViewModel;
 using onlineClass.MainView.Model;
-using AudioRecorder;
 using System.Windows.Media.Animation;
-using onlineClass.SelectUserWin.View;
 using onlineClass.SelectUserWin.ViewModel;
 using onlineClass.CommonUserControl;
 using onlineClass.UploadModel;
 using System.Windows.Threading;
-using onlineClass.Msg;
-using onlineClass.CutPicWin;
 
 namespace onlineClass.MainView.ModularPage.Notice
 {
