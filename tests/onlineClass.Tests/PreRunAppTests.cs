@@ -9,6 +9,7 @@ using Xunit;
 namespace onlineClass.Tests
 {
     // The update check at start (RSPreRunAppModel.CheckUpdate) against a loopback server.
+    [Collection("RSShellData")]
     public class PreRunAppTests
     {
         static bool CheckUpdateWithReply(string reply, out RSPreRunAppModel model, out string headers)

@@ -6,6 +6,7 @@ namespace onlineClass.Tests
 {
     // The settings files shipped in 003_onlineClass/AppData/tianwayun/Config, read and written through RSXMLClass
     // with the settings folder (ApplicationData, XDG_CONFIG_HOME here) pointed at a test folder.
+    [Collection("RSShellData")]
     public class RSXMLClassTests : IDisposable
     {
         readonly string m_dir = Path.Combine(Path.GetTempPath(), "rsxml" + Guid.NewGuid().ToString("N"));
