@@ -1,6 +1,5 @@
 using onlineClass.MainView.IMPage.ViewModel;
 using System.Windows.Input;
-using static onlineClass.MainView.IMPage.ViewModel.IMMessageItem;
 
 namespace onlineClass.MainView.TodoPage.ViewModel
 {
