@@ -297,7 +297,10 @@ namespace onlineClass.MainView.IMPage.ViewModel
             }
         }
 
-        private int m_iSendTimeOut;
+        /// <summary>
+        /// 发送倒计时：大于0发送中，0超时（显示重发），-1已送达或非本端发送
+        /// </summary>
+        private int m_iSendTimeOut = -1;
         public int SendTimeOut
         {
             get
