@@ -266,6 +266,9 @@ namespace onlineClass.MainView.IMPage
             adapter.Init(vm);
             var page = new RSSettingsPage();
             page.SettingsItemSelectd += m_OpModel.SettingsItemSelectd;
+            page.ReNameClicked += m_OpModel.ReNameEvent;
+            page.RemoveUserClicked += m_OpModel.RemoveUsersClicked;
+            page.ChangeGroupHeadClicked += m_OpModel.ChangeGroupHeadClicked;
             page.DataContext = vm;
             chatView.Drawer.DataContext = vm;
             chatView.Drawer.FramePage.Navigate(page);
