@@ -294,6 +294,7 @@ namespace onlineClass.MainView.IMPage
             page.DataContext = vm;
             page.NoticeEditClicked += m_OpModel.NoticeEditButtonClick;
             page.NoticeDeleteClicked += m_OpModel.NoticeDeleteButtonClick;
+            page.NoticePublishClicked += m_OpModel.NoticePublishButtonClick;
             chatView.DrawerNotice.FramePage.Navigate(page);
             chatView.DrawerNotice.Visibility = Visibility.Visible;
             m_OpModel.GetGroupInfo(vm);

@@ -19,6 +19,10 @@ namespace onlineClass.MainView.IMPage.SettingsPage
 
         public event NoticeDeleteClickedExecute NoticeDeleteClicked;
 
+        public delegate void NoticePublishClickedExecute(object obj);
+
+        public event NoticePublishClickedExecute NoticePublishClicked;
+
         public RSGroupNoticePage()
         {
             InitializeComponent();
@@ -95,6 +99,15 @@ namespace onlineClass.MainView.IMPage.SettingsPage
             {
                 NoticeEditClicked(sender, e);
             };
+            e.Handled = true;
+        }
+
+        private void labPublish_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            if (NoticePublishClicked != null)
+            {
+                NoticePublishClicked(DataContext);
+            }
             e.Handled = true;
         }
 
