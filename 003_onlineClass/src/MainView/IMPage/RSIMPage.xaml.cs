@@ -266,6 +266,9 @@ namespace onlineClass.MainView.IMPage
             adapter.Init(vm);
             var page = new RSSettingsPage();
             page.SettingsItemSelectd += m_OpModel.SettingsItemSelectd;
+            page.ReNameClicked += m_OpModel.ReNameEvent;
+            page.RemoveUserClicked += m_OpModel.RemoveUsersClicked;
+            page.ChangeGroupHeadClicked += m_OpModel.ChangeGroupHeadClicked;
             page.DataContext = vm;
             chatView.Drawer.DataContext = vm;
             chatView.Drawer.FramePage.Navigate(page);
@@ -291,6 +294,7 @@ namespace onlineClass.MainView.IMPage
             page.DataContext = vm;
             page.NoticeEditClicked += m_OpModel.NoticeEditButtonClick;
             page.NoticeDeleteClicked += m_OpModel.NoticeDeleteButtonClick;
+            page.NoticePublishClicked += m_OpModel.NoticePublishButtonClick;
             chatView.DrawerNotice.FramePage.Navigate(page);
             chatView.DrawerNotice.Visibility = Visibility.Visible;
             m_OpModel.GetGroupInfo(vm);
