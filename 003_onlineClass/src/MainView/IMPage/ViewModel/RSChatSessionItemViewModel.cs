@@ -73,20 +73,6 @@ namespace onlineClass.MainView.IMPage.ViewModel
             }
         }
 
-        private int m_iIUserID;
-        public int IUserID
-        {
-            get
-            {
-                return m_iIUserID;
-            }
-            set
-            {
-                m_iIUserID = value;
-                SetPropertyChanged("IUserID");
-            }
-        }
-
         private int m_iPrimaryKeyId;
         public int PrimaryKeyId
         {
@@ -199,20 +185,6 @@ namespace onlineClass.MainView.IMPage.ViewModel
             }
         }
 
-        private string m_strImgUserHeader;
-        public string ImgUserHeader
-        {
-            get
-            {
-                return m_strImgUserHeader;
-            }
-            set
-            {
-                m_strImgUserHeader = value;
-                SetPropertyChanged("ImgUserHeader");
-            }
-        }
-
         private string m_strStrTitle;
         public string StrTitle
         {
@@ -224,20 +196,6 @@ namespace onlineClass.MainView.IMPage.ViewModel
             {
                 m_strStrTitle = value;
                 SetPropertyChanged("StrTitle");
-            }
-        }
-
-        private string m_strStrUserName;
-        public string StrUserName
-        {
-            get
-            {
-                return m_strStrUserName;
-            }
-            set
-            {
-                m_strStrUserName = value;
-                SetPropertyChanged("StrUserName");
             }
         }
 
