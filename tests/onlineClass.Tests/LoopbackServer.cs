@@ -14,7 +14,7 @@ namespace onlineClass.Tests
         private readonly HttpListener m_listener = new HttpListener();
         public readonly string Url;
         public readonly Dictionary<string, string> Replies = new Dictionary<string, string>();
-        public readonly List<(string Path, string Body)> Requests = new List<(string, string)>();
+        public readonly List<(string Path, string Body, string Token)> Requests = new List<(string, string, string)>();
 
         public LoopbackServer()
         {
@@ -37,7 +37,7 @@ namespace onlineClass.Tests
                     var ctx = m_listener.GetContext();
                     string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
                     string path = ctx.Request.Url.AbsolutePath;
-                    lock (Requests) Requests.Add((path, WebUtility.UrlDecode(body)));
+                    lock (Requests) Requests.Add((path, WebUtility.UrlDecode(body), ctx.Request.Headers["AccessToken"]));
                     string reply;
                     if (!Replies.TryGetValue(path, out reply)) reply = "{\"code\":1,\"msg\":\"ok\"}";
                     byte[] data = Encoding.UTF8.GetBytes(reply);
@@ -49,7 +49,7 @@ namespace onlineClass.Tests
             catch (Exception) { }
         }
 
-        public (string Path, string Body) Last(string path)
+        public (string Path, string Body, string Token) Last(string path)
         {
             lock (Requests) return Requests.FindLast(r => r.Path == path);
         }
