@@ -4,14 +4,14 @@ using System.Web;
 using Newtonsoft.Json.Linq;
 using onlineClass.MainView.AddressListPage.ViewModel;
 using onlineClass.MainView.IMModel;
+using onlineClass.MainView.IMPage.ViewModel;
 using Xunit;
 
 namespace onlineClass.Tests
 {
-    // The address list's requests against a loopback server. Paths that read a reply through
-    // RSShellFun.GetJTokenValue (tree root and nodes, search, common contacts, groups, IM token, session
-    // info) do not load without WPF (RSShellFun names DependencyObject), so they are checked by reading only;
-    // so are error replies, which go through OperateHttpErrorCode (Application).
+    // The address list's requests and the lists built from the replies, against a loopback server. The
+    // organisation root, its nodes and the group list read resource strings (Application) while building, and
+    // error replies go through OperateHttpErrorCode (Application), so those are checked by reading only.
     [Collection("RSShellData")]
     public class AddressListTests : IDisposable
     {
@@ -22,11 +22,69 @@ namespace onlineClass.Tests
             RSShellData.g_UrlAddUserToCommonContacts = m_server.Url + "/addContact";
             RSShellData.g_UrlIMCreateGroup = m_server.Url + "/createGroup";
             RSShellData.g_UrlAddUserToGroup = m_server.Url + "/addToGroup";
+            RSShellData.g_UrlIMAddressSearchUser = m_server.Url + "/search";
+            RSShellData.g_UrlIMAddressCommonUsersList = m_server.Url + "/common";
+            RSShellData.g_UrlGetIMToken = m_server.Url + "/imToken";
+            RSShellData.g_UrlIMGetSingleSessionInfoNew = m_server.Url + "/sessionNew";
         }
 
         public void Dispose()
         {
             m_server.Dispose();
+        }
+
+        [Fact]
+        public void SearchFillsTheResultListWithPeopleAndTheirDetails()
+        {
+            m_server.Replies["/search"] = "{\"code\":1,\"msg\":\"ok\",\"data\":[{\"name\":\"张三\",\"id\":7,\"type\":\"TEACHER\",\"hasChild\":false,"
+                + "\"attributesMap\":{\"orgName\":\"一年级\",\"userHead\":\"http://h/7.png\",\"userId\":\"70\"}},"
+                + "{\"name\":\"一年级\",\"id\":3,\"type\":\"GRADE\",\"hasChild\":true}]}";
+            var vm = new RSAddressListPageTreeViewModel();
+            vm.ObsItemContent.Add(new RSAddressListPageTreeItemContentViewModel());
+            Assert.True(RSIMAndAddrListModel.GetInstance().HttpSearchIMAddressList(vm, "张").Result);
+            Assert.Equal("张", HttpUtility.ParseQueryString(m_server.Last("/search").Body)["name"]);
+            Assert.Equal(2, vm.ObsItemContent.Count);
+            Assert.Equal("张三", vm.ObsItemContent[0].MainTitle);
+            Assert.Equal(7, vm.ObsItemContent[0].NodeId);
+            Assert.Equal("http://h/7.png", vm.ObsItemContent[0].ImgItem);
+            Assert.Equal("70", vm.ObsItemContent[0].VMItem.UserId);
+            Assert.True(vm.ObsItemContent[1].HasChildrens);
+        }
+
+        [Fact]
+        public void CommonContactsTakeTheContactIdAndType()
+        {
+            m_server.Replies["/common"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"rows\":[{\"contactUserId\":70,\"id\":5,\"contactUserName\":\"张三\","
+                + "\"type\":\"ORG\",\"contactUserType\":\"TEACHER\"}]}}";
+            var tab = new RSAddressListPageTabControlViewModel();
+            Assert.True(RSIMAndAddrListModel.GetInstance().HttpGetgIMAddressCommonUsersList(tab).Result);
+            var item = Assert.Single(tab.ObsAddressListTabItem);
+            Assert.Equal(70, item.ItemId);
+            Assert.False(item.BGroup);
+            Assert.Equal("张三", item.UserInfoVM.MainTitle);
+            Assert.Equal("70", item.UserInfoVM.VMItem.UserId);
+            Assert.Equal("TEACHER", item.UserInfoVM.VMItem.NodeType);
+        }
+
+        [Fact]
+        public void StartingAChatFetchesTheImTokenThenTheNewSession()
+        {
+            m_server.Replies["/imToken"] = "{\"code\":1,\"msg\":\"ok\",\"data\":\"imtok70\"}";
+            string strToken = RSIMAndAddrListModel.GetInstance().HttpGetIMToken("70").Result;
+            Assert.Equal("imtok70", strToken);
+            Assert.Equal("70", HttpUtility.ParseQueryString(m_server.Last("/imToken").Body)["userId"]);
+
+            m_server.Replies["/sessionNew"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"sessionId\":\"s70\",\"sessionName\":\"张三\",\"receiverId\":70,"
+                + "\"sessionType\":\"IM_O2O\",\"setting\":{\"disturb\":true}}}";
+            var session = new RSChatSessionItemViewModel();
+            Assert.True(RSIMAndAddrListModel.GetInstance().AddrListGetSingleSessionInfoNew(session, strToken, "IM_O2O"));
+            var form = HttpUtility.ParseQueryString(m_server.Last("/sessionNew").Body);
+            Assert.Equal("imtok70", form["sessionId"]);
+            Assert.Equal("IM_O2O", form["sessionType"]);
+            Assert.Equal("s70", session.SessionId);
+            Assert.Equal("张三", session.StrUserName);
+            Assert.Equal(RSShellData.EnumChatSessionType.User, session.ChatSessionType);
+            Assert.True(session.BDisturb);
         }
 
         [Fact]
