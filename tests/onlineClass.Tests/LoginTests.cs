@@ -6,8 +6,7 @@ using Xunit;
 namespace onlineClass.Tests
 {
     // Login models against a loopback server, the address settings pointed at it. Methods that also
-    // reach Application (message resources, app events) cannot load here, nor can RSShellFun (its
-    // WPF-constrained helpers), so a good login reply (GetUserInfo) is checked by reading.
+    // reach Application (message resources, app events) cannot load here; their paths are checked by reading.
     [Collection("RSShellData")]
     public class LoginTests : IDisposable
     {
@@ -46,6 +45,15 @@ namespace onlineClass.Tests
 
             Assert.False(model.GetQRScanRet());
             Assert.Equal("qrcSign=sign9", m_server.Last("/qrret").Body);
+
+            // scanned: the user info is read, the user type as g_UserType and the school list from its switcher
+            m_server.Replies["/qrret"] = "{\"code\":1,\"msg\":\"ok\",\"msgcode\":\"OK\",\"data\":{\"accessToken\":\"tok1\",\"user\":{" +
+                "\"userHead\":\"h.png\",\"userType\":99,\"realName\":\"Li\",\"userName\":\"li01\",\"id\":7,\"school\":{\"id\":3,\"name\":\"S3\"}," +
+                "\"userSwitchers\":[{\"switcherType\":\"school\",\"switcherList\":[{\"id\":3,\"name\":\"S3\",\"userId\":7},{\"id\":4,\"name\":\"S4\",\"userId\":8}]}]}}}";
+            Assert.True(model.GetQRScanRet());
+            Assert.Equal("Li", RSShellData.g_UserRealName);
+            Assert.Equal(99, RSShellData.g_UserType);
+            Assert.Equal(new[] { 3, 4 }, RSShellData.g_ListSchool.ConvertAll(i => i.m_iSchoolId));
         }
 
         [Fact]
