@@ -9,8 +9,7 @@ using Xunit;
 
 namespace onlineClass.Tests
 {
-    // RSScheduleModel against a loopback server. The day/week/month readers parse with RSShellFun, whose
-    // DependencyObject-constrained helpers do not load without WPF, so their cell building is checked by reading.
+    // RSScheduleModel against a loopback server. The day/week/month readers' cell building is checked by reading.
     [Collection("RSShellData")]
     public class ScheduleTests : IDisposable
     {
@@ -30,7 +29,7 @@ namespace onlineClass.Tests
             m_server.Dispose();
         }
 
-        [Fact(Skip = "a refusal runs RSCommonHttpDataAnalysis.OperateHttpErrorCode, which loads System.Windows.Application: no WPF on Linux (see README)")]
+        [Fact]
         public async Task DeleteAnswerAndGroupPostTheEntryId()
         {
             Assert.True(await RSScheduleModel.GetInstance().HttpDeleteSchedule("s9"));
@@ -75,7 +74,7 @@ namespace onlineClass.Tests
                 targets.Select(t => t["userType"] + "/" + t["targetType"] + "/" + t["targetId"]));
         }
 
-        [Fact(Skip = "a refusal runs RSCommonHttpDataAnalysis.OperateHttpErrorCode, which loads System.Windows.Application: no WPF on Linux (see README)")]
+        [Fact]
         public async Task EditGoesToTheEditAddressAndARefusalReturnsTheServerMessage()
         {
             var vm = new RSSchedulePublishViewModel() { ScheduleID = "s1", IsEdit = true };
