@@ -6,6 +6,8 @@ namespace onlineClass.Controller
         public onlineClass.VLCView.VideoPlayWindow m_View = null;
         //播放器控制界面
         private onlineClass.VLCView.IPlayAreaControllerInterface m_IPlayControl;
+        //网盘选择是否交给发布页
+        private bool m_bNetDeskForPublish = false;
 
         public onlineClass.VLCViewModel.VideoPlayModel m_Model = new onlineClass.VLCViewModel.VideoPlayModel();
 
@@ -34,6 +36,29 @@ namespace onlineClass.Controller
             else if (cmd == RSShellData.AppNotifyCmd.CmdVideoWinDragMove)
             {
                 m_View.ToDragMove();
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdPublishVideoViewLocalUpload)
+            {
+                Microsoft.Win32.OpenFileDialog ofd = new Microsoft.Win32.OpenFileDialog();
+                if (ofd.ShowDialog() == true)
+                    m_View.PublishVideoAddRes(ofd.FileName);
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdUploadSingleFileCallBack)
+            {
+                m_View.PublishVideoAddResEnd((RSShellData.fileInfo)obj);
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdDeleteResourcesControl)
+            {
+                m_View.PublishVideoDeleteRes((string)obj);
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdPublishVideoViewNetDeskUpload)
+            {
+                //发布页弹出列表传入的是行号, 网页传入的是浏览器对象
+                m_bNetDeskForPublish = obj is int;
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdPublishNetDeskUploadSelectItem && m_bNetDeskForPublish)
+            {
+                m_View.PublishVideoAddRes((System.Collections.Generic.List<RSShellData.NetDeskInfo>)obj);
             }
         }
 
