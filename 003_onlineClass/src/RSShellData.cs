@@ -291,18 +291,19 @@ namespace onlineClass
         {
             Root
         }
+        //值即 openVideo 设定的 openType(控制器直接转换)
         public enum VideoPlayViewResType
         {
-            File,
-            Image,
-            LivingRecord,
-            OnlineVideoStream,
-            PreLiving,
-            PreLivingZego,
-            UnpublishedVideo,
-            Video,
-            VideoReview,
-            ZegoStream
+            File = 5,
+            Image = 6,
+            LivingRecord = 2,
+            OnlineVideoStream = 0,
+            PreLiving = 3,
+            PreLivingZego = 31,
+            UnpublishedVideo = -1,
+            Video = 4,
+            VideoReview = 7,
+            ZegoStream = 1
         }
         //直播壳程序的消息结构(经 RSSocketClient 按字节发送)
         public struct MivaTroInfo
@@ -513,14 +514,6 @@ namespace onlineClass
             public string eventAction;
             public string eventData;
             public string eventName;
-        }
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        public struct RSChatRetInfo
-        {
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256, ArraySubType = UnmanagedType.I1)]
-            public byte[] message;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 50, ArraySubType = UnmanagedType.I1)]
-            public byte[] userName;
         }
         public class RSFeedBackInfo
         {

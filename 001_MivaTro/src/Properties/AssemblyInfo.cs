@@ -1,3 +1,4 @@
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("onlineClass.Tests")]
+[assembly: InternalsVisibleTo("onlineClass")]

@@ -307,7 +307,7 @@ namespace onlineClass.Controller
 #region"ZegoSdk"
         public void GetIMChat(object ob)
         {
-            string str5 = Encoding.UTF8.GetString(((RSShellData.RSChatRetInfo)ob).message);
+            string str5 = Encoding.UTF8.GetString(((MivaTro.RSShellData.RSChatRetInfo)ob).message);
             int tmpidxt = str5.IndexOf('\0');
             string str2 = str5.Substring(0, tmpidxt);
             Newtonsoft.Json.Linq.JObject res = new Newtonsoft.Json.Linq.JObject();
@@ -320,7 +320,7 @@ namespace onlineClass.Controller
                     string sdata = ((object)res["data"]).ToString();
                     if (sdata== "voting")
                     {
-                        string str6 = Encoding.UTF8.GetString(((RSShellData.RSChatRetInfo)ob).userName);
+                        string str6 = Encoding.UTF8.GetString(((MivaTro.RSShellData.RSChatRetInfo)ob).userName);
                         int tmpidx = str6.IndexOf('\0');
                         string strtemp = str6.Substring(0, tmpidx);
 
@@ -336,7 +336,7 @@ namespace onlineClass.Controller
             }
             else if (scode == "chat")
             {
-                string str6 = Encoding.UTF8.GetString(((RSShellData.RSChatRetInfo)ob).userName);
+                string str6 = Encoding.UTF8.GetString(((MivaTro.RSShellData.RSChatRetInfo)ob).userName);
                 int tmpidx = str6.IndexOf('\0');
                 string strtemp = str6.Substring(0, tmpidx);
                

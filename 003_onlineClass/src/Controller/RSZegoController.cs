@@ -312,7 +312,7 @@ namespace onlineClass.Controller
 
         public void GetIMChat(Object ob)
         {
-            byte[] charbyte = ((RSShellData.RSChatRetInfo)ob).message;
+            byte[] charbyte = ((MivaTro.RSShellData.RSChatRetInfo)ob).message;
             string str = System.Text.Encoding.UTF8.GetString(charbyte);
             int strindex = str.IndexOf('\0');
             string strout = str.Substring(0, strindex);
@@ -329,7 +329,7 @@ namespace onlineClass.Controller
                     string ostrdata = ((dynamic)jobj)["data"].ToString();
                     if (ostrdata == "voting")                          //举手
                     {
-                        byte[] namebyte = ((RSShellData.RSChatRetInfo)ob).userName;
+                        byte[] namebyte = ((MivaTro.RSShellData.RSChatRetInfo)ob).userName;
                         string namestr = System.Text.Encoding.UTF8.GetString(namebyte);
                         int nameindex = namestr.IndexOf('\0');
                         string stroutname = namestr.Substring(0, nameindex) + ":举手";
@@ -346,7 +346,7 @@ namespace onlineClass.Controller
             }
             else if (strtype == "chat")                            //聊天信息
             {
-                byte[] namebyte = ((RSShellData.RSChatRetInfo)ob).userName;
+                byte[] namebyte = ((MivaTro.RSShellData.RSChatRetInfo)ob).userName;
                 string namestr = System.Text.Encoding.UTF8.GetString(namebyte);
                 int nameindex = namestr.IndexOf('\0');
                 string stroutname = namestr.Substring(0, nameindex) + ":" + ((dynamic)jobj)["data"].ToString();
