@@ -172,7 +172,7 @@ namespace onlineClass.Tests
                 targets.Select(t => t["userType"] + "/" + t["targetType"] + "/" + t["targetId"]));
         }
 
-        [Fact(Skip = "a refusal runs RSCommonHttpDataAnalysis.OperateHttpErrorCode, which loads System.Windows.Application: no WPF on Linux (see README)")]
+        [Fact]
         public async Task EditGoesToTheEditAddressAndARefusalReturnsTheServerMessage()
         {
             var vm = new RSSchedulePublishViewModel() { ScheduleID = "s1", IsEdit = true };
