@@ -154,3 +154,49 @@ namespace onlineClass.Tests
         }
     }
 }
+
+namespace onlineClass.Tests
+{
+    // Uploads: the common upload posts the file as multipart and reads the stored file's info back.
+    [Collection("RSShellData")]
+    public class UploadTests : IDisposable
+    {
+        private readonly LoopbackServer m_server = new LoopbackServer();
+        private readonly string m_file = Path.GetTempFileName();
+
+        public UploadTests()
+        {
+            RSShellData.g_UrlResUploadCommon = m_server.Url + "/upload";
+            RSShellData.g_AccessToken = "tok";
+            File.WriteAllText(m_file, "file-body");
+        }
+
+        public void Dispose()
+        {
+            m_server.Dispose();
+            File.Delete(m_file);
+        }
+
+        [Fact]
+        public void UploadPostsTheFileAndReturnsTheStoredFile()
+        {
+            m_server.Replies["/upload"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"id\":\"f9\",\"fileExt\":\"txt\",\"fileName\":\"a.txt\",\"fileUrl\":\"http://x/a.txt\",\"fileSize\":9,\"fileIconUrl\":\"i.png\"}}";
+            var info = new onlineClass.UploadModel.RSUploadModel().RSUploadRes(m_file, "u1", null);
+            Assert.Equal("f9", info.m_strid);
+            Assert.Equal("http://x/a.txt", info.m_strFilePath);
+            Assert.Equal(9, info.m_iSize);
+            var req = m_server.Last("/upload");
+            Assert.Equal("tok", req.Token);
+            Assert.Contains("name=\"file\"; filename=", req.Body);
+            Assert.Contains("file-body", req.Body);
+            Assert.Contains("name=\"bid\"\r\n\r\nu1\r\n", req.Body);
+        }
+
+        [Fact]
+        public void RefusedUploadReturnsNothing()
+        {
+            m_server.Replies["/upload"] = "{\"code\":0,\"msg\":\"no\"}";
+            Assert.Null(new onlineClass.UploadModel.RSUploadModel().RSUploadRes(m_file, "u1", null));
+        }
+    }
+}
