@@ -74,6 +74,12 @@ namespace onlineClass.Controller
             m_View.InitCourseContent(m_Model.m_CourseContent);
             m_View.InitUserInfo(m_Model.m_SpeakerInfo);
             m_View.InitTabControlItem((RSShellData.VideoPlayViewResType)playInfo.openType);
+            //未发布的视频: 发布页的视频与资源列表
+            if (playInfo.openType == (int)RSShellData.VideoPlayViewResType.UnpublishedVideo)
+            {
+                m_Model.Get3ClassesPublishInfo(playInfo.resInfoId);
+                m_View.InitPublishPage(m_Model.m_PublishInfo);
+            }
             m_View.Show();
 
             m_IPlayControl = new onlineClass.VLCView.IRSPlayControlVlc();
