@@ -57,6 +57,10 @@ namespace onlineClass.Controller
             {
                 SendMessageToZegoSDK(obj);
             }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdNextChatRecord)
+            {
+                NextChatRecords();
+            }
             else if (cmd == RSShellData.AppNotifyCmd.CmdFullVideoView)
             {
                 m_View.RunFullScreen();
@@ -138,6 +142,9 @@ namespace onlineClass.Controller
             m_View.InitCourseContent(m_Model.m_CourseContent);
             m_View.InitUserInfo(m_Model.m_SpeakerInfo);
             m_View.InitTabControlItem((RSShellData.VideoPlayViewResType)playInfo.openType);
+            m_iResInfoId = playInfo.resInfoId;
+            m_iChatPage = 0;
+            NextChatRecords();
             m_View.Show();
             
             //3.3创建控制界面
@@ -152,6 +159,19 @@ namespace onlineClass.Controller
 
             m_View.ShowTitle(playInfo.strShowTitle);
             m_Socket.InitClientSocket(59819);
+        }
+
+        private int m_iResInfoId;
+        private int m_iChatPage = 0;
+        private const int m_iChatRows = 20;
+        //互动页的聊天记录: 首页及向上滚动时的下一页
+        private void NextChatRecords()
+        {
+            if (m_View == null || (m_iChatPage > 0 && m_iChatPage * m_iChatRows >= m_Model.m_ChatRecords.m_iTotal))
+                return;
+            m_iChatPage++;
+            m_Model.Get3ClassesChatRecords(m_iResInfoId, m_iChatPage, m_iChatRows);
+            m_View.InitChatRecords(m_Model.m_ChatRecords, m_iChatPage - 1, m_iChatRows);
         }
 
         public void testHttp()

@@ -19,6 +19,9 @@ namespace onlineClass.Controller
             {
                 return;
             }
+            else if (HandleCourseNotify(cmd, obj))
+            {
+            }
             else if (cmd == RSShellData.AppNotifyCmd.CmdFullVideoView)
             {
                 m_View.RunFullScreen();
@@ -49,12 +52,101 @@ namespace onlineClass.Controller
             m_View.InitCourseContent(m_Model.m_CourseContent);
             m_View.InitUserInfo(m_Model.m_SpeakerInfo);
             m_View.InitTabControlItem((RSShellData.VideoPlayViewResType)playInfo.openType);
+            InitTabPages((RSShellData.VideoPlayViewResType)playInfo.openType, playInfo.resInfoId);
             m_View.Show();
 
             m_IPlayControl = new onlineClass.VLCView.IRSPlayControlVlc();
             m_View.InitPlayerControlInterface(m_IPlayControl);
             m_View.ShowTitle(playInfo.strShowTitle);
             m_View.PlayVideo(playInfo.urlPath);
+        }
+
+        private int m_iResInfoId;
+        private int m_iChatPage = 1;
+        private const int m_iChatRows = 20;
+
+        //按窗口显示的页签加载课程信息/评价/发布/聊天记录
+        private void InitTabPages(RSShellData.VideoPlayViewResType type, int resId)
+        {
+            m_iResInfoId = resId;
+            if (type == RSShellData.VideoPlayViewResType.UnpublishedVideo)
+            {
+                m_Model.Get3ClassesPublishInfo(resId);
+                m_View.InitPublishPage(m_Model.m_PublishInfo);
+            }
+            else if (type == RSShellData.VideoPlayViewResType.OnlineVideoStream || type == RSShellData.VideoPlayViewResType.PreLiving || type == RSShellData.VideoPlayViewResType.VideoReview)
+            {
+                m_iChatPage = 1;
+                m_Model.Get3ClassesChatRecords(resId, m_iChatPage, m_iChatRows);
+                m_View.InitChatRecords(m_Model.m_ChatRecords, 0, m_iChatRows);
+            }
+            else
+            {
+                if (type == RSShellData.VideoPlayViewResType.LivingRecord)
+                {
+                    m_Model.Get3ClassesCourseInfo(resId);
+                    m_View.InitCourseInfo(m_Model.m_CourseInfo);
+                }
+                m_Model.Get3ClassesCourseComment(resId);
+                m_View.InitCourseComment(m_Model.m_CourseComment, resId, m_Model.m_ListCommentTags);
+            }
+        }
+
+        //课程视频/评价/发布页的命令, 已处理返回 true
+        private bool HandleCourseNotify(RSShellData.AppNotifyCmd cmd, object obj)
+        {
+            if (cmd == RSShellData.AppNotifyCmd.CmdCourseViewOpenVideo)
+            {
+                m_View.PlayVideo(m_Model.m_CourseContent.m_listVideo[(int)obj].m_strVideoPlayPath);
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdPublishViewOpenVideo)
+            {
+                m_View.PlayVideo(m_Model.m_PublishInfo.m_listVideo[(int)obj].m_strVideoPlayPath);
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdVideoViewRefreshVideoPlayingUIEvent)
+            {
+                m_View.RefreshVideoPlayingUI((int)obj);
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdNextChatRecord)
+            {
+                if (m_iChatPage * m_iChatRows >= m_Model.m_ChatRecords.m_iTotal)
+                    return true;
+                m_iChatPage++;
+                m_Model.Get3ClassesChatRecords(m_iResInfoId, m_iChatPage, m_iChatRows);
+                m_View.InitChatRecords(m_Model.m_ChatRecords, m_iChatPage - 1, m_iChatRows);
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdSubmitCourseComment)
+            {
+                m_Model.RSSubmitComment(obj);
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdCommentRefresh)
+            {
+                m_View.RefreshCourseComment(m_Model.m_CourseComment);
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdVideoViewDelVideo)
+            {
+                if (m_View.PublishVideoDeleteVideo((int)obj))
+                {
+                    m_Model.Delete3ClassesPublishVideo((int)obj);
+                    m_Model.Get3ClassesPublishInfo(m_iResInfoId);
+                    m_View.InitPublishPage(m_Model.m_PublishInfo);
+                }
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdPublishVideoViewComplete)
+            {
+                //发布成功: 关闭窗口, 主窗口跳到该课程类型的网页
+                int iCourseType = m_Model.Set3ClassesPublishInfo((RSShellData.PublishInfo)obj);
+                if (iCourseType != -1)
+                {
+                    m_View.Close();
+                    (System.Windows.Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.PublishVideoViewCompleteAppJumpWebViewEvent, iCourseType);
+                }
+            }
+            else
+            {
+                return false;
+            }
+            return true;
         }
     }
 }
