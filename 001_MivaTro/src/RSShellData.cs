@@ -21,7 +21,7 @@ using System.Windows.Controls;
 using Newtonsoft.Json.Linq;
 namespace MivaTro
 {
-    class RSShellData : NotificationBase
+    public class RSShellData : NotificationBase
     {
         public struct RSLiveStreamhWnd
         {

@@ -306,54 +306,7 @@ namespace onlineClass
             ZegoStream = 1
         }
         //直播壳程序的消息结构(经 RSSocketClient 按字节发送)
-        public struct MivaTroInfo
-        {
-            public int RoomID;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string UserName;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string UserID;
-        }
-        public struct RSAliLiveRoomInfo
-        {
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string ChannelID;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string AppID;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string UserID;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string Nonce;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string TimeStamp;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string Token;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string GSLB;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string UserName;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string IMToken;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string IMUserID;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string IMIP;
-            public int IMPort;
-        }
-        public struct RSSDKInfo
-        {
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string AppID;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
-            public string AppSign;
-        }
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        public struct RSLiveIMInfo
-        {
-            public int iMode;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024)]
-            public string cMessage;
-        }
         public struct RSPullStreamInfo
         {
             public int Command;
@@ -675,15 +628,15 @@ namespace onlineClass
         public static int IunReadMsgCount;
         public static string g_AccessMobilePhone;
         public static string g_AccessToken;
-        public static RSAliLiveRoomInfo g_AliLiveRoomInfo;
+        public static MivaTro.RSShellData.RSAliLiveRoomInfo g_AliLiveRoomInfo;
         public static RSAliRtcInfo g_AliRtcInfo = new RSAliRtcInfo();
         public static string g_AppKey;
         public static string g_AppVersion;
         public static int g_LanguageIndex;
         public static List<SchoolInfo> g_ListSchool = new List<SchoolInfo>();
-        public static RSLiveIMInfo g_LiveIMInfo;
-        public static MivaTroInfo g_LiveRoomInfo;
-        public static RSSDKInfo g_LivingSdkinfo;
+        public static MivaTro.RSShellData.RSLiveIMInfo g_LiveIMInfo;
+        public static MivaTro.RSShellData.MivaTroInfo g_LiveRoomInfo;
+        public static MivaTro.RSShellData.RSSDKInfo g_LivingSdkinfo;
         public static string g_LoginWay = "windows";
         public static bool g_PermissionExhibition;
         public static bool g_PermissionPatrolclass;
