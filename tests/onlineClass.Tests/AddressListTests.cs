@@ -10,8 +10,9 @@ using Xunit;
 namespace onlineClass.Tests
 {
     // The address list's requests and the lists built from the replies, against a loopback server. The
-    // organisation root, its nodes and the group list read resource strings (Application) while building, and
-    // error replies go through OperateHttpErrorCode (Application), so those are checked by reading only.
+    // organisation root, organisation children of a node and the group list read resource strings (Application)
+    // while building, and error replies go through OperateHttpErrorCode (Application), so those are checked by
+    // reading only.
     [Collection("RSShellData")]
     public class AddressListTests : IDisposable
     {
@@ -26,6 +27,7 @@ namespace onlineClass.Tests
             RSShellData.g_UrlIMAddressCommonUsersList = m_server.Url + "/common";
             RSShellData.g_UrlGetIMToken = m_server.Url + "/imToken";
             RSShellData.g_UrlIMGetSingleSessionInfoNew = m_server.Url + "/sessionNew";
+            RSShellData.g_UrlIMAddressListRoot = m_server.Url + "/tree";
         }
 
         public void Dispose()
@@ -49,6 +51,30 @@ namespace onlineClass.Tests
             Assert.Equal("http://h/7.png", vm.ObsItemContent[0].ImgItem);
             Assert.Equal("70", vm.ObsItemContent[0].VMItem.UserId);
             Assert.True(vm.ObsItemContent[1].HasChildrens);
+        }
+
+        [Fact]
+        public void OpeningANodeTakesItsHeaderAndReplacesItsPeople()
+        {
+            m_server.Replies["/tree"] = "{\"code\":1,\"msg\":\"ok\",\"data\":[{\"name\":\"一年级\",\"id\":3,\"type\":\"GRADE\",\"hasChild\":true,"
+                + "\"childNodes\":[{\"name\":\"张三\",\"id\":70,\"type\":\"TEACHER\",\"hasChild\":false,"
+                + "\"attributesMap\":{\"orgName\":\"一年级\",\"userHead\":\"http://h/7.png\",\"userId\":\"70\"}}]}]}";
+            var vm = new RSAddressListPageTreeViewModel();
+            vm.ObsItemContent.Add(new RSAddressListPageTreeItemContentViewModel());
+            Assert.True(RSIMAndAddrListModel.GetInstance().HttpGetgIMAddressListNode(vm, 3, "9", "GRADE").Result);
+            var form = HttpUtility.ParseQueryString(m_server.Last("/tree").Body);
+            Assert.Equal("3", form["parentOrgId"]);
+            Assert.Equal("9", form["schoolId"]);
+            Assert.Equal("GRADE", form["nodeType"]);
+            Assert.Equal("一年级", vm.HeaderNode);
+            Assert.Equal(3, vm.NodeId);
+            var person = Assert.Single(vm.ObsItemContent);
+            Assert.Equal("张三", person.MainTitle);
+            Assert.Equal("一年级", person.SubTitle);
+            Assert.False(person.IsGroup);
+            Assert.Equal("3", person.SchoolId);
+            Assert.Equal("http://h/7.png", person.ImgItem);
+            Assert.Equal("70", person.VMItem.UserId);
         }
 
         [Fact]

@@ -1,17 +1,21 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using onlineClass.MainView.Model;
 using onlineClass.MainView.TodoPage.Model;
 using onlineClass.MainView.ViewModel;
+using onlineClass.SelectUserWin.ViewModel;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace onlineClass.Tests
 {
-    // RSTodoTaskModel's and the work bench's requests against a loopback server. The notice models and the
-    // list readers handle errors through App or parse with RSShellFun, neither of which loads without WPF:
-    // those paths are checked by reading.
+    // RSTodoTaskModel's, RSNoticesModel's and the work bench's requests against a loopback server. Error replies
+    // with a msgcode go through App, and the notice list (GetListNotices) takes a PaginationControl, whose type
+    // runs PresentationCore's module initializer (it needs DirectWriteForwarder, not here): those paths are
+    // checked by reading.
     [Collection("RSShellData")]
     public class TodoNoticeTests : IDisposable
     {
@@ -22,6 +26,19 @@ namespace onlineClass.Tests
             RSShellData.g_UrlTodoTaskDel = m_server.Url + "/taskdel";
             RSShellData.g_UrlTodoTaskReadDone = m_server.Url + "/readdone";
             RSShellData.g_UrlCloudDesktopCommonAppIconAdd = m_server.Url + "/commonapp";
+            RSShellData.g_UrlNoticesCount = m_server.Url + "/noticeCount";
+            RSShellData.g_UrlNoticeSetAllReaded = m_server.Url + "/allRead";
+            RSShellData.g_UrlNoticeCanPublish = m_server.Url + "/canPublish";
+            RSShellData.g_UrlNoticeDelete = m_server.Url + "/noticeDel";
+            RSShellData.g_UrlNoticePublish = m_server.Url + "/publish";
+        }
+
+        private static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++)
+            {
+                Thread.Sleep(20);
+            }
         }
 
         public void Dispose()
@@ -65,6 +82,50 @@ namespace onlineClass.Tests
             var req = m_server.Last("/commonapp");
             Assert.Contains("themeId=th1", req.Body);
             Assert.Contains("itemIds=a1,a2,,", req.Body);
+        }
+    
+        [Fact]
+        public void MarkingAllReadRefreshesTheCountsAndThePublishRightIsRead()
+        {
+            m_server.Replies["/noticeCount"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"total\":5,\"unRead\":0}}";
+            m_server.Replies["/canPublish"] = "{\"code\":1,\"msg\":\"ok\",\"data\":true}";
+            var vm = new RSNoticesViewModel();
+            new RSNoticesModel().SetNoticesAllRead(vm);
+            new RSNoticesModel().CanNoticePublish(vm);
+            WaitFor(() => vm.UnReadNotices != null && vm.CanNoticePublish);
+            Assert.NotNull(m_server.Last("/allRead").Path);
+            Assert.Equal("5", vm.NoticesTotal);
+            Assert.Equal("0", vm.UnReadNotices);
+            Assert.True(vm.CanNoticePublish);
+        }
+
+        [Fact]
+        public async Task DeletingANoticePostsItsIdAndARefusalIsFalse()
+        {
+            Assert.True(await new RSNoticesModel().NoticeDelete("n1"));
+            Assert.Contains("id=n1", m_server.Last("/noticeDel").Body);
+            m_server.Replies["/noticeDel"] = "{\"code\":0,\"msg\":\"no right\"}";
+            Assert.False(await new RSNoticesModel().NoticeDelete("n2"));
+        }
+    
+        [Fact]
+        public async Task PublishingANoticeSendsTheWholeGroupsFirstThenEachChosenTarget()
+        {
+            var vm = new RSNoticePublishViewModel() { NoticeTitle = "放假", NoticeContent = "<p>x</p>", NoticeOrg = "教务处" };
+            var chosen = new RSSelectUsersItemInfoViewModel();
+            chosen.ItemInfo.ItemID = "g1";
+            chosen.ItemInfo.ItemName = "一年级";
+            chosen.ItemInfo.NodeType = "GRADE";
+            chosen.ItemInfo.UserType = "PARENT";
+            vm.SelectUserVM.ObsItemSelected.Add(chosen);
+
+            Assert.True(await new RSNoticesModel().PublishNotice(vm, "u1", new[] { false, true, false }));
+            var body = JObject.Parse(m_server.Last("/publish").Body);
+            Assert.Equal("u1", (string)body["id"]);
+            Assert.Equal("放假", (string)body["title"]);
+            Assert.Equal("教务处", (string)body["publishOrg"]);
+            Assert.Equal(new[] { "USER_STUDENT/TARGET_ALL/", "USER_PARENT/TARGET_GRADE/g1" },
+                ((JArray)body["dispatchCategories"]).Select(t => t["userType"] + "/" + t["targetType"] + "/" + t["targetId"]));
         }
     }
 }
