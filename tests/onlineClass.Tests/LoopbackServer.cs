@@ -8,7 +8,7 @@ using System.Threading;
 
 namespace onlineClass.Tests
 {
-    // A loopback HTTP server for the 003 models: replies by path, records each request.
+    // A loopback HTTP server for the 003 models: replies by path, records each request (a GET's query as its body).
     public sealed class LoopbackServer : IDisposable
     {
         private readonly HttpListener m_listener = new HttpListener();
@@ -36,6 +36,7 @@ namespace onlineClass.Tests
                 {
                     var ctx = m_listener.GetContext();
                     string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                    if (body.Length == 0) body = ctx.Request.Url.Query.TrimStart('?');
                     string path = ctx.Request.Url.AbsolutePath;
                     lock (Requests) Requests.Add((path, WebUtility.UrlDecode(body), ctx.Request.Headers["AccessToken"]));
                     string reply;

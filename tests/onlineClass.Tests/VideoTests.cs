@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Net;
 using System.Reflection;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Web;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -73,63 +73,34 @@ namespace onlineClass.Tests
     [Collection("Video")]
     public class VideoLiveRoomHttpTests : IDisposable
     {
-        private readonly HttpListener m_listener = new HttpListener();
-        private readonly string m_url;
-        private readonly Dictionary<string, string> m_replies = new Dictionary<string, string>();
-        private readonly Dictionary<string, NameValueCollection> m_queries = new Dictionary<string, NameValueCollection>();
+        private readonly LoopbackServer m_server = new LoopbackServer();
 
         public VideoLiveRoomHttpTests()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            m_url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-            probe.Stop();
-            m_listener.Prefixes.Add(m_url);
-            m_listener.Start();
-            RSShellData.g_UrlLivingRoomInfo = m_url + "room";
-            RSShellData.g_UrlAliRtcInfo = m_url + "rtc";
-            new Thread(Serve) { IsBackground = true }.Start();
-        }
-
-        private void Serve()
-        {
-            try
-            {
-                while (true)
-                {
-                    var ctx = m_listener.GetContext();
-                    string path = ctx.Request.Url.AbsolutePath.Trim('/');
-                    m_queries[path] = ctx.Request.QueryString;
-                    byte[] b = Encoding.UTF8.GetBytes(m_replies[path]);
-                    ctx.Response.OutputStream.Write(b, 0, b.Length);
-                    ctx.Response.Close();
-                }
-            }
-            catch
-            {
-            }
+            RSShellData.g_UrlLivingRoomInfo = m_server.Url + "/room";
+            RSShellData.g_UrlAliRtcInfo = m_server.Url + "/rtc";
         }
 
         public void Dispose()
         {
-            m_listener.Close();
+            m_server.Dispose();
         }
 
         [Fact]
         public void RoomInfoGivesChatTokenAndRoomThenRtcInfoForThatRoom()
         {
-            m_replies["room"] = "{\"code\":1,\"msg\":\"\",\"data\":{\"type\":2,\"dynamicParameter\":\"{\\\"paper\\\":\\\"chat-tok\\\"}\",\"roomId\":\"room9\"}}";
-            m_replies["rtc"] = "{\"code\":1,\"msg\":\"\",\"data\":{\"appId\":\"app\",\"channelId\":\"room9\",\"userId\":\"u1\",\"nonce\":\"n\",\"timeStamp\":123,\"token\":\"t\",\"gslb\":[\"https://gslb\"]}}";
+            m_server.Replies["/room"] = "{\"code\":1,\"msg\":\"\",\"data\":{\"type\":2,\"dynamicParameter\":\"{\\\"paper\\\":\\\"chat-tok\\\"}\",\"roomId\":\"room9\"}}";
+            m_server.Replies["/rtc"] = "{\"code\":1,\"msg\":\"\",\"data\":{\"appId\":\"app\",\"channelId\":\"room9\",\"userId\":\"u1\",\"nonce\":\"n\",\"timeStamp\":123,\"token\":\"t\",\"gslb\":[\"https://gslb\"]}}";
             RSShellData.g_AliRtcInfo = new RSShellData.RSAliRtcInfo();
             var model = new onlineClass.LivingRoom.RSAliRtcModel();
             model.HttpGetApiInfo("42");
-            Assert.Equal("42", m_queries["room"]["iaId"]);
+            Assert.Equal("42", HttpUtility.ParseQueryString(m_server.Last("/room").Body)["iaId"]);
             Assert.Equal("chat-tok", RSShellData.g_RSChatRoomLoginToken);
             Assert.Equal("room9", RSShellData.g_strLivingRoomID);
 
             model.HttpAliRtcInfo("windows");
-            Assert.Equal("room9", m_queries["rtc"]["channelId"]);
-            Assert.Equal("windows", m_queries["rtc"]["loginWay"]);
+            Assert.Equal("room9", HttpUtility.ParseQueryString(m_server.Last("/rtc").Body)["channelId"]);
+            Assert.Equal("windows", HttpUtility.ParseQueryString(m_server.Last("/rtc").Body)["loginWay"]);
             Assert.Equal("app", RSShellData.g_AliRtcInfo.appId);
             Assert.Equal("123", RSShellData.g_AliRtcInfo.timeStamp);
             Assert.Equal("https://gslb", RSShellData.g_AliRtcInfo.gslb[0]);
@@ -139,7 +110,7 @@ namespace onlineClass.Tests
         public void RoomInfoErrorLeavesTheRoomAsItWas()
         {
             RSShellData.g_strLivingRoomID = "old";
-            m_replies["room"] = "{\"code\":0,\"msg\":\"no\"}";
+            m_server.Replies["/room"] = "{\"code\":0,\"msg\":\"no\"}";
             new onlineClass.LivingRoom.RSAliRtcModel().HttpGetApiInfo("42");
             Assert.Equal("old", RSShellData.g_strLivingRoomID);
         }
