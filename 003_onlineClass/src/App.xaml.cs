@@ -1,10 +1,7 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using onlineClass.Controller;
-
-[assembly: InternalsVisibleTo("onlineClass.Tests")]
 
 namespace onlineClass
 {

@@ -16,5 +16,12 @@ namespace onlineClass.Tests
             Assert.Null(RSShellFun.GetJTokenValue<string>(jo, "data.qq"));
             Assert.Equal(0, RSShellFun.GetJTokenValue<int>(jo, "total"));
         }
+
+        // the client version sent as AppClientVersion and compared by the update check
+        [Fact]
+        public void AppVersion_IsTheAssemblyVersionInThreeParts()
+        {
+            Assert.Equal("10304", RSShellFun.get_AppVersion());
+        }
     }
 }
