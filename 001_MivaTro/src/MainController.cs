@@ -215,7 +215,8 @@ namespace MivaTro
 
         public void MivaTroClose()
         {
-            m_MessageWin = new RSMessageWindow();
+            m_MessageWin = new RSMessageWindow() { Owner = m_FrogfloatWin };
+            m_MessageWin.Init("确定结束直播吗？", true, false, 0);
             if (m_MessageWin.ShowDialog() != true)
                 return;
 
