@@ -17,11 +17,6 @@ namespace AForge.Video.DirectShow
 
     public class FilterInfo
     {
-        public FilterInfo(string monikerString)
-        {
-            MonikerString = monikerString;
-        }
-
         public string MonikerString { get; }
     }
 

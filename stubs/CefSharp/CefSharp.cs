@@ -14,11 +14,8 @@ namespace CefSharp
 
     public static class Cef
     {
-        public static bool IsInitialized { get; private set; }
-
         public static bool Initialize(CefSettings settings)
         {
-            IsInitialized = true;
             return true;
         }
     }
@@ -37,7 +34,6 @@ namespace CefSharp
     public interface IJavascriptObjectRepository
     {
         void Register(string name, object objectToBind, bool isAsync = false, BindingOptions options = null);
-        bool IsBound(string name);
     }
 
     public class JavascriptObjectRepository : IJavascriptObjectRepository
@@ -47,11 +43,6 @@ namespace CefSharp
         public void Register(string name, object objectToBind, bool isAsync = false, BindingOptions options = null)
         {
             m_Objects[name] = objectToBind;
-        }
-
-        public bool IsBound(string name)
-        {
-            return m_Objects.ContainsKey(name);
         }
     }
 
@@ -63,7 +54,6 @@ namespace CefSharp
 
     public interface IFrame
     {
-        string Url { get; }
     }
 
     public interface IWebBrowser
@@ -120,8 +110,6 @@ namespace CefSharp
 
     public class FrameLoadEndEventArgs : EventArgs
     {
-        public IFrame Frame { get; set; }
-        public int HttpStatusCode { get; set; }
     }
 
     public static class WebBrowserExtensions

@@ -27,7 +27,7 @@ namespace Fleck
         IWebSocketConnectionInfo ConnectionInfo { get; }
     }
 
-    public class WebSocketServer : IDisposable
+    public class WebSocketServer
     {
         private readonly IPEndPoint m_EndPoint;
         private TcpListener m_Listener;
@@ -57,10 +57,6 @@ namespace Fleck
             {
                 client = m_Listener.EndAcceptTcpClient(ar);
             }
-            catch (ObjectDisposedException)
-            {
-                return;
-            }
             catch (SocketException)
             {
                 if (!RestartAfterListenError)
@@ -75,12 +71,6 @@ namespace Fleck
             WebSocketConnection conn = new WebSocketConnection(client);
             m_Config(conn);
             new Thread(conn.Run) { IsBackground = true }.Start();
-        }
-
-        public void Dispose()
-        {
-            if (m_Listener != null)
-                m_Listener.Stop();
         }
     }
 

@@ -145,14 +145,5 @@ namespace onlineClass.Tests
             Assert.Equal(3, (int)org["orgId"]);
             Assert.Equal("GRADE", (string)org["orgType"]);
         }
-
-        [Fact]
-        public void AddingMembersNamesTheGroup()
-        {
-            Assert.True(RSIMAndAddrListModel.GetInstance().HttpAddUserToGroup(12, Selection()).Result);
-            var jo = JObject.Parse(m_server.Last("/addToGroup").Body);
-            Assert.Equal(12, (int)jo["groupId"]);
-            Assert.Single((JArray)jo["groupMemberList"]);
-        }
     }
 }

@@ -28,6 +28,11 @@ namespace onlineClass.Tests
         {
             RSEmojiClass.InitEmojiPathList();
             RSEmojiClass.InitEmojiPathList();
+            Assert.Equal(10, RSEmojiClass.emojiPathList.Count);
+            Assert.Equal("微笑", RSEmojiClass.emojiStrList[0]);
+            Assert.Equal("pack://application:,,,/Image/Emoji/emoji_1.png", RSEmojiClass.emojiPathDic["\U0001F60A"]);
+            Assert.Equal("玫瑰", RSEmojiClass.emojiStrList[9]);
+            Assert.Equal("pack://application:,,,/Image/Emoji/emoji_10.png", RSEmojiClass.emojiPathDic["\U0001F339"]);
             Assert.Equal(RSEmojiClass.emojiPathList.Count, RSEmojiClass.emojiStrList.Count);
             Assert.Equal(RSEmojiClass.emojiPathList.Count, RSEmojiClass.emojiStr2List.Count);
             for (int i = 0; i < RSEmojiClass.emojiStr2List.Count; i++)

@@ -14,8 +14,18 @@ namespace onlineClass.Tests
 {
     // The IM store, models and parsing helpers: they join when the IM files are in the build (with
     // RSAppController) and RSShellFun loads on this runtime (see README).
-    public class IMStoreTests
+    [Collection("RSShellData")]
+    public class IMStoreTests : IDisposable
     {
+        readonly string m_strOldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        readonly int m_iOldSelectUrl = RSShellData.g_iSelectUrl;
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_strOldConfig);
+            RSShellData.g_iSelectUrl = m_iOldSelectUrl;
+        }
+
         // %APPDATA%\elmerio\Database\<selectUrl>\<userId>.db: APPDATA is XDG_CONFIG_HOME here, a temp folder
         static void OpenStore()
         {

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Net.NetworkInformation;
 using System.Net.WebSockets;
 using System.Text;
 using System.Threading;
@@ -10,27 +12,26 @@ namespace onlineClass.Tests
 {
     // The main window's web and school-switch paths (RSMainViewModelBase.SwitchSchool/Logout, the JS objects) reach
     // Application.Current, which needs PresentationFramework: they are checked by reading.
+    [Collection("RSShellData")]
     public class MainWindowTests
     {
         static readonly int[] s_Ports = { 12211, 12721, 28211, 28721, 39211, 39721, 41211, 41721, 52211, 52721 };
 
-        static async Task<ClientWebSocket> ConnectMeetingServer()
+        // the server takes the first port of its list that nothing listens on; it has no stop and lives as long as the client
+        static async Task<ClientWebSocket> ConnectMeetingServer(int port)
         {
             for (int iTry = 0; iTry < 50; iTry++)
             {
-                foreach (int port in s_Ports)
+                var ws = new ClientWebSocket();
+                try
                 {
-                    var ws = new ClientWebSocket();
-                    try
-                    {
-                        using var cts = new CancellationTokenSource(500);
-                        await ws.ConnectAsync(new Uri("ws://127.0.0.1:" + port), cts.Token);
-                        return ws;
-                    }
-                    catch (Exception)
-                    {
-                        ws.Dispose();
-                    }
+                    using var cts = new CancellationTokenSource(500);
+                    await ws.ConnectAsync(new Uri("ws://127.0.0.1:" + port), cts.Token);
+                    return ws;
+                }
+                catch (Exception)
+                {
+                    ws.Dispose();
                 }
                 await Task.Delay(100);
             }
@@ -40,8 +41,10 @@ namespace onlineClass.Tests
         [Fact]
         public async Task MeetingServerAnswersTheJoinMessageOfALoopbackClient()
         {
+            var listening = IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Select(ep => ep.Port);
+            int port = s_Ports.First(p => !listening.Contains(p));
             new RSMeetingWebSocketServer().InitServer(null);
-            using var ws = await ConnectMeetingServer();
+            using var ws = await ConnectMeetingServer(port);
 
             byte[] msg = Encoding.UTF8.GetBytes("{\"code\":\"8812345\",\"password\":\"6789\"}");
             await ws.SendAsync(msg, WebSocketMessageType.Text, true, CancellationToken.None);

@@ -10,6 +10,8 @@ namespace onlineClass.Tests
     public class RSXMLClassTests : IDisposable
     {
         readonly string m_dir = Path.Combine(Path.GetTempPath(), "rsxml" + Guid.NewGuid().ToString("N"));
+        readonly string m_strOldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        readonly int m_iOldSelectUrl = RSShellData.g_iSelectUrl;
 
         public RSXMLClassTests()
         {
@@ -24,6 +26,8 @@ namespace onlineClass.Tests
 
         public void Dispose()
         {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_strOldConfig);
+            RSShellData.g_iSelectUrl = m_iOldSelectUrl;
             Directory.Delete(m_dir, true);
         }
 
