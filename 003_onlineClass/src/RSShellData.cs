@@ -233,11 +233,12 @@ namespace onlineClass
             RSIMTypeP2PChat,
             RSIMTypeReadReceipt
         }
+        //服务器会话状态中的终止状态(同 RSIMSessionStatus: 0 群解散, 3 移出群, 4 退出/离职), 1 正常、2 全员禁言不在其中
         public enum EnumIMSessionStatus
         {
-            BLACKLIST,
-            DISANDGROUP,
-            REMOVEFROMGROUP
+            BLACKLIST = 4,
+            DISANDGROUP = 0,
+            REMOVEFROMGROUP = 3
         }
         public enum EnumSocketOpCodeClient
         {
@@ -287,9 +288,10 @@ namespace onlineClass
             SessionStatusOutofGroup = 3,
             SessionStatusQuitGroup = 4
         }
+        //g_UserType 的值, 99 为系管(同 RSNoticesModel/RSNoticeEditRightsConverter)
         public enum RSUserType
         {
-            Root
+            Root = 99
         }
         //值即 openVideo 设定的 openType(控制器直接转换)
         public enum VideoPlayViewResType
@@ -499,22 +501,35 @@ namespace onlineClass
             public RSMessageInfo info;
             public ProtocolTypeU typeU;
         }
+        //字符串为定长内联(RSIMController.SendtoIMPacket 的 StructureToPtr(..., true) 不释放指针): msg 同消息表 content 的 6144, 其余同 001 壳结构的 256
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         public class RSIMSendPacket
         {
             public int IMtype;
             public int IMtypeU;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string endReadmsgid;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string endReadmsgidTimeSp;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string fristReadmsgid;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string fristReadmsgidTimeSp;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6144)]
             public string msg;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string msgCode;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string msgTo;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string msgType;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string msgid;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string readScope;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string sessionId;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string sessionType;
         }
         public class RSJYAliRtcFromJS
@@ -523,15 +538,22 @@ namespace onlineClass
             public string classid;
             public string roomid;
         }
+        //字符串为定长内联(SendtoMessage 的 StructureToPtr(..., true) 不释放指针): message 同 001 RSLiveIMInfo 的 1024, 其余 256
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         public struct RSMessageInfo
         {
             public int like;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024)]
             public string message;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string messageScope;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string messageTo;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string mssageType;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string notice;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
             public string user;
         }
         public class RSPupopViewResInfo
