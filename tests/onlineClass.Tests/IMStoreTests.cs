@@ -120,13 +120,16 @@ namespace onlineClass.Tests
             RSShellData.g_UrlGetSessionList = server.Url + "/sessions";
             RSShellData.g_UrlChatRoomInfo = server.Url + "/room";
             server.Replies["/sessions"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"total\":1,\"rows\":[{\"sessionId\":\"g1\",\"sessionType\":\"IM_GROUP\"," +
-                "\"sessionName\":\"Group one\",\"groupId\":7,\"unreadMsg\":3,\"sessionStatus\":\"1\",\"disturb\":true,\"order\":5}]}}";
+                "\"sessionName\":\"Group one\",\"groupId\":7,\"unreadMsg\":3,\"sessionStatus\":\"1\",\"disturb\":true,\"order\":5}," +
+                "{\"sessionId\":\"g2\",\"sessionType\":\"IM_GROUP\",\"unreadMsg\":3,\"sessionStatus\":\"2\"},{\"sessionId\":\"g3\",\"sessionType\":\"IM_GROUP\",\"unreadMsg\":3,\"sessionStatus\":\"3\"}]}}";
             server.Replies["/room"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"tcpUri\":\"tcp://127.0.0.1:7000\"}}";
             var model = new RSIMAndAddrListModel();
 
             Assert.True(await model.AddrListGetSessionList());
-            var s = model.m_ListSession.Single();
+            var s = model.m_ListSession[0];
             Assert.Equal(RSShellData.EnumChatSessionType.Group, s.ChatSessionType);
+            // a normal ("1") or all-muted ("2") session keeps its unread count; a removed one ("3") has none
+            Assert.Equal(new[] { 3, 3, 0 }, model.m_ListSession.Select(o => o.MessageCount));
             Assert.Equal(7, s.GroupId);
             Assert.True(s.BDisturb);
             Assert.Equal(5, s.TopSessionTimeStamp);
