@@ -252,7 +252,8 @@ namespace onlineClass
             SwitchBarIM,
             SwitchBarSchedule,
             SwitchBarTodo,
-            SwitchBarWork
+            SwitchBarWork,
+            SwitchBarMy
         }
         public enum NavigationPage
         {

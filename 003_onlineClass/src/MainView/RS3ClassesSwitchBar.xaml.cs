@@ -22,6 +22,7 @@ namespace onlineClass.MainView
             m_DicBtn.Add(RSShellData.LeftSwitchBar.SwitchBarCourse, BtnCourse);
             m_DicBtn.Add(RSShellData.LeftSwitchBar.SwitchBarClass, BtnClass);
             m_DicBtn.Add(RSShellData.LeftSwitchBar.SwitchBarIM, BtnMessage);
+            m_DicBtn.Add(RSShellData.LeftSwitchBar.SwitchBarMy, BtnMy);
         }
 
         public void SetController(object ob)
@@ -29,14 +30,6 @@ namespace onlineClass.MainView
             if (ob != null)
             {
                 m_Controller = (RSMainViewWindowController)ob;
-            }
-        }
-
-        private void SPSwitchBar_Loaded(object sender, RoutedEventArgs e)
-        {
-            foreach (UIElement ele in SPSwitchBar.Children)
-            {
-                (ele as Border).MouseLeftButtonDown += Button_MouseLeftButtonDown;
             }
         }
 
@@ -76,6 +69,7 @@ namespace onlineClass.MainView
             }
             else if (strName == "BtnMy")
             {
+                SelectSwitchBarByName(RSShellData.LeftSwitchBar.SwitchBarMy);
                 m_Controller.MainViewSwitchPage(RSShellData.NavigationPage.PageMy);
             }
             else if (strName == "BtnExhibition")

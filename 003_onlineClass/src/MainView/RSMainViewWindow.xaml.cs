@@ -58,8 +58,6 @@ namespace onlineClass.MainView
 			InitializeComponent();
 
 			m_Controller = (RSMainViewWindowController)ob;
-			switchbar.SetController(ob);
-			switchbar3Class.SetController(ob);
 
 			this.MaxHeight = SystemParameters.WorkArea.Height + 8;
 			this.MaxWidth = SystemParameters.WorkArea.Width + 8;
