@@ -21,7 +21,7 @@ namespace onlineClass.MainViewModel
         //Web的CefSharp实例的存储
         private RSCefsharpNormalByWebObject m_CefCenter;
         private RSCefsharpNormalByWebObject m_CefClass;
-        private RSCefsharpIM m_CefIM;
+        private RSCefsharpNormalByWebObject m_CefIM;
         private RSCefsharpNormalByWebObject m_CefMy;
 
 
@@ -127,9 +127,8 @@ namespace onlineClass.MainViewModel
 
             if (m_CefIM == null)
             {
-                m_CefIM = new RSCefsharpIM();
+                m_CefIM = new RSCefsharpNormalByWebObject();
                 m_CefIM.Init(strIMUrl);
-                m_CefIM.InitJSIOClass("rsimessageobj", new RSIMessage(m_CefIM));
             }
 
             m_CefSharpShowWinIMInfo.m_RSCef = m_CefIM;
