@@ -1,7 +1,11 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
 using MivaTro;
+using onlineClass.CommonUserControl;
 using onlineClass.UserHead.Model;
 
 namespace onlineClass.UserHead
@@ -11,36 +15,29 @@ namespace onlineClass.UserHead
     /// </summary>
     public partial class FeedbackWin : Window
     {
-        private const int MaxPics = 3;
-        private string[] m_strImages = new string[MaxPics];
-
         public FeedbackWin()
         {
             InitializeComponent();
             (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.RunMainViewWindowMarkEvent, true);
         }
 
-        private void BtnPics_Click(object sender, RoutedEventArgs e)
+        //删除图片: 清空该图片框
+        private void Pic_BtnDelClick(object sender, MouseButtonEventArgs e)
         {
-            Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
-            dlg.Multiselect = true;
-            dlg.Filter = "Image|*.jpg;*.jpeg;*.png;*.bmp";
-            if (dlg.ShowDialog() == true)
-            {
-                m_strImages = new string[MaxPics];
-                Array.Copy(dlg.FileNames, m_strImages, Math.Min(MaxPics, dlg.FileNames.Length));
-                tbPics.Text = string.Join(";", m_strImages).Trim(';');
-            }
+            SelectUploadImageControl pic = sender as SelectUploadImageControl;
+            pic.m_CustomImage = null;
+            pic.Img.Source = null;
+            pic.ImgDel.Visibility = Visibility.Collapsed;
         }
 
-        private void BtnOk_Click(object sender, RoutedEventArgs e)
+        private void BtnOk_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             RSShellData.RSFeedBackInfo info = new RSShellData.RSFeedBackInfo();
-            info.strQuestionType = cbType.Text;
-            info.strUserQuestion = tbQuestion.Text;
+            info.strQuestionType = (cbType.SelectedItem as ComboBoxItem).Content.ToString();
+            info.strUserQuestion = tbQuestion.RSText ?? "";
             info.strUserLine = tbContact.Text;
             info.strUserPlatform = Environment.OSVersion.ToString();
-            info.strImages = m_strImages;
+            info.strImages = SPPics.Children.OfType<SelectUploadImageControl>().Select(p => p.m_CustomImage).Where(s => s != null).ToArray();
 
             FeedbackModel model = new FeedbackModel();
             bool bRet = model.SubmitFeedBack(info);
@@ -54,7 +51,7 @@ namespace onlineClass.UserHead
             }
         }
 
-        private void BtnCancel_Click(object sender, RoutedEventArgs e)
+        private void BtnCancel_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Close();
         }
