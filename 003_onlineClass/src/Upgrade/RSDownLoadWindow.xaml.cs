@@ -1,5 +1,6 @@
 using System.IO;
 using System.Windows;
+using System.Windows.Input;
 using onlineClass.Http;
 
 namespace onlineClass.Upgrade
@@ -32,11 +33,16 @@ namespace onlineClass.Upgrade
             TbPath.Text = string.IsNullOrEmpty(strDownLoadPath) ? strdefaultDownloadPath : strDownLoadPath;
         }
 
-        private void BtnOk_Click(object sender, RoutedEventArgs e)
+        private void BtnOk_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             string strSave = Path.Combine(TbPath.Text, Path.GetFileName(strDownLoadFileName));
             RSHttpinteract.HttpDownLoadThread(strUrl, iDownLoadFileSize, strFileId, webFunName, webctl, strSave, false);
             DialogResult = true;
+        }
+
+        private void BtnCancel_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            DialogResult = false;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace onlineClass.UserHead
 
         private void MenuItem_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            int index = int.Parse((sender as Label).Tag.ToString());
+            int index = int.Parse((sender as Border).Tag.ToString());
             CloseMenu();
             (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.UserHeadFunEvent, index);
         }
