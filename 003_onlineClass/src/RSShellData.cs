@@ -253,7 +253,8 @@ namespace onlineClass
             SwitchBarIM,
             SwitchBarSchedule,
             SwitchBarTodo,
-            SwitchBarWork
+            SwitchBarWork,
+            SwitchBarMy
         }
         public enum NavigationPage
         {
