@@ -8,15 +8,18 @@ namespace onlineClass.VLCView
     {
         protected VideoPlayBtnView m_BtnView;
         private Grid m_Area = new Grid();
+        //点播没有开播前的预览: 预览窗不显示, 控制条按它未加载显示播放栏
+        private RSLivingPreView m_LivingPreView;
 
         public RSPlayerBase Player { get; } = new RSPlayerVlc();
         public VideoPlayViewModel m_vm { get; } = new VideoPlayViewModel();
         public UIElement PlayAreaUIControl { get { return m_Area; } }
-        public Window m_PreView { get { return null; } }
+        public Window m_PreView { get { return m_LivingPreView; } }
 
         public void InitControl(VideoPlayWindow win)
         {
-            Player.CreatePlayerControl(m_vm);
+            m_Area.Children.Add((UIElement)Player.CreatePlayerControl(m_vm));
+            m_LivingPreView = new RSLivingPreView();
 
             m_BtnView = new VideoPlayBtnView();
             m_BtnView.m_vm = m_vm;
@@ -36,6 +39,11 @@ namespace onlineClass.VLCView
             if (m_BtnView != null)
             {
                 m_BtnView.Close();
+            }
+            if (m_LivingPreView != null)
+            {
+                m_LivingPreView.Close();
+                m_LivingPreView = null;
             }
             Player.ReleasePlayer();
         }

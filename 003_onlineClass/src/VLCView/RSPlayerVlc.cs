@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Threading;
 using Vlc.DotNet.Wpf;
 
 namespace onlineClass.VLCView
@@ -14,6 +15,7 @@ namespace onlineClass.VLCView
         private int m_iPlayIndex = 0;
         private int m_vol = 100;
         private bool m_IsMute = false;
+        private DispatcherTimer m_PlayTimer;
 
         public override object CreatePlayerControl(object obj)
         {
@@ -21,6 +23,9 @@ namespace onlineClass.VLCView
             m_VlcControl = new VlcControl();
             var currentDirectory = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libvlc", IntPtr.Size == 4 ? "win-x86" : "win-x64");
             m_VlcControl.SourceProvider.CreatePlayer(new System.IO.DirectoryInfo(currentDirectory));
+            m_PlayTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            m_PlayTimer.Tick += ShowPlayTime;
+            m_PlayTimer.Start();
             return m_VlcControl;
         }
         public override void SetPlayList(string url, List<RSShellData.videoInfo> listvideo, int iplayindex)
@@ -43,11 +48,12 @@ namespace onlineClass.VLCView
         }
         public override void ReleasePlayer()
         {
+            m_PlayTimer.Stop();
             m_VlcControl.SourceProvider.MediaPlayer.Stop();
         }
         public override bool GetPlayState()
         {
-            return m_VlcControl.SourceProvider.MediaPlayer.IsPlaying;
+            return m_VlcControl.SourceProvider.MediaPlayer.IsPlaying();
         }
         public override void ToPlay()
         {
@@ -61,8 +67,10 @@ namespace onlineClass.VLCView
         {
             m_VlcControl.SourceProvider.MediaPlayer.Stop();
         }
+        //进度条值(秒)即播放位置
         public override void ChangePlayTime()
         {
+            m_VlcControl.SourceProvider.MediaPlayer.Time = m_vm.PlaySilderValue * 1000;
         }
         public override int GetVolume()
         {
@@ -71,6 +79,7 @@ namespace onlineClass.VLCView
         public override void SetVolume(int vol = 0)
         {
             m_vol = (int)m_vm.SoundSilderValue;
+            m_VlcControl.SourceProvider.MediaPlayer.Audio.Volume = m_vol;
         }
         public override bool GetIsMute()
         {
@@ -79,6 +88,7 @@ namespace onlineClass.VLCView
         public override void SetIsMute(bool bset)
         {
             m_IsMute = bset;
+            m_VlcControl.SourceProvider.MediaPlayer.Audio.IsMute = bset;
         }
         public override void SetPreViewWindow(object obj)
         {
@@ -86,6 +96,16 @@ namespace onlineClass.VLCView
         public override void SetPlayRate(float r)
         {
             m_VlcControl.SourceProvider.MediaPlayer.Rate = r;
+        }
+        //播放中每秒显示播放时间/总时长并移动进度条(拖动进度条时已暂停)
+        private void ShowPlayTime(object sender, EventArgs e)
+        {
+            var player = m_VlcControl.SourceProvider.MediaPlayer;
+            if (!player.IsPlaying())
+                return;
+            m_vm.PlaySilderMaxValue = player.Length / 1000;
+            m_vm.PlaySilderValue = player.Time / 1000;
+            m_vm.LabPlayTime = string.Format(@"{0:hh\:mm\:ss}/{1:hh\:mm\:ss}", TimeSpan.FromMilliseconds(player.Time), TimeSpan.FromMilliseconds(player.Length));
         }
         //当前播放位置(秒)
         public int GetPlayTimer()

@@ -54,7 +54,12 @@ namespace onlineClass.VLCView
                 
           
             m_vm = m_IPlayAreaControl.m_vm;
+            if (m_PlayAreaUI != null)
+                GridVideo.Children.Remove(m_PlayAreaUI);
             m_PlayAreaUI = m_IPlayAreaControl.PlayAreaUIControl;
+            //播放区与 GridTool 同位置, 在它之下
+            Grid.SetRowSpan(m_PlayAreaUI, 3);
+            GridVideo.Children.Insert(0, m_PlayAreaUI);
 
         }
         private void InitSharpPupopView()
