@@ -793,7 +793,8 @@ namespace onlineClass
         public static int g_iMainPage;
         public static int g_iNavigation3Class;
         public static int g_iSelectUrl;
-        public static string[] g_strCourseType;
+        //课程类型名, 下标为回复中的 courseType - 1 (分享链接/海报)
+        public static string[] g_strCourseType = { "专递课堂", "名师课堂", "名校网络课堂" };
         public static string g_strDownLoadPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), "Downloads");
         public static string g_strLivingRoomID;
         //主界面各页面的键: 1 工作台 2 通讯录 3 消息 4 课程 5 上课 6 展示 7 我的 8 待办 9 日程

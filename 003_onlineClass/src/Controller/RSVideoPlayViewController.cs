@@ -40,6 +40,17 @@ namespace onlineClass.Controller
             {
                 m_View.ToDragMove();
             }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdVideoWinShareList || cmd == RSShellData.AppNotifyCmd.CmdVideoWinShareCreateBill)
+            {
+                //分享链接/海报在单独的 STA 线程显示
+                onlineClass.ShareModular.RSShareController ssm = new onlineClass.ShareModular.RSShareController();
+                System.Threading.Thread thShare = new System.Threading.Thread(cmd == RSShellData.AppNotifyCmd.CmdVideoWinShareList ? new System.Threading.ParameterizedThreadStart(ssm.CreateShareLinkView) : ssm.CreateShareBillView)
+                {
+                    IsBackground = true
+                };
+                thShare.SetApartmentState(System.Threading.ApartmentState.STA);
+                thShare.Start(m_Model);
+            }
             else if (cmd == RSShellData.AppNotifyCmd.CmdPublishVideoViewLocalUpload)
             {
                 Microsoft.Win32.OpenFileDialog ofd = new Microsoft.Win32.OpenFileDialog();
@@ -70,6 +81,8 @@ namespace onlineClass.Controller
             onlineClass.MainView.RSVideoPlayInfo playInfo = obj as onlineClass.MainView.RSVideoPlayInfo;
             m_Model.Get3ClassesCourseContent(playInfo.resInfoId);
             m_Model.Get3ClassesLivingSpeakerInfo(playInfo.resInfoId);
+            //分享用的课程信息
+            m_Model.Get3ClassesCourseContentCommonForLivingPreView(playInfo.resInfoId);
 
             if (m_View == null || (m_View.IsLoaded == false))
                 m_View = new onlineClass.VLCView.VideoPlayWindow();
