@@ -17,8 +17,9 @@ namespace onlineClass.Controller
             {
                 SetView(obj);
             }
-            else if (m_View == null)
+            else if (m_View == null || !m_View.IsLoaded)
             {
+                //窗口已关闭: 命令来自另一视频窗口, 不处理
                 return;
             }
             else if (HandleCourseNotify(cmd, obj))
