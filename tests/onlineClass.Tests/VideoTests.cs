@@ -117,3 +117,50 @@ namespace onlineClass.Tests
     }
 }
 
+
+namespace onlineClass.Tests
+{
+    // The video window's share and comment tab: the model calls the controller makes, against a loopback server.
+    [Collection("RSShellData")]
+    public class VideoShareCommentTests : IDisposable
+    {
+        private readonly LoopbackServer m_server = new LoopbackServer();
+
+        public VideoShareCommentTests()
+        {
+            RSShellData.g_UrlIQ3ClassesCourseContentCommon = m_server.Url + "/common";
+            RSShellData.g_UrlShareLinkQRUrl = m_server.Url + "/share";
+            RSShellData.g_UrlIQ3ClassesCourseComment = m_server.Url + "/comment";
+            RSShellData.g_UrlIQ3ClassesCourseCommentTags = m_server.Url + "/tags";
+        }
+
+        public void Dispose()
+        {
+            m_server.Dispose();
+        }
+
+        [Fact]
+        public void ShareTakesTheCourseTypeNameAndTheLinkOfTheCourseSource()
+        {
+            m_server.Replies["/common"] = "{\"code\":1,\"msg\":\"\",\"data\":{\"resInfoCommon\":{\"isHost\":false,\"speaker\":\"sp\",\"sourceId\":\"S1\",\"introduce\":\"\",\"collected\":0,\"coverUrl\":\"\",\"likeNumber\":0,\"resInfoId\":5,\"status\":1,\"beginTimeStamp\":0,\"name\":\"c\",\"livingNotice\":\"\",\"timeStr\":\"\",\"courseType\":2,\"shareUrl\":\"\"}}}";
+            m_server.Replies["/share"] = "{\"code\":1,\"msg\":\"\",\"data\":\"https://link\"}";
+            var model = new onlineClass.VLCViewModel.VideoPlayModel();
+            model.Get3ClassesCourseContentCommonForLivingPreView(5);
+            model.Get3ClassesShareLinkQRCodeUrl();
+            // as RSShareController.CreateShareLinkView / CreateShareBillView pick the name
+            Assert.Equal("名师课堂", RSShellData.g_strCourseType[model.m_CourseCommonForLivingPreview.m_iCourseType - 1]);
+            Assert.Contains("id=S1", m_server.Last("/share").Body);
+            Assert.Equal("https://link", model.m_ShareLinkQRCodeUrl);
+        }
+
+        [Fact]
+        public void CourseCommentLoadsTheCommentTags()
+        {
+            m_server.Replies["/tags"] = "{\"code\":1,\"msg\":\"\",\"data\":[\"t1\",\"t2\"]}";
+            m_server.Replies["/comment"] = "{\"code\":1,\"msg\":\"\",\"data\":{\"groupList\":[]}}";
+            var model = new onlineClass.VLCViewModel.VideoPlayModel();
+            model.Get3ClassesCourseComment(5);
+            Assert.Equal(new[] { "t1", "t2" }, model.m_ListCommentTags);
+        }
+    }
+}
