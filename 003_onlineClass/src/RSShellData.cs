@@ -306,6 +306,15 @@ namespace onlineClass
             ZegoStream = 1
         }
         //直播壳程序的消息结构(经 RSSocketClient 按字节发送)
+        //#RS#RMWAIF 的房间信息(房间号为 int)
+        public struct RSLiveRoomInfo
+        {
+            public int RoomID;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+            public string UserName;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+            public string UserID;
+        }
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         public struct RSPullStreamInfo
         {
@@ -635,7 +644,7 @@ namespace onlineClass
         public static int g_LanguageIndex;
         public static List<SchoolInfo> g_ListSchool = new List<SchoolInfo>();
         public static MivaTro.RSShellData.RSLiveIMInfo g_LiveIMInfo;
-        public static MivaTro.RSShellData.MivaTroInfo g_LiveRoomInfo;
+        public static RSLiveRoomInfo g_LiveRoomInfo;
         public static MivaTro.RSShellData.RSSDKInfo g_LivingSdkinfo;
         public static string g_LoginWay = "windows";
         public static bool g_PermissionExhibition;

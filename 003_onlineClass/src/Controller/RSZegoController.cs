@@ -162,13 +162,13 @@ namespace onlineClass.Controller
             //赋值用户房间信息
             if (RSShellData.g_UserNameID == null)
             {
-                RSShellData.g_LiveRoomInfo.RoomID = "261";
+                RSShellData.g_LiveRoomInfo.RoomID = 261;
                 RSShellData.g_LiveRoomInfo.UserID = "TeacherTest";
                 RSShellData.g_LiveRoomInfo.UserName = "Teacher";
             }
             else
             {
-                RSShellData.g_LiveRoomInfo.RoomID = info.iaConfigId.ToString();
+                RSShellData.g_LiveRoomInfo.RoomID = info.iaConfigId;
                 RSShellData.g_LiveRoomInfo.UserID = RSShellData.g_UserNameID;
                 RSShellData.g_LiveRoomInfo.UserName = RSShellData.g_UserRealName;
             }
