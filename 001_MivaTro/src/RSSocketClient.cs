@@ -3,8 +3,9 @@
  * port and starts a background thread that reads frames for the rest of the process. Every frame
  * starts with a 10-character tag that begins with #RS#. Outgoing commands are the tag bytes
  * followed by a marshalled struct. Incoming data is split at the #RS# markers, decoded into
- * RSShellData fields or strings, and handed to the app's MainController on the UI thread. The
- * other helpers convert between structs, byte arrays and fixed-length UTF-8 buffers.
+ * RSShellData fields or strings, and handed on the UI thread to the hook each program sets
+ * (m_OnRecvFrame). The other helpers convert between structs, byte arrays and fixed-length UTF-8
+ * buffers.
  */
 using System;
 using System.Collections.Generic;
@@ -22,6 +23,8 @@ namespace MivaTro
     public class RSSocketClient
     {
         private Socket m_clientSock;
+        //各程序设置: 收到的壳程序消息(标签, 解出的数据)
+        public Action<string, object> m_OnRecvFrame;
         public void InitClientSocket()
         {
             InitClientSocket(59819);
@@ -207,7 +210,7 @@ namespace MivaTro
                                 // handler has run after g_devinfo was set.
                                 Application.Current.Dispatcher.Invoke((Action)(() =>
                                 {
-                                    (Application.Current as App).MainController.GetCheckDevReturn();
+                                    m_OnRecvFrame(substr, RSShellData.g_devinfo);
                                 }));
                             }
                             else if (substr == "#RS#ROOMCT")
@@ -215,7 +218,7 @@ namespace MivaTro
                                 string info = strClient.Substring(inIndex[i] + 10, lenth);
                                 Application.Current.Dispatcher.Invoke((Action)(() =>
                                 {
-                                    (Application.Current as App).MainController.SetLiveRoomPopularity(info);
+                                    m_OnRecvFrame(substr, info);
                                 }));
 
                             }
@@ -228,7 +231,7 @@ namespace MivaTro
                                 RSShellData.g_ChatRetInfo = Bytes2Struct<RSShellData.RSChatRetInfo>(arrByte1);
                                 Application.Current.Dispatcher.Invoke((Action)(() =>
                                 {
-                                    (Application.Current as App).MainController.GetIMChat();
+                                    m_OnRecvFrame(substr, RSShellData.g_ChatRetInfo);
                                 }));
 
                             }

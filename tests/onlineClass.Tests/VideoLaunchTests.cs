@@ -19,5 +19,25 @@ namespace onlineClass.Tests
             string args = (string)build.Invoke(null, new object[] { "42" });
             Assert.Equal("1 tok app \"ch 1\" \"u\\\"2\" n 99 t https://gslb 42 imtok 7", args);
         }
+
+        class Heard : onlineClass.Controller.IReceiveNotifyInterface
+        {
+            public System.Collections.Generic.List<(RSShellData.AppNotifyCmd, object)> m_Cmds = new();
+            public void HandleNotify(RSShellData.AppNotifyCmd cmd, object obj) => m_Cmds.Add((cmd, obj));
+        }
+
+        // 003's hook on RSSocketClient turns the live shell's frames into the events its live controller handles
+        // (the reader hands them over through the WPF dispatcher, which cannot run here).
+        [Fact]
+        public void ShellFramesBecomeTheLiveEvents()
+        {
+            var app = new onlineClass.Controller.RSAppController();
+            var heard = new Heard();
+            app.addListener(heard);
+            foreach (string strTag in new[] { "#RS#DEVCKA", "#RS#ROOMCT", "#RS#CHATIF" })
+                app.ShellFrameEvent(strTag, strTag);
+            Assert.Equal(new[] { (RSShellData.AppNotifyCmd.CmdZegoSDKInit, (object)"#RS#DEVCKA"), (RSShellData.AppNotifyCmd.CmdZegoLivePopularity, "#RS#ROOMCT"),
+                (RSShellData.AppNotifyCmd.CmdZegoSDKChat, "#RS#CHATIF") }, heard.m_Cmds);
+        }
     }
 }

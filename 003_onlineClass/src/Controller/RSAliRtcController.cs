@@ -50,6 +50,7 @@ namespace onlineClass.Controller
             {
                 RunZegoSdk();
                 m_Socket = new RSSocketClient();
+                m_Socket.m_OnRecvFrame = (System.Windows.Application.Current as App).AppController.ShellFrameEvent;
                 m_SocketChatRoom = new RSSocketClient();
                 m_SocketChatRoom.InitClientSocket(59820);
                 SetView(obj);

@@ -610,6 +610,17 @@ namespace onlineClass.Controller
             }
         }
 
+        //直播壳程序经 socket 发来的消息(设备检测: 壳程序就绪, 人气, 聊天)转为直播事件
+        public void ShellFrameEvent(string strTag, object obj)
+        {
+            if (strTag == "#RS#DEVCKA")
+                OperateEvent(RSShellData.AppOperateEvent.ZegoControllerInitEvent, obj);
+            else if (strTag == "#RS#ROOMCT")
+                OperateEvent(RSShellData.AppOperateEvent.ZegoSDKPopularityEvent, obj);
+            else if (strTag == "#RS#CHATIF")
+                OperateEvent(RSShellData.AppOperateEvent.ZegoSDKIMEvent, obj);
+        }
+
         void HideWindow()
         {
             notifyListener(RSShellData.AppNotifyCmd.CmdHideWindow);
