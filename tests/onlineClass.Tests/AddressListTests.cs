@@ -26,7 +26,7 @@ namespace onlineClass.Tests
             RSShellData.g_UrlIMAddressSearchUser = m_server.Url + "/search";
             RSShellData.g_UrlIMAddressCommonUsersList = m_server.Url + "/common";
             RSShellData.g_UrlGetIMToken = m_server.Url + "/imToken";
-            RSShellData.g_UrlIMGetSingleSessionInfoNew = m_server.Url + "/sessionNew";
+            RSShellData.g_UrlIMGetSingleSessionInfo = m_server.Url + "/session";
             RSShellData.g_UrlIMAddressListRoot = m_server.Url + "/tree";
         }
 
@@ -100,11 +100,11 @@ namespace onlineClass.Tests
             Assert.Equal("imtok70", strToken);
             Assert.Equal("70", HttpUtility.ParseQueryString(m_server.Last("/imToken").Body)["userId"]);
 
-            m_server.Replies["/sessionNew"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"sessionId\":\"s70\",\"sessionName\":\"张三\",\"receiverId\":70,"
+            m_server.Replies["/session"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"sessionId\":\"s70\",\"sessionName\":\"张三\",\"receiverId\":70,"
                 + "\"sessionType\":\"IM_O2O\",\"setting\":{\"disturb\":true}}}";
             var session = new RSChatSessionItemViewModel();
             Assert.True(RSIMAndAddrListModel.GetInstance().AddrListGetSingleSessionInfoNew(session, strToken, "IM_O2O"));
-            var form = HttpUtility.ParseQueryString(m_server.Last("/sessionNew").Body);
+            var form = HttpUtility.ParseQueryString(m_server.Last("/session").Body);
             Assert.Equal("imtok70", form["sessionId"]);
             Assert.Equal("IM_O2O", form["sessionType"]);
             Assert.Equal("s70", session.SessionId);

@@ -1070,7 +1070,7 @@ namespace onlineClass.MainView.IMModel
         public bool AddrListGetSingleSessionInfoNew(RSChatSessionItemViewModel vm, string sessionId, string sessionType)
         {
             string strErrMsg = string.Empty;
-            string URL = RSShellData.g_UrlIMGetSingleSessionInfoNew;
+            string URL = RSShellData.g_UrlIMGetSingleSessionInfo;
             try
             {
                 RestClient client = new RestClient(URL);
