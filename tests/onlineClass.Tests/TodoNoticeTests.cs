@@ -3,6 +3,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Web;
+using onlineClass.MainView.IMModel;
 using onlineClass.MainView.Model;
 using onlineClass.MainView.TodoPage.Model;
 using onlineClass.MainView.ViewModel;
@@ -31,6 +33,7 @@ namespace onlineClass.Tests
             RSShellData.g_UrlNoticeCanPublish = m_server.Url + "/canPublish";
             RSShellData.g_UrlNoticeDelete = m_server.Url + "/noticeDel";
             RSShellData.g_UrlNoticePublish = m_server.Url + "/publish";
+            RSShellData.g_UrlSelectUsersParent = m_server.Url + "/pickParent";
         }
 
         private static void WaitFor(Func<bool> done)
@@ -125,6 +128,21 @@ namespace onlineClass.Tests
             Assert.Equal("放假", (string)body["title"]);
             Assert.Equal("教务处", (string)body["publishOrg"]);
             Assert.Equal(new[] { "USER_STUDENT/TARGET_ALL/", "USER_PARENT/TARGET_GRADE/g1" },
+                ((JArray)body["dispatchCategories"]).Select(t => t["userType"] + "/" + t["targetType"] + "/" + t["targetId"]));
+        }
+
+        [Fact]
+        public async Task AClassPickedFromTheParentListIsPublishedToItsParents()
+        {
+            m_server.Replies["/pickParent"] = "{\"code\":1,\"msg\":\"ok\",\"data\":[{\"name\":\"一年级\",\"id\":3,\"type\":\"GRADE\",\"hasChild\":true,\"childNodes\":["
+                + "{\"name\":\"一班\",\"id\":31,\"type\":\"ADMIN_CLASS\",\"hasChild\":true},{\"name\":\"张三家长\",\"id\":70,\"type\":\"PARENT\",\"hasChild\":false}]}]}";
+            var vm = new RSNoticePublishViewModel() { NoticeTitle = "放假", NoticeContent = "x" };
+            Assert.True(await RSIMAndAddrListModel.GetInstance().HttpGetPickUserNode(vm.SelectUserVM.ObsItemSelected, "PARENT", 3, "9", "GRADE"));
+            Assert.Equal("3", HttpUtility.ParseQueryString(m_server.Last("/pickParent").Body)["parentOrgId"]);
+
+            Assert.True(await new RSNoticesModel().PublishNotice(vm, "u2", new[] { false, false, false }));
+            var body = JObject.Parse(m_server.Last("/publish").Body);
+            Assert.Equal(new[] { "USER_PARENT/TARGET_CLASS/31", "USER_PARENT/TARGET_USER/70" },
                 ((JArray)body["dispatchCategories"]).Select(t => t["userType"] + "/" + t["targetType"] + "/" + t["targetId"]));
         }
     }

@@ -867,6 +867,71 @@ namespace onlineClass.MainView.IMModel
             return true;
         }
 
+        /// <summary>
+        /// 选人窗口: 组织架构(部门"1"、老师"2")、学生、家长的下级节点, 应答同通讯录节点;
+        /// 学生、家长列表中的组织(班级、年级)带上该用户类型
+        /// </summary>
+        public async System.Threading.Tasks.Task<bool> HttpGetPickUserNode(ObservableCollection<RSSelectUsersItemInfoViewModel> obs, string userType, int nodeId, string schoolid = null, string type = null)
+        {
+            string URL = userType == "STUDENT" ? RSShellData.g_UrlSelectUsersStudent : userType == "PARENT" ? RSShellData.g_UrlSelectUsersParent : RSShellData.g_UrlSelectUsersOrgAndTeachers;
+            try
+            {
+                RestClient client = new RestClient(URL);
+                RestRequest request = new RestRequest(Method.POST);
+                request.Timeout = 10000;
+
+                request.AddHeader("AppKey", RSShellData.g_AppKey);
+                request.AddHeader("LoginWay", RSShellData.g_LoginWay);
+                request.AddHeader("AccessToken", RSShellData.g_AccessToken);
+                request.AddHeader("Content-Type", "application/x-www-form-urlencoded");
+                request.AddHeader("AppClientVersion", RSShellData.g_AppVersion);
+                request.AddParameter("parentOrgId", nodeId);
+                request.AddParameter("schoolId", schoolid);
+                request.AddParameter("nodeType", type);
+                var queryResult = await client.ExecuteAsync(request);
+                JObject obj = JObject.Parse(queryResult.Content);
+                string msg = obj["msg"].ToString();
+                if ((int)obj["code"] != 1)
+                {
+                    OperateHttpErrorCode(obj, msg);
+                    return false;
+                }
+                obs.Clear();
+                JToken search = obj.SelectToken("data");
+                if (search == null)
+                    return true;
+                foreach (JToken node in search)
+                {
+                    JToken search_child = RSShellFun.GetJTokenValue<JToken>(node, "childNodes");
+                    if (search_child == null)
+                        continue;
+                    foreach (JToken child in search_child)
+                    {
+                        RSSelectUsersItemInfoViewModel item = new RSSelectUsersItemInfoViewModel();
+                        item.ItemInfo.ItemID = RSShellFun.GetJTokenValue<string>(child, "id");
+                        item.ItemInfo.ItemName = RSShellFun.GetJTokenValue<string>(child, "name");
+                        item.ItemInfo.NodeType = RSShellFun.GetJTokenValue<string>(child, "type");
+                        item.ItemInfo.SchoolId = schoolid;
+                        JToken attributesMap = RSShellFun.GetJTokenValue<JToken>(child, "attributesMap");
+                        if (attributesMap != null)
+                        {
+                            item.ItemInfo.UserHead = RSShellFun.GetJTokenValue<string>(attributesMap, "userHead");
+                            item.ItemInfo.OrgName = RSShellFun.GetJTokenValue<string>(attributesMap, "orgName");
+                        }
+                        item.IsGroup = item.ItemInfo.NodeType != "2" && item.ItemInfo.NodeType != "STUDENT" && item.ItemInfo.NodeType != "PARENT";
+                        if (item.IsGroup)
+                            item.ItemInfo.UserType = userType;
+                        obs.Add(item);
+                    }
+                }
+            }
+            catch
+            {
+                return false;
+            }
+            return true;
+        }
+
 
         public string HttpGetChatRoomInfo(string token)
         {

@@ -1,11 +1,10 @@
-using onlineClass.MainView.AddressListPage.ViewModel;
 using onlineClass.MainView.IMModel;
 using onlineClass.SelectUserWin.ViewModel;
 
 namespace onlineClass.SelectUserWin
 {
     /// <summary>
-    /// 从组织架构逐级选择
+    /// 从组织架构逐级选择：根下分老师(组织架构)、学生、家长三个范围，各取其选人地址
     /// </summary>
     public partial class RSSelectUsersWindow
     {
@@ -16,44 +15,49 @@ namespace onlineClass.SelectUserWin
             if (await m_Model.HttpGetgIMAddressListRoot(m_vm, 0) && m_vm.ObsAddressListTreeControl.Count > 0)
             {
                 var root = m_vm.ObsAddressListTreeControl[0].ObsAddressListTreeItem[0];
-                AddPath(root.HeaderRoot, root.IdRoot, root.SchoolId, root.TypeRoot);
+                AddPath(root.HeaderRoot, root.IdRoot, root.SchoolId, root.TypeRoot, null);
             }
         }
 
-        private void AddPath(string strPath, int nodeId, string schoolId, string type)
+        private void AddPath(string strPath, int nodeId, string schoolId, string type, string userType)
         {
             foreach (var p in m_vm.ObsBreadCrumbPath)
                 p.PathEnd = false;
-            m_vm.ObsBreadCrumbPath.Add(new RSBreadCrumbItemViewModel() { StrPath = strPath, PathEnd = true, NodeId = nodeId, SchoolId = schoolId, NodeType = type });
-            ShowNode(nodeId, schoolId, type);
+            var path = new RSBreadCrumbItemViewModel() { StrPath = strPath, PathEnd = true, NodeId = nodeId, SchoolId = schoolId, NodeType = type, UserType = userType };
+            m_vm.ObsBreadCrumbPath.Add(path);
+            ShowNode(path);
         }
 
-        //显示组织节点下的可选项
-        private async void ShowNode(int nodeId, string schoolId, string type)
+        //根下为三个范围(无 ItemID)，其下为所选范围的节点
+        private async void ShowNode(RSBreadCrumbItemViewModel path)
         {
-            var node = new RSAddressListPageTreeViewModel();
-            if (!await m_Model.HttpGetgIMAddressListNode(node, nodeId, schoolId, type))
-                return;
-            m_vm.NodeVM.ObsItemNode.Clear();
-            foreach (var c in node.ObsItemContent)
+            if (m_vm.ObsBreadCrumbPath.IndexOf(path) == 0)
             {
-                var item = new RSSelectUsersItemInfoViewModel();
-                item.ItemInfo.ItemID = c.NodeId.ToString();
-                item.ItemInfo.ItemName = c.strHeader;
-                item.ItemInfo.UserHead = c.ImgItem;
-                item.ItemInfo.NodeType = c.NodeType;
-                item.ItemInfo.OrgName = c.VMItem.OrgName;
-                item.ItemInfo.SchoolId = c.SchoolId;
-                item.IsGroup = c.IsGroup;
-                m_vm.NodeVM.ObsItemNode.Add(item);
+                m_vm.NodeVM.ObsItemNode.Clear();
+                string[] userTypes = { null, "STUDENT", "PARENT" };
+                string[] names = { "SelectUsersRangeTeacher", "SelectUsersRangeStudent", "SelectUsersRangeParent" };
+                for (int i = 0; i < userTypes.Length; i++)
+                {
+                    var item = new RSSelectUsersItemInfoViewModel() { IsGroup = true };
+                    item.ItemInfo.ItemName = FindResource(names[i]).ToString();
+                    item.ItemInfo.UserType = userTypes[i];
+                    m_vm.NodeVM.ObsItemNode.Add(item);
+                }
+                return;
             }
-            SyncChecked();
+            if (await m_Model.HttpGetPickUserNode(m_vm.NodeVM.ObsItemNode, path.UserType, path.NodeId, path.SchoolId, path.NodeType))
+                SyncChecked();
         }
 
         partial void OpenNode(RSSelectUsersItemInfoViewModel item)
         {
-            if (item.IsGroup)
-                AddPath(item.ItemInfo.ItemName, int.Parse(item.ItemInfo.ItemID), item.ItemInfo.SchoolId, item.ItemInfo.NodeType);
+            if (!item.IsGroup)
+                return;
+            var last = m_vm.ObsBreadCrumbPath[m_vm.ObsBreadCrumbPath.Count - 1];
+            if (item.ItemInfo.ItemID == null)
+                AddPath(item.ItemInfo.ItemName, last.NodeId, last.SchoolId, last.NodeType, item.ItemInfo.UserType);
+            else
+                AddPath(item.ItemInfo.ItemName, int.Parse(item.ItemInfo.ItemID), item.ItemInfo.SchoolId, item.ItemInfo.NodeType, last.UserType);
         }
 
         partial void OpenPath(RSBreadCrumbItemViewModel path)
@@ -63,7 +67,7 @@ namespace onlineClass.SelectUserWin
             while (m_vm.ObsBreadCrumbPath[m_vm.ObsBreadCrumbPath.Count - 1] != path)
                 m_vm.ObsBreadCrumbPath.RemoveAt(m_vm.ObsBreadCrumbPath.Count - 1);
             path.PathEnd = true;
-            ShowNode(path.NodeId, path.SchoolId, path.NodeType);
+            ShowNode(path);
         }
     }
 }

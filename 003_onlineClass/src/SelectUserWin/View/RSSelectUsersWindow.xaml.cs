@@ -53,9 +53,15 @@ namespace onlineClass.SelectUserWin
         {
             foreach (var item in m_vm.NodeVM.ObsItemNode)
             {
-                if (m_vm.ObsSelectItem.Any(s => s.ItemInfo.ItemID == item.ItemInfo.ItemID))
+                if (m_vm.ObsSelectItem.Any(s => SameItem(s, item)))
                     item.BChecked = true;
             }
+        }
+
+        //同一班级、年级可分别选学生和家长
+        private static bool SameItem(RSSelectUsersItemInfoViewModel a, RSSelectUsersItemInfoViewModel b)
+        {
+            return a.ItemInfo.ItemID == b.ItemInfo.ItemID && a.ItemInfo.UserType == b.ItemInfo.UserType;
         }
 
         private void CheckItem_Click(object sender, RoutedEventArgs e)
@@ -72,6 +78,12 @@ namespace onlineClass.SelectUserWin
 
         private void SetChecked(RSSelectUsersItemInfoViewModel item, bool bChecked)
         {
+            //范围项(老师、学生、家长)只能进入，不能选
+            if (item.ItemInfo.ItemID == null)
+            {
+                item.BChecked = false;
+                return;
+            }
             //已有的项不能取消
             if (!bChecked && item.IsRequester)
             {
@@ -89,18 +101,18 @@ namespace onlineClass.SelectUserWin
                     m_vm.ObsSelectItem.Clear();
                 }
                 item.BChecked = true;
-                if (!m_vm.ObsSelectItem.Any(s => s.ItemInfo.ItemID == item.ItemInfo.ItemID))
+                if (!m_vm.ObsSelectItem.Any(s => SameItem(s, item)))
                     m_vm.ObsSelectItem.Add(item);
             }
             else
             {
                 item.BChecked = false;
-                foreach (var s in m_vm.ObsSelectItem.Where(s => s.ItemInfo.ItemID == item.ItemInfo.ItemID).ToList())
+                foreach (var s in m_vm.ObsSelectItem.Where(s => SameItem(s, item)).ToList())
                 {
                     s.BChecked = false;
                     m_vm.ObsSelectItem.Remove(s);
                 }
-                foreach (var n in m_vm.NodeVM.ObsItemNode.Where(n => n.ItemInfo.ItemID == item.ItemInfo.ItemID))
+                foreach (var n in m_vm.NodeVM.ObsItemNode.Where(n => SameItem(n, item)))
                     n.BChecked = false;
             }
         }

@@ -53,5 +53,7 @@ namespace onlineClass.SelectUserWin.ViewModel
         public int NodeId { get; set; }
         public string SchoolId { get; set; }
         public string NodeType { get; set; }
+        //所在范围: null 组织架构, "STUDENT" 学生, "PARENT" 家长
+        public string UserType { get; set; }
     }
 }
