@@ -1,7 +1,9 @@
+using onlineClass.CommonViewModel;
 using onlineClass.MainView.SchedulePage.Model;
 using onlineClass.MainView.SchedulePage.ViewModel;
 using System;
 using System.Windows;
+using System.Windows.Input;
 
 namespace onlineClass.MainView.SchedulePage
 {
@@ -35,6 +37,19 @@ namespace onlineClass.MainView.SchedulePage
             {
                 MessageBox.Show(this, result.Item2);
             }
+        }
+
+        //日期选择控件确定：写回开始、结束时间并收起
+        private void DSStart_OKBtnClick(object sender, MouseButtonEventArgs e)
+        {
+            (DataContext as RSSchedulePublishViewModel).ScheduleStartTime = (DSStart.DataContext as RSDateSelectionControlViewModel).SelectDate.ToString("yyyy-MM-dd HH:mm");
+            TBStart.IsChecked = false;
+        }
+
+        private void DSEnd_OKBtnClick(object sender, MouseButtonEventArgs e)
+        {
+            (DataContext as RSSchedulePublishViewModel).ScheduleEndTime = (DSEnd.DataContext as RSDateSelectionControlViewModel).SelectDate.ToString("yyyy-MM-dd HH:mm");
+            TBEnd.IsChecked = false;
         }
     }
 }

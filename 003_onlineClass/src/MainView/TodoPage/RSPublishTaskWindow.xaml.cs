@@ -1,7 +1,9 @@
+using onlineClass.CommonViewModel;
 using onlineClass.MainView.TodoPage.Model;
 using onlineClass.MainView.TodoPage.ViewModel;
 using System;
 using System.Windows;
+using System.Windows.Input;
 
 namespace onlineClass.MainView.TodoPage
 {
@@ -39,6 +41,13 @@ namespace onlineClass.MainView.TodoPage
             {
                 MessageBox.Show(this, m_TodoModel.m_strRet);
             }
+        }
+
+        //日期选择控件确定：写回截止时间并收起
+        private void DSEnd_OKBtnClick(object sender, MouseButtonEventArgs e)
+        {
+            m_vm.TodoTaskEndTime = (DSEnd.DataContext as RSDateSelectionControlViewModel).SelectDate.ToString("yyyy-MM-dd HH:mm");
+            TBEnd.IsChecked = false;
         }
     }
 }
