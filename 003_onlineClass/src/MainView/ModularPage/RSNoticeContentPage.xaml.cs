@@ -71,10 +71,10 @@ namespace onlineClass.MainView.ModularPage
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 m_Model.GetNoticeContent(m_vm, m_strNoticeId);
-                //正文是HTML，交给网页控件显示
+                //正文是HTML，交给网页控件显示；声明 UTF-8，中文不乱码
                 if (m_vm.NoticeContent != null)
                 {
-                    webctrl.NavigateToString(m_vm.NoticeContent);
+                    webctrl.NavigateToString("<meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\">" + m_vm.NoticeContent);
                 }
             }));
         }
