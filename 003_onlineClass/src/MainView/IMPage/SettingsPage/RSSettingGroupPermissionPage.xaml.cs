@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using onlineClass.MainView.IMPage.ViewModel;
 
 namespace onlineClass.MainView.IMPage.SettingsPage
 {
@@ -19,6 +20,9 @@ namespace onlineClass.MainView.IMPage.SettingsPage
 
         private void Item_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            var btnvm = (sender as FrameworkElement).DataContext as RSChatSessionItemSettingsFunctionButtonViewModel;
+            if (btnvm.BtnType == RSShellData.EnumChatSessionSettingsButtonType.CheckBoxBtn)
+                btnvm.BChecked = !btnvm.BChecked;//勾选框随点击切换，再按新状态处理
             if (SettingsItemSelectd != null)
                 SettingsItemSelectd(this, new RSSettingsPageReportItemClickedRoutedEventArgs() { ItemDataContent = (sender as FrameworkElement).DataContext });
         }
