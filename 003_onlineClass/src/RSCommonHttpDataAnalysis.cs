@@ -19,6 +19,7 @@ namespace onlineClass
 				RSShellData.g_UserRealName = resultJson["data"]["user"]["realName"].ToString();
                 RSShellData.g_UserNameID = resultJson["data"]["user"]["userName"].ToString();
                 RSShellData.g_UserID = RSShellFun.GetJTokenValue<int>(resultJson["data"]["user"], "id");
+                RSShellData.g_dbtimestampForGetOfflineMessage = RSXMLClass.GetdbTimestamp();//上次离线消息同步的时间戳
                 if (resultJson["data"]["user"]["userPwd"] != null)
                 {
                     RSShellData.g_QRAutoLoginPwdMD5 = resultJson["data"]["user"]["userPwd"].ToString();

@@ -14,6 +14,7 @@ namespace onlineClass.Tests
 {
     // The IM store, models and parsing helpers: they join when the IM files are in the build (with
     // RSAppController) and RSShellFun loads on this runtime (see README).
+    [Collection("RSShellData")]
     public class IMStoreTests
     {
         // %APPDATA%\elmerio\Database\<selectUrl>\<userId>.db: APPDATA is XDG_CONFIG_HOME here, a temp folder
@@ -91,6 +92,43 @@ namespace onlineClass.Tests
             var g2 = Reload().Single(o => o.SessionId == "g2");
             Assert.Equal(RSShellData.EnumChatSessionType.Group, g2.ChatSessionType);
             Assert.Equal(1, g2.MessageCount);
+        }
+
+        // removed sessions are stored hidden and left out of the list; a new message in one stores it shown again
+        [Fact]
+        public void HiddenSessionsAreLeftOutOfTheList()
+        {
+            OpenStore();
+            RSSQLLiteController.SyncSessionList(new List<RSChatSessionItemViewModel> { Session("g1", "IM_GROUP", "Group one", 0), Session("u1", "IM_O2O", "Wang", 0) }, new RSChatSessionViewViewModel());
+            Assert.Equal(2, Reload().Count);
+
+            // as RSOperateModel.FunReMoveSession stores it, and as leaving a group does (status 0, hidden 1)
+            RSSQLLiteController.UpdateTabelTemplete("SessionListTable", "bHiddenSession", true, "sessionId", "u1");
+            RSSQLLiteController.UpdateTabelTemplete2Cols("SessionListTable", new[] { "sessionStatus", "bHiddenSession" }, new object[] { 0, 1 }, "sessionId", "g1");
+            Assert.Empty(Reload());
+
+            // as RSIMPage.RecvIMMsg stores it for a new message
+            RSSQLLiteController.UpdateTabelTemplete("SessionListTable", "bHiddenSession", 0, "sessionId", "u1");
+            Assert.Equal("u1", Reload().Single().SessionId);
+        }
+
+        // a read receipt, in the form SendMessageToReaded sends ([{msgGId,msgSender}]), counts one more reader of the
+        // sent message; a chat text that only looks like a list stays a message
+        [Fact]
+        public void ReadReceiptCountsAReaderOfTheSentMessage()
+        {
+            OpenStore();
+            RSSQLLiteController.InsertToMessageListTabel(new RSShellData.RSIMSendPacket() { msgid = "2001", sessionId = "u1", msgCode = "o2os",
+                msgType = "text", msg = "hi", msgTo = "tokB" }, 1);
+            var model = new RSOperateModel(null);
+
+            Assert.Empty(model.FunAnalysisReadReceipt(Recv("2002", "u1", "o2or", "[not a receipt]")));
+            Assert.Equal(new[] { "2001" }, model.FunAnalysisReadReceipt(Recv("2003", "u1", "o2or", "[{\"msgGId\":\"2001\",\"msgSender\":\"tokA\"}]")));
+            var u1 = Session("u1", "IM_O2O", "Wang", 0);
+            RSSQLLiteController.SyncMessageListBySeesionID(u1, 0, 20);
+            var item = u1.IMVM.ObsIMChatContent.Single();
+            Assert.Equal(2, item.MsgreadCnt);
+            Assert.Equal(0, item.MsgunreadCnt);
         }
 
         [Theory]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace onlineClass.Tests
@@ -96,6 +97,24 @@ namespace onlineClass.Tests
             RSXMLClass.RSXmlRead();
             Assert.Equal(0, RSXMLClass.users[1].bauto);
             Assert.Null(RSShellData.g_AccessToken);
+        }
+
+        // the offline-sync timestamp saved for a user id is read back at login, so the first sync goes on from it
+        [Fact]
+        public void LoginReadsBackTheSavedSyncTimestamp()
+        {
+            int iUserID = RSShellData.g_UserID;
+            string strStamp = RSShellData.g_dbtimestampForGetOfflineMessage;
+            RSXMLClass.RSXmlRead();
+            RSXMLClass.AddRSUserXmlClassList(new RSUserXmlClass { name = "teacher1", userid = 11, dbtimestamp = "1700000000123" });
+            RSXMLClass.RSXmlWrite();
+            RSXMLClass.users.Clear();
+            RSXMLClass.RSXmlRead();
+
+            new RSCommonHttpDataAnalysis().GetUserInfo(JObject.Parse("{\"data\":{\"user\":{\"userHead\":\"\",\"userType\":1,\"realName\":\"\",\"userName\":\"teacher1\",\"id\":11,\"school\":{}}}}"));
+            Assert.Equal("1700000000123", RSShellData.g_dbtimestampForGetOfflineMessage);
+            RSShellData.g_UserID = iUserID;
+            RSShellData.g_dbtimestampForGetOfflineMessage = strStamp;
         }
     }
 }

@@ -73,6 +73,7 @@ namespace onlineClass.MainView.IMModel
                                   + "lastOperateTimeStamp bigint(1),"+"bHiddenSession bool)";
 
         public const string sqlSelectAllSessionListTable = "select * from SessionListTable where cast(sessionStatus as integer)>=0 and cast(sessionStatus as integer)!=3 and cast(sessionStatus as integer)!=4" +
+                                                           " and bHiddenSession = false" +
                                                            " order by topsession desc,unreadMsg desc,latestTimeStamp desc,lastOperateTimeStamp desc";
 
         public const string sqlReplaceSession = "replace into SessionListTable (createTimeStamp, createUser, " +

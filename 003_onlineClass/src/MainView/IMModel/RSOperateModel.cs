@@ -2167,6 +2167,31 @@ namespace onlineClass.MainView.IMModel
         }
 
         /// <summary>
+        /// 解析已读回执（同SendMessageToReaded：[{msgGId,msgSender}]），逐条更新已读人数，返回消息id
+        /// </summary>
+        /// <param name="msginfo"></param>
+        /// <returns></returns>
+        public List<string> FunAnalysisReadReceipt(RSShellData.RSIMRecvMessage msginfo)
+        {
+            var list = new List<string>();
+            try
+            {
+                if (msginfo.msg == null || !msginfo.msg.TrimStart().StartsWith("["))
+                    return list;
+                foreach (JToken item in JArray.Parse(msginfo.msg))
+                {
+                    var msgid = item is JObject ? RSShellFun.GetJTokenValue<string>(item, "msgGId") : null;
+                    if (msgid != null && RSSQLLiteController.UpdateMessageReadCount(msgid))
+                        list.Add(msgid);
+                }
+            }
+            catch
+            {
+            }
+            return list;
+        }
+
+        /// <summary>
         /// 解析模板消息内容
         /// </summary>
         /// <param name="msginfo"></param>

@@ -47,7 +47,7 @@ namespace onlineClass.MainView.IMPage
         }
 
         /// <summary>
-        /// 初始化：数据库会话列表，服务端同步会话列表，再取同步和离线消息
+        /// 初始化：数据库会话列表，服务端同步会话列表（同步和离线消息在IM连接后取）
         /// </summary>
         public async void Init()
         {
@@ -58,7 +58,6 @@ namespace onlineClass.MainView.IMPage
                 ChatSessionVM.ObsIMChatSession.Clear();
                 RSSQLLiteController.SyncSessionList(m_Model.m_ListSession, ChatSessionVM);
             }
-            GetOffLineMessageIntoSessionViewModel();
         }
 
         private void ReloadSessionList()
@@ -98,6 +97,17 @@ namespace onlineClass.MainView.IMPage
         /// </summary>
         public void RecvIMMsg(RSIMRecvMessage msg)
         {
+            var listRead = m_OpModel.FunAnalysisReadReceipt(msg);
+            if (listRead.Count > 0)
+            {   //已读回执：已读人数加一，不作为聊天消息
+                foreach (var s in ChatSessionVM.ObsIMChatSession)
+                    foreach (var c in s.IMVM.ObsIMChatContent.Where(o => listRead.Contains(o.StrIMID)))
+                    {
+                        c.MsgreadCnt++;
+                        c.MsgunreadCnt--;
+                    }
+                return;
+            }
             var svm = ChatSessionVM.ObsIMChatSession.FirstOrDefault(o => o.SessionId == msg.sessionGId);
             bool bSelf = msg.msgFromUserId == g_UserID.ToString();
             if (svm != null && bSelf)
@@ -106,6 +116,7 @@ namespace onlineClass.MainView.IMPage
                 if (sent != null)
                 {
                     RSSQLLiteController.UpdateMessageListTabel(msg);
+                    RSSQLLiteController.UpdateTabelTemplete("ResTable", "msgid", msg.msgGid, "msgid", msg.msgid);
                     sent.StrIMID = msg.msgGid;
                     sent.StrIMMsgCode = msg.msgCode;
                     sent.SendTimeOut = -1;
@@ -133,6 +144,13 @@ namespace onlineClass.MainView.IMPage
                 }
                 svm.MessageCount = 0;
                 ChatSessionVM.ObsIMChatSession.Insert(0, svm);
+            }
+            if (msg.msgType != "groupTip" && msg.msgType != "groupSetting")
+            {   //已移除（隐藏）的会话收到新消息时重新显示，移除时减去的未读数重新计入
+                if (svm.BHideSession && !svm.BDisturb)
+                    IunReadMsgCount += svm.MessageCount;
+                svm.BHideSession = false;
+                RSSQLLiteController.UpdateTabelTemplete("SessionListTable", "bHiddenSession", 0, "sessionId", msg.sessionGId);
             }
             if (msg.msgType == "groupSetting")
             {   //群解散、被移出群：记下会话状态，点击会话时提示并移除
@@ -165,9 +183,10 @@ namespace onlineClass.MainView.IMPage
             content.MsgreadCnt = 1;
             content.MsgunreadCnt = -1;
             if (msg.msgType == "file" || msg.msgType == "img" || msg.msgType == "video")
-            {
-                content.DownloadBtnClicked += RSDownloadModel.GetInstance().IMResDownloadBtnClicked;
+            {   //同数据库读出：图片显示地址，文件显示文件名
                 m_OpModel.FunAnalysisAppFileAndImg(content);
+                if (!string.IsNullOrEmpty(content.FileInfo.sourcepath))
+                    content.StrIMContent = msg.msgType == "img" ? content.FileInfo.sourcepath : content.FileInfo.filename;
             }
             if (msg.msgType == "app" || msg.msgType == "tempt")
             {
@@ -178,14 +197,15 @@ namespace onlineClass.MainView.IMPage
             if (svm.ChatSessionType == EnumChatSessionType.Group)
                 content.QueryReadedClicked += m_OpModel.QueryReadedClicked;
             //未打开过的会话在点击时从数据库读取
-            if (svm.IMVM.ObsIMChatContent.Count > 0)
+            bool bOpen = svm.UCChatView != null && ChatView.Child == svm.UCChatView;
+            if (svm.IMVM.ObsIMChatContent.Count > 0 || bOpen)
                 svm.IMVM.ObsIMChatContent.Add(content);
             svm.StrContent = m_OpModel.FunAnalysisAppContent(msg);
             svm.PublicUnixTime = msg.sendTime;
             long sendTime;
             if (long.TryParse(msg.sendTime, out sendTime))
                 svm.LastOperateSessionTimeStamp = sendTime;
-            if (svm.UCChatView != null && ChatView.Child == svm.UCChatView)
+            if (bOpen)
             {   //当前会话，滚动时发送已读
                 RSSQLLiteController.UpdateTabelTemplete("SessionListTable", "unreadMsg", 0, "sessionId", svm.SessionId);
             }
