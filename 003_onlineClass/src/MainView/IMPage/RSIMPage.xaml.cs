@@ -321,6 +321,14 @@ namespace onlineClass.MainView.IMPage
         }
 
         /// <summary>
+        /// 发起群聊
+        /// </summary>
+        private void CreateGroup_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            m_OpModel.CreateGoupClicked();
+        }
+
+        /// <summary>
         /// 聊天记录
         /// </summary>
         public void History_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -4,34 +4,6 @@ namespace onlineClass.MainView.IMPage.ViewModel
 {
     public class RSIMMessageListUserInfo : RSIMViewModelBase
     {
-        private string m_strUserName;
-        public string StrUserName
-        {
-            get
-            {
-                return m_strUserName;
-            }
-            set
-            {
-                m_strUserName = value;
-                SetPropertyChanged("StrUserName");
-            }
-        }
-
-        private string m_strUserHeader;
-        public string ImgUserHeader
-        {
-            get
-            {
-                return m_strUserHeader;
-            }
-            set
-            {
-                m_strUserHeader = value;
-                SetPropertyChanged("ImgUserHeader");
-            }
-        }
-
         private string m_strUserid;
         private string m_strMsgid;
         private bool m_bReadStatus;
