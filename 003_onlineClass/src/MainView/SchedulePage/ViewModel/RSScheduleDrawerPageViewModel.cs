@@ -55,9 +55,9 @@ namespace onlineClass.MainView.SchedulePage.ViewModel
         //下拉应答：顺序同RSScheduleDateConverter的ComboxSelectIndex
         public ObservableCollection<Datedict> ObsScheduleStatus { get; } = new ObservableCollection<Datedict>()
         {
-            new Datedict(){ ID = (int)BtnrResType.Tentative, ValueName = Application.Current.FindResource("ScheduleTentative").ToString() },
-            new Datedict(){ ID = (int)BtnrResType.Accept, ValueName = Application.Current.FindResource("ScheduleAccept").ToString() },
-            new Datedict(){ ID = (int)BtnrResType.Refuse, ValueName = Application.Current.FindResource("ScheduleRefuse").ToString() },
+            new Datedict(){ ID = (int)BtnrResType.Tentative, ValueName = Application.Current.FindResource("ScheduleBtnTentative").ToString() },
+            new Datedict(){ ID = (int)BtnrResType.Accept, ValueName = Application.Current.FindResource("ScheduleBtnAccept").ToString() },
+            new Datedict(){ ID = (int)BtnrResType.Refuse, ValueName = Application.Current.FindResource("ScheduleBtnRefuse").ToString() },
         };
     }
 
