@@ -23,6 +23,20 @@ namespace onlineClass.CommonUserControl
         }
 
         /// <summary>
+        ///  打开时停在已有的时间上(如"yyyy-MM-dd HH:mm")，无时间时不变
+        /// </summary>
+        public void SetSelectDate(string strDate)
+        {
+            DateTime date;
+            if (DateTime.TryParse(strDate, out date))
+            {
+                m_vm.SelectDate = date;
+                Calen.SelectedDate = date.Date;
+                Calen.DisplayDate = date.Date;
+            }
+        }
+
+        /// <summary>
         ///  ok按钮
         /// </summary>
         private void BtnOk_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -21,8 +21,14 @@ namespace onlineClass.MainView.SchedulePage
         {
             RSSchedulePublishViewModel vm = DataContext as RSSchedulePublishViewModel;
             DateTime start, end;
-            if (string.IsNullOrEmpty(vm.ScheduleTitle) || !DateTime.TryParse(vm.ScheduleStartTime, out start) || !DateTime.TryParse(vm.ScheduleEndTime, out end))
+            if (string.IsNullOrEmpty(vm.ScheduleTitle))
             {
+                MessageBox.Show(this, Application.Current.FindResource("SchedulePublishTipTitle").ToString());
+                return;
+            }
+            if (!DateTime.TryParse(vm.ScheduleStartTime, out start) || !DateTime.TryParse(vm.ScheduleEndTime, out end))
+            {
+                MessageBox.Show(this, Application.Current.FindResource("SchedulePublishTipTime").ToString());
                 return;
             }
             int remind = CBRemind.SelectedItem is Datedict ? (CBRemind.SelectedItem as Datedict).ID : 1;
@@ -37,6 +43,17 @@ namespace onlineClass.MainView.SchedulePage
             {
                 MessageBox.Show(this, result.Item2);
             }
+        }
+
+        //日期选择控件打开：停在视model已有的开始、结束时间上
+        private void TBStart_Checked(object sender, RoutedEventArgs e)
+        {
+            DSStart.SetSelectDate((DataContext as RSSchedulePublishViewModel).ScheduleStartTime);
+        }
+
+        private void TBEnd_Checked(object sender, RoutedEventArgs e)
+        {
+            DSEnd.SetSelectDate((DataContext as RSSchedulePublishViewModel).ScheduleEndTime);
         }
 
         //日期选择控件确定：写回开始、结束时间并收起

@@ -43,6 +43,12 @@ namespace onlineClass.MainView.TodoPage
             }
         }
 
+        //日期选择控件打开：停在视model已有的截止时间上
+        private void TBEnd_Checked(object sender, RoutedEventArgs e)
+        {
+            DSEnd.SetSelectDate(m_vm.TodoTaskEndTime);
+        }
+
         //日期选择控件确定：写回截止时间并收起
         private void DSEnd_OKBtnClick(object sender, MouseButtonEventArgs e)
         {
