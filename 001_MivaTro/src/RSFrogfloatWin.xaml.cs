@@ -43,9 +43,12 @@ namespace MivaTro
 
         Point m_Point = new Point();
 
+        bool m_bMenuOpenAtDown = false;
+
         private void gridfrog_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             m_tmpPoint = e.GetPosition(null);
+            m_bMenuOpenAtDown = m_FrogWinViewModel.MenuOpen;
         }
         private void gridfrog_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
@@ -53,7 +56,10 @@ namespace MivaTro
 
             if (yy <= 110 && yy >= 0)
             {
-                m_FrogWinViewModel.MenuOpen = !m_FrogWinViewModel.MenuOpen;
+                // a press on the open menu has closed it (the Menu leaves menu mode); the mouse-up that opens it
+                // is handled, so it does not reach the Menu, which would close it again
+                m_FrogWinViewModel.MenuOpen = !m_bMenuOpenAtDown;
+                e.Handled = true;
             }
         }
 
