@@ -60,6 +60,9 @@ namespace onlineClass.VLCView
             //播放区与 GridTool 同位置, 在它之下
             Grid.SetRowSpan(m_PlayAreaUI, 3);
             GridVideo.Children.Insert(0, m_PlayAreaUI);
+            //窗口在 Show 时已有大小和位置, 那时还没有控制界面: 现在交给它
+            m_IPlayAreaControl.SizeChanged(GridTool.ActualWidth - 4, GridTool.ActualHeight - 4);
+            m_IPlayAreaControl.LocationChanged(Left + 2, Top + 2);
 
         }
         private void InitSharpPupopView()
