@@ -17,9 +17,9 @@ namespace onlineClass.Controller
             {
                 SetView(obj);
             }
-            else if (m_View == null || !m_View.IsLoaded)
+            else if (m_View == null || m_View.m_IPlayAreaControl == null)
             {
-                //窗口已关闭: 命令来自另一视频窗口, 不处理
+                //窗口已关闭(播放区已释放): 命令来自另一视频窗口, 不处理; 聊天室的命令来自其他线程, 不能读 IsLoaded
                 return;
             }
             else if (HandleCourseNotify(cmd, obj))
@@ -137,6 +137,11 @@ namespace onlineClass.Controller
             if (cmd == RSShellData.AppNotifyCmd.CmdCourseViewOpenVideo)
             {
                 m_View.PlayVideo(m_Model.m_CourseContent.m_listVideo[(int)obj].m_strVideoPlayPath);
+            }
+            else if (cmd == RSShellData.AppNotifyCmd.CmdCourseViewOpenRes)
+            {
+                //课程资料按其地址交给系统打开
+                (System.Windows.Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.OpenFileByExecuteEvent, m_Model.m_CourseContent.m_listFile[(int)obj].m_strFilePath);
             }
             else if (cmd == RSShellData.AppNotifyCmd.CmdPublishViewOpenVideo)
             {
