@@ -31,6 +31,11 @@ namespace onlineClass.Controller
                     m_SocketChatRoom.UnInitClientSocket();
                 }
             }
+            else if (cmd != RSShellData.AppNotifyCmd.CmdZegoVideoViewInit && (m_View == null || m_View.m_IPlayAreaControl == null))
+            {
+                //窗口已关闭(播放区已释放): 命令来自另一视频窗口, 不处理
+                return;
+            }
             else if (cmd == RSShellData.AppNotifyCmd.CmdSDKChangePullStream)
             {
                 PullStreamControl();
