@@ -155,6 +155,17 @@ namespace Fleck
             catch (ObjectDisposedException)
             {
             }
+            catch (Exception)
+            {
+                // a handler's exception closes this connection (1011, internal error), as Fleck does
+                try
+                {
+                    SendFrame(0x8, new byte[] { 0x03, 0xF3 });
+                }
+                catch (IOException)
+                {
+                }
+            }
             finally
             {
                 m_Client.Close();
