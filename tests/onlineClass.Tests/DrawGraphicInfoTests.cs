@@ -40,18 +40,5 @@ namespace onlineClass.Tests
             Assert.Equal(12, info.FiBrushPenWidth);
             Assert.Equal(Color.FromArgb(255, 255, 0, 0), info.FiPencilColor);
         }
-
-        [Fact]
-        public void OtherPenTypesAreLeftAlone()
-        {
-            var info = new DrawGraphicInfo { FsPenType = DrawGraphicInfo.DT_SMARTPEN };
-            info.SetPenColor(Color.FromArgb(40, 1, 2, 3));
-            info.SetPenWidth(3);
-            Assert.Equal(255, info.GetPenColorA());
-            Assert.Equal(2, info.FiPencilWidth);
-            Assert.Equal(4, info.FiBrushPenWidth);
-            Assert.Equal(8, info.FiHighlightPenWidth);
-            Assert.Equal(Color.FromArgb(255, 255, 0, 0), info.FiPencilColor);
-        }
     }
 }

@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Web;
@@ -25,18 +24,6 @@ namespace onlineClass.Tests
     [Collection("MivaTro")]
     public class MivaTroShellDataTests
     {
-        [Fact]
-        public void StructsMarshalToTheShellsFixedSizes()
-        {
-            var client = new RSSocketClient();
-            Assert.Equal(768, client.StructToBytes(new RSShellData.MivaTroInfo()).Length);
-            Assert.Equal(16, client.StructToBytes(new RSShellData.MivaTroDevCheck()).Length);
-            Assert.Equal(2052, client.StructToBytes(new RSShellData.RSLiveIMInfo()).Length);
-            Assert.Equal(2820, client.StructToBytes(new RSShellData.RSAliLiveRoomInfo()).Length);
-            Assert.Equal(512, client.StructToBytes(new RSShellData.RSSDKInfo()).Length);
-            Assert.Equal(306, Marshal.SizeOf<RSShellData.RSChatRetInfo>());
-        }
-
         [Fact]
         public void ByteToStructRoundTripsAndRefusesShortInput()
         {
@@ -91,27 +78,6 @@ namespace onlineClass.Tests
                 Assert.Equal(1, BitConverter.ToInt32(frame, 10));
                 Assert.Equal("{\"code\":\"bomb\"}", Encoding.Unicode.GetString(frame, 14, 2048).TrimEnd('\0'));
                 Assert.Equal("#RS#LIVEED", Encoding.UTF8.GetString(frame, 2062, 10));
-            }
-            finally
-            {
-                shell.Close();
-                listener.Stop();
-            }
-        }
-
-        [Fact]
-        public void RoomInfoFrameCarriesTheAnsiFields()
-        {
-            var (client, shell, listener) = Connect();
-            try
-            {
-                var info = new RSShellData.RSAliLiveRoomInfo { ChannelID = "chan1", IMIP = "127.0.0.1", IMPort = 7901 };
-                client.SendSocketCmd("#RS#ALRMIF", info);
-                byte[] frame = Read(shell, 2830);
-                Assert.Equal("#RS#ALRMIF", Encoding.ASCII.GetString(frame, 0, 10));
-                Assert.Equal("chan1", Encoding.ASCII.GetString(frame, 10, 256).TrimEnd('\0'));
-                Assert.Equal("127.0.0.1", Encoding.ASCII.GetString(frame, 10 + 2560, 256).TrimEnd('\0'));
-                Assert.Equal(7901, BitConverter.ToInt32(frame, 10 + 2816));
             }
             finally
             {

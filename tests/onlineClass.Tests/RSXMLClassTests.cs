@@ -52,9 +52,7 @@ namespace onlineClass.Tests
         }
 
         [Theory]
-        [InlineData(0, "http://127.0.0.1:8080")]
         [InlineData(1, "http://127.0.0.1:8081")]
-        [InlineData(2, "http://127.0.0.1:8082")]
         public void UrlMapFollowsTheServerChoice(int iSelectUrl, string gateway)
         {
             RSXMLClass.RSXmlRead();

@@ -60,7 +60,7 @@ namespace onlineClass.Tests
             string ret = (string)send.Invoke(new ChangePasswordModel(), new object[] { RSShellData.g_UrlChangePwd, "Old12345", "New12345a" });
 
             Assert.Equal("{\"code\":1,\"msg\":\"ok\"}", ret);
-            Assert.Equal("oldPwd=" + RSEncryption.EncryptMd5("Old12345") + "&newPwd=" + RSEncryption.EncryptMd5("New12345a"), m_server.Last("/pwd").Body);
+            Assert.Equal("oldPwd=970b478a537168a902896757417ca3cb&newPwd=42cff74f9d4daf5fcc6ceec8386c2f82", m_server.Last("/pwd").Body);
         }
     }
 }

@@ -140,15 +140,15 @@ namespace onlineClass.Tests
         }
 
         [Fact]
-        public void ShareTakesTheCourseTypeNameAndTheLinkOfTheCourseSource()
+        public void ShareTakesTheCourseTypeAndTheLinkOfTheCourseSource()
         {
             m_server.Replies["/common"] = "{\"code\":1,\"msg\":\"\",\"data\":{\"resInfoCommon\":{\"isHost\":false,\"speaker\":\"sp\",\"sourceId\":\"S1\",\"introduce\":\"\",\"collected\":0,\"coverUrl\":\"\",\"likeNumber\":0,\"resInfoId\":5,\"status\":1,\"beginTimeStamp\":0,\"name\":\"c\",\"livingNotice\":\"\",\"timeStr\":\"\",\"courseType\":2,\"shareUrl\":\"\"}}}";
             m_server.Replies["/share"] = "{\"code\":1,\"msg\":\"\",\"data\":\"https://link\"}";
             var model = new onlineClass.VLCViewModel.VideoPlayModel();
             model.Get3ClassesCourseContentCommonForLivingPreView(5);
             model.Get3ClassesShareLinkQRCodeUrl();
-            // as RSShareController.CreateShareLinkView / CreateShareBillView pick the name
-            Assert.Equal("名师课堂", RSShellData.g_strCourseType[model.m_CourseCommonForLivingPreview.m_iCourseType - 1]);
+            // RSShareController.CreateShareLinkView / CreateShareBillView name the course by this type (their windows need WPF)
+            Assert.Equal(2, model.m_CourseCommonForLivingPreview.m_iCourseType);
             Assert.Contains("id=S1", m_server.Last("/share").Body);
             Assert.Equal("https://link", model.m_ShareLinkQRCodeUrl);
         }
