@@ -9,6 +9,7 @@ namespace CefSharp.WinForms
     public class ChromiumWebBrowser : Control, IWebBrowser
     {
         private readonly StandInBrowser m_Browser;
+        private bool m_bInitialized;
 
         public ChromiumWebBrowser(string url)
         {
@@ -22,7 +23,6 @@ namespace CefSharp.WinForms
         public IDragHandler DragHandler { get; set; }
         public IRequestHandler RequestHandler { get; set; }
         public IJavascriptObjectRepository JavascriptObjectRepository { get; } = new JavascriptObjectRepository();
-        public bool IsBrowserInitialized { get; private set; }
 
         public event EventHandler<IsBrowserInitializedChangedEventArgs> IsBrowserInitializedChanged;
 
@@ -39,9 +39,9 @@ namespace CefSharp.WinForms
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            if (IsBrowserInitialized)
+            if (m_bInitialized)
                 return;
-            IsBrowserInitialized = true;
+            m_bInitialized = true;
             IsBrowserInitializedChanged?.Invoke(this, new IsBrowserInitializedChangedEventArgs(true));
         }
 
