@@ -103,6 +103,35 @@ namespace onlineClass.Tests
             Assert.Equal(1, g2.MessageCount);
         }
 
+        // the sync once IM is connected and the IM page exists (RSIMPage.GetOffLineMessageIntoSessionViewModel): synced
+        // messages from the timestamp read back at login, then offline ones from the timestamp the sync returns, stored
+        [Fact]
+        public async Task SyncAndOfflineMessagesAreStoredUnderTheirSession()
+        {
+            OpenStore();
+            using var server = new LoopbackServer();
+            RSShellData.g_UrlGetSyncMessageList = server.Url + "/sync";
+            RSShellData.g_UrlGetOfflineMessageList = server.Url + "/offline";
+            RSShellData.g_dbtimestampForGetOfflineMessage = "1700000000000";
+            string row = "{\"sessionId\":\"u1\",\"sessionType\":\"IM_O2O\",\"msgType\":\"text\",\"senderId\":5,";
+            server.Replies["/sync"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"timestamp\":\"1700000000500\",\"list\":[" + row +
+                "\"id\":\"3001\",\"content\":\"synced\",\"sendTimeStamp\":\"1700000000100\"}]}}";
+            server.Replies["/offline"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"finished\":true,\"list\":[" + row +
+                "\"id\":\"3002\",\"content\":\"offline\",\"sendTimeStamp\":\"1700000000600\",\"offline\":true}]}}";
+            var model = new RSIMAndAddrListModel();
+
+            Assert.True(await model.GetSyncMessageList(RSShellData.g_dbtimestampForGetOfflineMessage));
+            RSSQLLiteController.SyncIMMessageList(model.m_ListMessage, new RSChatSessionViewViewModel());
+            Assert.True(await model.GetOffLineMessageList(RSShellData.g_dbtimestampForGetOfflineMessage));
+            RSSQLLiteController.SyncIMOfflineMessageList(model.m_ListOfflineMessage);
+
+            Assert.Contains("timestamp=1700000000000", server.Last("/sync").Body);
+            Assert.Contains("timestamp=1700000000500", server.Last("/offline").Body);
+            var u1 = Session("u1", "IM_O2O", "Wang", 0);
+            RSSQLLiteController.SyncMessageListBySeesionID(u1, 0, 20);
+            Assert.Equal(new[] { "synced", "offline" }, u1.IMVM.ObsIMChatContent.Select(o => o.StrIMContent));
+        }
+
         // removed sessions are stored hidden and left out of the list; a new message in one stores it shown again
         [Fact]
         public void HiddenSessionsAreLeftOutOfTheList()

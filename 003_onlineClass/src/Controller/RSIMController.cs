@@ -48,6 +48,7 @@ namespace onlineClass.Controller
         private static string m_Port = null;
         private static bool m_bRun = false;
         private static bool m_bJoinRoom = false;
+        public static bool m_bConnected = false;
 
         public RSIMPage m_View;
 
@@ -410,7 +411,14 @@ namespace onlineClass.Controller
             {
                 RSShellData.IMDisConnect = false;
               
-                (App.Current as App).AppController.OperateEvent(AppOperateEvent.SyncIMMessageListEvent, null);
+                //同步和离线消息：IM页面已创建时在此取，否则页面创建时取（都在UI线程，只取一次）
+                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    m_bConnected = true;
+                    RSIMPage view = (App.Current as App).AppController.m_IMController.m_View;
+                    if (view != null)
+                        view.GetOffLineMessageIntoSessionViewModel();
+                }));
             }
         }
 

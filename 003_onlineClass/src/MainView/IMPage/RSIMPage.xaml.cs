@@ -44,6 +44,8 @@ namespace onlineClass.MainView.IMPage
             if (imController != null)
                 imController.m_View = this;
             Init();
+            if (RSIMController.m_bConnected)   //IM在页面创建前已连接
+                GetOffLineMessageIntoSessionViewModel();
         }
 
         /// <summary>
@@ -90,6 +92,20 @@ namespace onlineClass.MainView.IMPage
             }
             if (ChatView.Child == null)
                 ReloadSessionList();
+            else
+            {   //有打开的会话时不重建列表：从数据库更新各会话未读数，补上新会话
+                var dbVM = new RSChatSessionViewViewModel();
+                RSSQLLiteController.SeleteAllSession(dbVM);
+                foreach (var s in dbVM.ObsIMChatSession)
+                {
+                    var svm = ChatSessionVM.ObsIMChatSession.FirstOrDefault(o => o.SessionId == s.SessionId);
+                    if (svm == null)
+                        ChatSessionVM.ObsIMChatSession.Add(s);
+                    else
+                        svm.MessageCount = s.MessageCount;
+                }
+                m_OpModel.FunOrderSession();
+            }
         }
 
         /// <summary>
