@@ -82,7 +82,7 @@ namespace onlineClass.CommonUserControl
 
         //水印颜色(平时输入)
         public static readonly DependencyProperty RSRSForegroundWaterProperty = DependencyProperty.Register(
-          "RSForegroundWater", typeof(SolidColorBrush), typeof(RSPasswordBoxControl), new PropertyMetadata(null, OnPropertyChanged));
+          "RSForegroundWater", typeof(SolidColorBrush), typeof(RSPasswordBoxControl), new PropertyMetadata((SolidColorBrush)(new BrushConverter().ConvertFrom("#FF9899A1")), OnPropertyChanged));
 
         public SolidColorBrush RSForegroundWater
         {
@@ -92,7 +92,7 @@ namespace onlineClass.CommonUserControl
         //输入密码颜色
 
         public static readonly DependencyProperty RSRSForegroundProperty = DependencyProperty.Register(
-          "RSForeground", typeof(SolidColorBrush), typeof(RSPasswordBoxControl), new PropertyMetadata(null, OnPropertyChanged));
+          "RSForeground", typeof(SolidColorBrush), typeof(RSPasswordBoxControl), new PropertyMetadata((SolidColorBrush)(new BrushConverter().ConvertFrom("#FF36363A")), OnPropertyChanged));
 
         public SolidColorBrush RSForeground
         {
