@@ -393,6 +393,7 @@ namespace MivaTro
 
         private void ImgNoticeSend_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            tbMultiLine.Text = tbShowMultiLine.Text; //发送公告栏中改过的内容
             JObject json = new JObject();
             json["code"] = "notice";
             json["data"] = tbMultiLine.Text;
