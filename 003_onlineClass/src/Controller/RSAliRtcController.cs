@@ -31,9 +31,12 @@ namespace onlineClass.Controller
                     m_SocketChatRoom.UnInitClientSocket();
                 }
             }
-            else if (cmd != RSShellData.AppNotifyCmd.CmdZegoVideoViewInit && (m_View == null || m_View.m_IPlayAreaControl == null))
+            else if (cmd != RSShellData.AppNotifyCmd.CmdZegoVideoViewInit && cmd != RSShellData.AppNotifyCmd.CmdChatRoomInfoChange
+                && cmd != RSShellData.AppNotifyCmd.CmdChatRoomMessageRecv && cmd != RSShellData.AppNotifyCmd.CmdChatRoomBroadCastMessageRecv
+                && (m_View == null || m_View.m_IPlayAreaControl == null))
             {
                 //窗口已关闭(播放区已释放): 命令来自另一视频窗口, 不处理
+                //聊天室的三个命令除外: 它们在 SetView 设好播放区前就到, 自己切到界面线程, 等 SetView 完成后再显示
                 return;
             }
             else if (cmd == RSShellData.AppNotifyCmd.CmdSDKChangePullStream)
