@@ -34,5 +34,12 @@ namespace onlineClass.MainView.SchedulePage
         {
             RSClose();
         }
+
+        //Alt+F4 也只隐藏：单例关闭后不能再 Show
+        private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            e.Cancel = true;
+            RSClose();
+        }
     }
 }

@@ -24,8 +24,14 @@ namespace onlineClass.MainView.TodoPage
         private async void BtnOk_Click(object sender, RoutedEventArgs e)
         {
             DateTime end;
-            if (string.IsNullOrEmpty(m_vm.TaskTitle) || !DateTime.TryParse(m_vm.TodoTaskEndTime, out end))
+            if (string.IsNullOrEmpty(m_vm.TaskTitle))
             {
+                MessageBox.Show(this, Application.Current.FindResource("TaskPublishTipTitle").ToString());
+                return;
+            }
+            if (!DateTime.TryParse(m_vm.TodoTaskEndTime, out end))
+            {
+                MessageBox.Show(this, Application.Current.FindResource("SetDeadline").ToString());
                 return;
             }
             //编辑沿用任务id
