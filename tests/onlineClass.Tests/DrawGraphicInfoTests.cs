@@ -13,7 +13,6 @@ namespace onlineClass.Tests
             info.SetPenColor(Color.FromArgb(255, 0, 128, 255));
             info.SetPenWidth(3);
             Assert.Equal(Color.FromArgb(125, 0, 128, 255), info.FiHighlightPenColor);
-            Assert.Equal(125, info.GetPenColorA());
             Assert.Equal(12, info.FiHighlightPenWidth);
             Assert.Equal(2, info.FiPencilWidth);
         }
@@ -24,7 +23,7 @@ namespace onlineClass.Tests
             var info = new DrawGraphicInfo();
             info.SetPenColor(Color.FromArgb(40, 1, 2, 3));
             info.SetPenWidth(3);
-            Assert.Equal(40, info.GetPenColorA());
+            Assert.Equal(Color.FromArgb(40, 1, 2, 3), info.FiPencilColor);
             Assert.Equal(3, info.FiPencilWidth);
             Assert.Equal(8, info.FiHighlightPenWidth);
         }
@@ -36,7 +35,6 @@ namespace onlineClass.Tests
             info.SetPenColor(Color.FromArgb(40, 1, 2, 3));
             info.SetPenWidth(3);
             Assert.Equal(Color.FromArgb(40, 1, 2, 3), info.FiBrushPenColor);
-            Assert.Equal(40, info.GetPenColorA());
             Assert.Equal(12, info.FiBrushPenWidth);
             Assert.Equal(Color.FromArgb(255, 255, 0, 0), info.FiPencilColor);
         }

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using onlineClass.LoginModel;
 using Xunit;
 
@@ -76,18 +75,14 @@ namespace onlineClass.Tests
         [Fact]
         public void ForgottenPasswordStepsCarryTheAccountsMobile()
         {
-            var model = new RSForgetPwdModel();
-            Func<string, object[], string> post = (name, args) => (string)typeof(RSForgetPwdModel)
-                .GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(model, args);
-
-            m_server.Replies["/account"] = "{\"code\":1,\"data\":{\"sendMobilePhone\":\"138\"}}";
-            Assert.Contains("138", post("HttpPostCheckAccount", new object[] { RSShellData.g_UrlCheckAccount, "teacher01" }));
+            RSShellData.g_AccessMobilePhone = null;
+            m_server.Replies["/account"] = "{\"code\":1,\"msg\":\"ok\",\"data\":{\"sendMobilePhone\":\"138\"}}";
+            Assert.True(new RSForgetPwdPage1ViewModel().m_Model.CheckAccount("teacher01"));
             Assert.Equal("account=teacher01", m_server.Last("/account").Body);
 
-            RSShellData.g_AccessMobilePhone = "138";
-            post("HttpPostCheckMobileCode", new object[] { RSShellData.g_UrlCheckMobileCode, "5678" });
+            // the second page checks the code, then sends the new password, both for the mobile the account gave
+            Assert.True(new RSForgetPwdPage2ViewModel().ReSetNewPwd("5678", "Abcdef12", "Abcdef12"));
             Assert.Equal("sendMobilePhone=138&inputCode=5678", m_server.Last("/code").Body);
-            post("HttpPostReSetNewPwd", new object[] { RSShellData.g_UrlSendNewPwd, "Abcdef12" });
             Assert.Equal("sendMobilePhone=138&newPwd=Abcdef12", m_server.Last("/newpwd").Body);
         }
     }

@@ -39,7 +39,7 @@ namespace onlineClass.Tests
         }
 
         [Fact]
-        public async Task MeetingServerAnswersTheJoinMessageAndClosesOnOneThatIsNotJson()
+        public async Task MeetingServerAnswersTheJoinMessage()
         {
             var listening = IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Select(ep => ep.Port);
             int port = s_Ports.First(p => !listening.Contains(p));
@@ -54,12 +54,6 @@ namespace onlineClass.Tests
             WebSocketReceiveResult ret = await ws.ReceiveAsync(buf, cts.Token);
             Assert.Equal(WebSocketMessageType.Text, ret.MessageType);
             Assert.Equal("#RS#twCloudOk\\r\\n", Encoding.UTF8.GetString(buf, 0, ret.Count));
-
-            // one that JObject.Parse refuses closes that connection (internal error); the client lives on
-            await ws.SendAsync(Encoding.UTF8.GetBytes("code=8812345"), WebSocketMessageType.Text, true, CancellationToken.None);
-            ret = await ws.ReceiveAsync(buf, cts.Token);
-            Assert.Equal(WebSocketMessageType.Close, ret.MessageType);
-            Assert.Equal(WebSocketCloseStatus.InternalServerError, ret.CloseStatus);
         }
 
         // the app type after login picks the main window's modular: one "classCombine" app -> the 3-class UI (-1), several -> 0

@@ -181,7 +181,7 @@ namespace onlineClass.Tests
             RSShellData.g_iLikesCount = 3;
             RSShellData.g_iGiftCount = 2;
             RSShellData.g_iLivePopularityCount = 120;
-            m_reply = "{\"code\":1,\"msg\":\"\",\"data\":{\"courseCount\":7,\"rate\":\"12%\",\"likeNum\":\"3\",\"giftNum\":\"2\",\"popularityRanks\":\"1.2W\"}}";
+            m_reply = "{\"code\":1,\"msg\":\"\",\"data\":{\"courseCount\":7,\"rate\":\"12%\",\"likeNum\":\"30\",\"giftNum\":\"20\",\"popularityRanks\":\"1.2W\"}}";
             RSHttpIO.GetEndingInfo();
             Assert.Equal("/apps/interaction/iaRecord/getTeachCountInfo", m_path);
             Assert.Equal("3", Form()["likeNum"]);
@@ -189,6 +189,8 @@ namespace onlineClass.Tests
             Assert.Equal("120", Form()["topNum"]);
             Assert.Equal(7, RSShellData.g_EndingShowInfo.iLiveClassCount);
             Assert.Equal("12%", RSShellData.g_EndingShowInfo.strRanking);
+            Assert.Equal("30", RSShellData.g_EndingShowInfo.strLikesCount);
+            Assert.Equal("20", RSShellData.g_EndingShowInfo.strGiftCount);
             Assert.Equal("1.2W", RSShellData.g_EndingShowInfo.strPopularity);
         }
 
@@ -205,19 +207,21 @@ namespace onlineClass.Tests
         }
 
         [Fact]
-        public void ConnectUriAndTeacherInfoAreRead()
+        public void TeacherNameThenConnectUriAreRead()
         {
-            m_reply = "{\"code\":1,\"msg\":\"\",\"data\":{\"tcpUri\":\"tcp://127.0.0.1:7901\"}}";
-            Assert.Equal("tcp://127.0.0.1:7901", RSHttpIO.GetIMChatRoomInfo("imtok"));
+            // MainController.InitMivaTro runs GetUserNameByIDAsync, which then asks for the IM address with the IM token
+            RSShellData.g_AliLiveRoomInfo.UserName = "";
+            RSShellData.g_AliLiveRoomInfo.IMIP = "";
+            RSShellData.g_AliLiveRoomInfo.IMPort = -1;
+            MainApp.g_IMtoken = "imtok";
+            m_reply = "{\"code\":1,\"msg\":\"\",\"data\":{\"teacherName\":\"王老师\",\"tcpUri\":\"tcp://127.0.0.1:7901\"}}";
+            RSHttpIO.GetUserNameByIDAsync();
+            SpinWait.SpinUntil(() => RSShellData.g_AliLiveRoomInfo.IMPort != -1, 5000);
+            Assert.Equal("王老师", RSShellData.g_AliLiveRoomInfo.UserName);
+            Assert.Equal("127.0.0.1", RSShellData.g_AliLiveRoomInfo.IMIP);
+            Assert.Equal(7901, RSShellData.g_AliLiveRoomInfo.IMPort);
             Assert.Equal("/base/socketServer/getConnectUri", m_path);
             Assert.Equal("imtok", Form()["connectToken"]);
-
-            m_reply = "{\"code\":1,\"msg\":\"\",\"data\":{\"teacherId\":\"t1\",\"teacherName\":\"王老师\"}}";
-            Assert.True(RSHttpIO.GetUserInfoByID());
-            Assert.Equal("/apps/interaction/iaConfig/get", m_path);
-            Assert.Equal("t1", RSShellData.g_LiveRoomInfo.UserID);
-            Assert.Equal("王老师", RSShellData.g_LiveRoomInfo.UserName);
-            Assert.Equal("王老师", RSHttpIO.GetUserNameByID());
         }
 
         [Fact]

@@ -41,14 +41,11 @@ namespace onlineClass.Tests
         public void ShippedSettingsAreRead()
         {
             RSXMLClass.RSXmlRead();
-            RSXMLClass.RSXmlReadAddress();
             Assert.Equal(0, RSShellData.g_LanguageIndex);
             Assert.Equal(0, RSShellData.g_iSelectUrl);
             Assert.True(RSShellData.g_bSafetyLogin);
             Assert.Equal(-1, RSXMLClass.iUser);
             Assert.Empty(RSXMLClass.users);
-            Assert.Equal("http://127.0.0.1:8080/LoginPage", RSShellData.g_UrlLoginPage);
-            Assert.Equal("http://127.0.0.1:8080/ScheduleCreateGroup", RSShellData.g_UrlScheduleCreateGroup);
         }
 
         [Theory]

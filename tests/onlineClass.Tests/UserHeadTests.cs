@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using onlineClass.Log;
 using onlineClass.UserHead.Model;
 using Xunit;
@@ -56,10 +55,7 @@ namespace onlineClass.Tests
         [Fact]
         public void ChangePasswordSendsBothPasswordsAsMd5()
         {
-            var send = typeof(ChangePasswordModel).GetMethod("HttpPostChangePwd", BindingFlags.Instance | BindingFlags.NonPublic);
-            string ret = (string)send.Invoke(new ChangePasswordModel(), new object[] { RSShellData.g_UrlChangePwd, "Old12345", "New12345a" });
-
-            Assert.Equal("{\"code\":1,\"msg\":\"ok\"}", ret);
+            Assert.True(new ChangePasswordModel().SubmitChange("Old12345", "New12345a", "New12345a"));
             Assert.Equal("oldPwd=970b478a537168a902896757417ca3cb&newPwd=42cff74f9d4daf5fcc6ceec8386c2f82", m_server.Last("/pwd").Body);
         }
     }

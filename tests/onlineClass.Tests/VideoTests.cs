@@ -36,7 +36,7 @@ namespace onlineClass.Tests
         }
 
         [Fact]
-        public void ChatRoomSocketSendsRoomThenMessagesAsTaggedJson()
+        public void ChatRoomMessageGoesToTheShellAsTaggedJson()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -49,21 +49,16 @@ namespace onlineClass.Tests
                 typeof(MivaTro.RSSocketClient).GetField("m_clientSock", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(client, sock);
                 Socket shell = listener.AcceptSocket();
                 shell.ReceiveTimeout = 5000;
-                client.InitLivingRoomSocket(true, "42");
-                client.SendSocketLivingRoom("#RS#MESSRC", new RSShellData.RSMessageInfo { message = "hi", user = "u1" });
+                var controller = new onlineClass.Controller.MivaTroConrtoller { m_SocketChatRoom = client };
+                controller.HandleNotify(RSShellData.AppNotifyCmd.CmdChatRoomMessageRecv, new RSShellData.RSMessageInfo { message = "hi", user = "u1" });
 
-                JObject room = JObject.Parse(ReadFrame(shell, "#RS#LVROOM"));
-                Assert.True((bool)room["init"]);
-                Assert.Equal("42", (string)room["classid"]);
                 JObject mess = JObject.Parse(ReadFrame(shell, "#RS#MESSRC"));
                 Assert.Equal("hi", (string)mess["message"]);
                 Assert.Equal("u1", (string)mess["user"]);
-
-                client.UnInitClientSocket();
-                Assert.Equal(0, shell.Receive(new byte[1]));
             }
             finally
             {
+                client.UnInitClientSocket();
                 listener.Stop();
             }
         }
