@@ -62,6 +62,11 @@ namespace HTMLConverter
                 {
                     paragraph.Append("<Run>").Append(SecurityElement.Escape(text)).Append("</Run>");
                 }
+                else if (paragraph.Length > 0)
+                {
+                    // white space between inlines is one space: the paragraph's inlines keep it, a Run would trim it
+                    paragraph.Append(" ");
+                }
                 return;
             }
             if (node.NodeType != HtmlNodeType.Element)
