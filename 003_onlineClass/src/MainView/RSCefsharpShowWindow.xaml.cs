@@ -42,5 +42,13 @@ namespace onlineClass.MainView
             CloseCef();
             Close();
         }
+
+        //  Alt+F4 或任务栏关闭后移除窗口信息, 再次打开时新建窗口 (在遍历窗口字典时关闭, 故延后移除)
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            Dispatcher.BeginInvoke(new Action(() => {
+                (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.MainViewCloudDesktopCloseShowToolWindowEvent, m_TitleName);
+            }));
+        }
     }
 }

@@ -28,5 +28,11 @@ namespace onlineClass.MainView
         {
             Hide();
         }
+
+        //  Alt+F4 关闭后忘掉该窗口, 下次点击“更多”时新建
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            m_Instance = null;
+        }
     }
 }
