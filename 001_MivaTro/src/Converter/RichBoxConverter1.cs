@@ -66,7 +66,12 @@ namespace MivaTro.Converter
                             string substring = tempTxt.Substring(tempTxt.IndexOf(",") + 1);
                             // Base64StringToImage is evaluated before AddImage2 runs and sets
                             // imageWidth, which AddImage2 uses for boxWidth.
-                            AddImage2(Base64StringToImage(substring, this.m_extension));
+                            string imagePath = Base64StringToImage(substring, this.m_extension);
+                            if (imagePath == null)
+                            {
+                                return null;
+                            }
+                            AddImage2(imagePath);
                             this.RichboxXaml += this.RichboxXamltail;
                             return this.RichboxXaml;
                         }
@@ -181,6 +186,11 @@ namespace MivaTro.Converter
                     }
                 }
             }
+            if (emojiIndex != -1)
+            {
+                AddLable(emojiStr);
+                tempwidth += Encoding.Default.GetBytes(emojiStr).Length * 8;
+            }
             if (tempwidth >= 480)
             {
                 tempwidth = 480;
@@ -241,9 +251,12 @@ namespace MivaTro.Converter
                         tempwidth += Encoding.Default.GetBytes(tempTxt).Length * 8;
                     }
                 }
-                if (tempstr != "[" && emojiIndex != -1)
+                if (emojiIndex != -1)
                 {
-                    emojiStr += tempstr;
+                    if (i != emojiIndex)
+                    {
+                        emojiStr += tempstr;
+                    }
                     if (tempstr == "]")
                     {
                         emojiIndex = -1;
@@ -421,14 +434,16 @@ namespace MivaTro.Converter
             try
             {
                 byte[] arr = System.Convert.FromBase64String(strbase64);
-                MemoryStream ms = new MemoryStream(arr);
-                System.Drawing.Image image = System.Drawing.Image.FromStream(ms);
-                // Width and height are stored before Save, so they describe this image even if
-                // saving then fails.
-                imageWidth = image.Width;
-                imageHeight = image.Height;
-                image.Save(filepath);
-                return filepath;
+                using (MemoryStream ms = new MemoryStream(arr))
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(ms))
+                {
+                    // Width and height are stored before Save, so they describe this image even if
+                    // saving then fails.
+                    imageWidth = image.Width;
+                    imageHeight = image.Height;
+                    image.Save(filepath);
+                    return filepath;
+                }
             }
             catch (Exception e)
             {
