@@ -90,11 +90,19 @@ namespace MivaTro
                 return;
             }
             OpenCvSharp.Mat Mat_I = bmp.ToMat();
+            bmp.Dispose();
             if (m_bFace)
-                Mat_I = CRSCVAppearance.face2(Mat_I);
+            {
+                OpenCvSharp.Mat matFace = CRSCVAppearance.face2(Mat_I);
+                if (!ReferenceEquals(matFace, Mat_I))
+                    Mat_I.Dispose();
+                Mat_I = matFace;
+            }
             bmp = Mat_I.ToBitmap();
+            Mat_I.Dispose();
 
             BitmapImage bmpResource = CRSCVAppearance.BitmapToBitmapImage(bmp);
+            bmp.Dispose();
             Win32Api.OutputDebugString("cv:VideoCapture CRSCVAppearance.BitmapToBitmapImage(bmp)");
             try
             {
@@ -127,9 +135,9 @@ namespace MivaTro
                 int iHeight = BpSource.Height;
                 System.Drawing.Rectangle bRectangle = new System.Drawing.Rectangle(0, 0, iWidth, iHeight);
                 var PixelFormat2 = BpSource.PixelFormat;
-                var Bitmap2Lock = BpSource.LockBits(bRectangle, System.Drawing.Imaging.ImageLockMode.ReadWrite, BpSource.PixelFormat);
+                var Bitmap2Lock = BpSource.LockBits(bRectangle, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                 IntPtr Bitmap2Ptr = Bitmap2Lock.Scan0;
-                int TotolBytes2 = iWidth * iHeight * 3;
+                int TotolBytes2 = Math.Abs(Bitmap2Lock.Stride) * iHeight;
                 byte[] arrayRGB2 = new byte[TotolBytes2];
                 Marshal.Copy(Bitmap2Ptr, arrayRGB2, 0, TotolBytes2);
                 BpSource.UnlockBits(Bitmap2Lock);
@@ -205,6 +213,7 @@ namespace MivaTro
             if (VideoCapture_OS != null)
             {
                 VideoCapture_OS.Release();
+                VideoCapture_OS = null;
             }
         }
 
@@ -224,12 +233,17 @@ namespace MivaTro
                             Mat_I = mat;
                         if (Mat_I.Total() <= 0)
                         {
+                            if (!ReferenceEquals(Mat_I, mat))
+                                Mat_I.Dispose();
                             Win32Api.OutputDebugString("Mat is empty!");
                             Thread.Sleep(1);
                             continue;
                         }
                         System.Drawing.Bitmap bmp = Mat_I.ToBitmap();
+                        if (!ReferenceEquals(Mat_I, mat))
+                            Mat_I.Dispose();
                         BitmapImage bmpResource = CRSCVAppearance.BitmapToBitmapImage(bmp);
+                        bmp.Dispose();
                         App.Current.Dispatcher.Invoke(delegate
                         {
                             imageSoure.Source = bmpResource;
