@@ -179,9 +179,17 @@ namespace MivaTro
             }
 
             JObject JObj = new JObject();
-            JObj = JObject.Parse(strRet);
-            int iret = (int)JObj["code"];
-            string strMsg = JObj["msg"].ToString();
+            int iret;
+            try
+            {
+                JObj = JObject.Parse(strRet);
+                iret = (int)JObj["code"];
+                string strMsg = JObj["msg"].ToString();
+            }
+            catch
+            {
+                return false;
+            }
 
             if (iret == 1)
             {
@@ -224,19 +232,26 @@ namespace MivaTro
                 return;
             }
 
-            JObject JObj = new JObject();
-            JObj = JObject.Parse(strRet);
-            int iret = (int)JObj["code"];
-            string strMsg = JObj["msg"].ToString();
-
-            if (iret == 1)
+            try
             {
-                RSShellData.g_EndingShowInfo.iLiveClassCount = (int)JObj["data"]["courseCount"];
-                RSShellData.g_EndingShowInfo.strRanking = JObj["data"]["rate"].ToString();
-                RSShellData.g_EndingShowInfo.strLikesCount = JObj["data"]["likeNum"].ToString();
-                RSShellData.g_EndingShowInfo.strGiftCount = JObj["data"]["giftNum"].ToString();
-                RSShellData.g_EndingShowInfo.strPopularity = JObj["data"]["popularityRanks"].ToString();
+                JObject JObj = new JObject();
+                JObj = JObject.Parse(strRet);
+                int iret = (int)JObj["code"];
+                string strMsg = JObj["msg"].ToString();
 
+                if (iret == 1)
+                {
+                    RSShellData.g_EndingShowInfo.iLiveClassCount = (int)JObj["data"]["courseCount"];
+                    RSShellData.g_EndingShowInfo.strRanking = JObj["data"]["rate"].ToString();
+                    RSShellData.g_EndingShowInfo.strLikesCount = JObj["data"]["likeNum"].ToString();
+                    RSShellData.g_EndingShowInfo.strGiftCount = JObj["data"]["giftNum"].ToString();
+                    RSShellData.g_EndingShowInfo.strPopularity = JObj["data"]["popularityRanks"].ToString();
+
+                }
+            }
+            catch
+            {
+                return;
             }
 
 
@@ -275,9 +290,17 @@ namespace MivaTro
             }
 
             JObject JObj = new JObject();
-            JObj = JObject.Parse(strRet);
-            int iret = (int)JObj["code"];
-            string strMsg = JObj["msg"].ToString();
+            int iret;
+            try
+            {
+                JObj = JObject.Parse(strRet);
+                iret = (int)JObj["code"];
+                string strMsg = JObj["msg"].ToString();
+            }
+            catch
+            {
+                return -1;
+            }
 
             return iret; 
          
@@ -316,17 +339,25 @@ namespace MivaTro
             // 检查返回数据的有效性
 
             JObject JObj = new JObject();
-            JObj = JObject.Parse(strRet);
-            int iret = (int)JObj["code"];
-            string strMsg = JObj["msg"].ToString();
-
-            Win32Api.OutputDebugString(strMsg);
-
-            if (iret == 1)
+            int iret;
+            try
             {
-                RSShellData.g_LiveRoomInfo.RoomID = MainApp.g_RoomID;
-                RSShellData.g_LiveRoomInfo.UserID = JObj["data"]["teacherId"].ToString();
-                RSShellData.g_LiveRoomInfo.UserName = JObj["data"]["teacherName"].ToString();
+                JObj = JObject.Parse(strRet);
+                iret = (int)JObj["code"];
+                string strMsg = JObj["msg"].ToString();
+
+                Win32Api.OutputDebugString(strMsg);
+
+                if (iret == 1)
+                {
+                    RSShellData.g_LiveRoomInfo.RoomID = MainApp.g_RoomID;
+                    RSShellData.g_LiveRoomInfo.UserID = JObj["data"]["teacherId"].ToString();
+                    RSShellData.g_LiveRoomInfo.UserName = JObj["data"]["teacherName"].ToString();
+                }
+            }
+            catch
+            {
+                return false;
             }
 
             if (iret > 0)
@@ -377,16 +408,23 @@ namespace MivaTro
 
             // 检查返回数据的有效性
 
-            JObject JObj = new JObject();
-            JObj = JObject.Parse(strRet);
-            int iret = (int)JObj["code"];
-            string strMsg = JObj["msg"].ToString();
-
-            Win32Api.OutputDebugString(strMsg);
-
-            if (iret == 1)
+            try
             {
-                strUserName = JObj["data"]["teacherName"].ToString();
+                JObject JObj = new JObject();
+                JObj = JObject.Parse(strRet);
+                int iret = (int)JObj["code"];
+                string strMsg = JObj["msg"].ToString();
+
+                Win32Api.OutputDebugString(strMsg);
+
+                if (iret == 1)
+                {
+                    strUserName = JObj["data"]["teacherName"].ToString();
+                }
+            }
+            catch
+            {
+                return strUserName;
             }
 
 
@@ -434,19 +472,26 @@ namespace MivaTro
 
                 // 检查返回数据的有效性
 
-                JObject JObj = new JObject();
-                JObj = JObject.Parse(strRet);
-                int iret = (int)JObj["code"];
-                string strMsg = JObj["msg"].ToString();
-
-
-                if (iret == 1)
+                try
                 {
-                    strUserName = JObj["data"]["teacherName"].ToString();
+                    JObject JObj = new JObject();
+                    JObj = JObject.Parse(strRet);
+                    int iret = (int)JObj["code"];
+                    string strMsg = JObj["msg"].ToString();
 
-                    RSShellData.g_AliLiveRoomInfo.UserName = strUserName;
-                    Win32Api.OutputDebugString("username:" + strUserName);
-                    GetIMChatRoomInfoAsync(MainApp.g_IMtoken);
+
+                    if (iret == 1)
+                    {
+                        strUserName = JObj["data"]["teacherName"].ToString();
+
+                        RSShellData.g_AliLiveRoomInfo.UserName = strUserName;
+                        Win32Api.OutputDebugString("username:" + strUserName);
+                        GetIMChatRoomInfoAsync(MainApp.g_IMtoken);
+                    }
+                }
+                catch
+                {
+                    return;
                 }
 
 
