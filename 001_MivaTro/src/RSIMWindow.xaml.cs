@@ -72,6 +72,8 @@ namespace MivaTro
         {
             SPTimer.Visibility = Visibility.Visible;
             this.labTimer.Content = string.Format("{0}S", m_iTimer);
+            if (m_dispatcherTimer != null)
+                m_dispatcherTimer.Stop();
             m_dispatcherTimer = new DispatcherTimer();
             m_dispatcherTimer.Tick += InvalidTimer;
             m_dispatcherTimer.Interval = new TimeSpan(0, 0, 0, 1);
