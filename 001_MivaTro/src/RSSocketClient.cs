@@ -197,7 +197,7 @@ namespace MivaTro
                             // The payload runs to the next marker or to the received byte count.
                             // Example: "#RS#ROOMCT123" received as 13 bytes gives marker 0 and
                             // length 13 - 0 - 10 = 3, so the payload is "123".
-                            int lenth = i + 1 < inIndex.Length ? inIndex[i + 1] - inIndex[i] - 10 : nlinght - inIndex[i] - 10;
+                            int lenth = i + 1 < inIndex.Length ? inIndex[i + 1] - inIndex[i] - 10 : Encoding.UTF8.GetCharCount(recvBytes, 0, nlinght) - inIndex[i] - 10;
                             if (substr == "#RS#DEVCKA")
                             {
                                 string subInfo = strClient.Substring(inIndex[i] + 10, lenth);
@@ -205,7 +205,12 @@ namespace MivaTro
                                 // mapped onto the 16-byte struct; ByteToStruct returns null when
                                 // fewer bytes are present.
                                 byte[] content = Encoding.ASCII.GetBytes(subInfo);
-                                RSShellData.g_devinfo = (RSShellData.MivaTroDevCheck)ByteToStruct(content, typeof(RSShellData.MivaTroDevCheck));
+                                object devObj = ByteToStruct(content, typeof(RSShellData.MivaTroDevCheck));
+                                if (devObj == null)
+                                {
+                                    continue;
+                                }
+                                RSShellData.g_devinfo = (RSShellData.MivaTroDevCheck)devObj;
                                 // Invoke is synchronous, so the reader waits until the UI-thread
                                 // handler has run after g_devinfo was set.
                                 Application.Current.Dispatcher.Invoke((Action)(() =>
