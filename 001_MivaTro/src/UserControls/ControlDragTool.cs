@@ -100,13 +100,23 @@ namespace MivaTro.UserControls
                 //当RenderTransform不为空值时
                 if (ctrl.RenderTransform != null)
                 {
-                    translate = ctrl.RenderTransform as TranslateTransform;
+                    translate = FindTranslate(ctrl.RenderTransform);
                 }
 
                 if (translate == null)
                 {
                     translate = new TranslateTransform();
-                    ctrl.RenderTransform = translate;
+                    if (ctrl.RenderTransform == null || ctrl.RenderTransform == Transform.Identity)
+                    {
+                        ctrl.RenderTransform = translate;
+                    }
+                    else
+                    {
+                        TransformGroup group = new TransformGroup();
+                        group.Children.Add(ctrl.RenderTransform);
+                        group.Children.Add(translate);
+                        ctrl.RenderTransform = group;
+                    }
                 }
 
                 _mouseDownControlPosition = new Point(translate.X, translate.Y);
@@ -153,7 +163,7 @@ namespace MivaTro.UserControls
                     //获取到当前鼠标的位置与之前判断的位置差值
                     Vector moveDistance = point - _mouseDownPosition;
 
-                    TranslateTransform translate = ctrl.RenderTransform as TranslateTransform;
+                    TranslateTransform translate = FindTranslate(ctrl.RenderTransform);
                     //实时的去改变坐标。
                     translate.X = _mouseDownControlPosition.X + moveDistance.X;
                     translate.Y = _mouseDownControlPosition.Y + moveDistance.Y;
@@ -196,6 +206,22 @@ namespace MivaTro.UserControls
             }
         }
         #endregion
+
+        private static TranslateTransform FindTranslate(Transform transform)
+        {
+            TranslateTransform translate = transform as TranslateTransform;
+            TransformGroup group = transform as TransformGroup;
+            if (translate == null && group != null)
+            {
+                foreach (Transform child in group.Children)
+                {
+                    translate = child as TranslateTransform;
+                    if (translate != null)
+                        break;
+                }
+            }
+            return translate;
+        }
 
         public static bool CheckIsWindow(object sender)
         {
