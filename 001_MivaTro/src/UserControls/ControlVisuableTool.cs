@@ -51,6 +51,7 @@ namespace MivaTro.UserControls
             {
                 if (GetCanShow(sender as DependencyObject))
                 {
+                    ctrl.MouseLeftButtonDown -= MouseLeftButtonDown;
                     ctrl.MouseLeftButtonDown += MouseLeftButtonDown;
                 }
                 else
