@@ -63,6 +63,10 @@ namespace MivaTro.UserControls
 
         protected virtual void Paste(object sender, ExecutedRoutedEventArgs e)
         {
+            if (this.IsReadOnly)
+            {
+                return;
+            }
             this.Paste();
         }
 
