@@ -288,15 +288,18 @@ namespace SimpleFenveVio.DrawObj
                 {
                     StylusPointCollection SPC = rawStylusInput.GetStylusPoints();
                     Point StylusPoint = SPC[0].ToPoint();
-                    FoStrokeSelectAdorner.FbOnRotate = false;
-                    FoStrokeSelectAdorner.InvalidateVisual();
-                    FoStrokeSelectAdorner.FoBoardInBoardInk.FoInkCanvasDrawOperate.AddRetract();
-                    if (FoStrokeSelectAdorner.FoStrokeQuickWindow != null)
+                    FoStrokeSelectAdorner.Dispatcher.BeginInvoke(new Action(() =>
                     {
-                        FoStrokeSelectAdorner.FoStrokeQuickWindow.Left = StylusPoint.X - FoStrokeSelectAdorner.FoStrokeQuickWindow.Width / 2;
-                        FoStrokeSelectAdorner.FoStrokeQuickWindow.Top = StylusPoint.Y + 20;
-                        FoStrokeSelectAdorner.FoStrokeQuickWindow.Show();
-                    }
+                        FoStrokeSelectAdorner.FbOnRotate = false;
+                        FoStrokeSelectAdorner.InvalidateVisual();
+                        FoStrokeSelectAdorner.FoBoardInBoardInk.FoInkCanvasDrawOperate.AddRetract();
+                        if (FoStrokeSelectAdorner.FoStrokeQuickWindow != null)
+                        {
+                            FoStrokeSelectAdorner.FoStrokeQuickWindow.Left = StylusPoint.X - FoStrokeSelectAdorner.FoStrokeQuickWindow.Width / 2;
+                            FoStrokeSelectAdorner.FoStrokeQuickWindow.Top = StylusPoint.Y + 20;
+                            FoStrokeSelectAdorner.FoStrokeQuickWindow.Show();
+                        }
+                    }));
                 }
                 FbDown = false;
             }
