@@ -51,7 +51,9 @@ namespace SimpleFenveVio.DrawOperate
             FiBackGroupType = 2;
             FsBackGoupPicPath = sImgPath;
 
+            ControlImage oldBackImage = FoBackImage;
             FoBackImage = new Bitmap(sImgPath);
+            if (oldBackImage != null) oldBackImage.Dispose();
             
             // Uses the smaller of the two scale factors so the whole picture fits while keeping
             // its aspect ratio. For example, a 1000x600 canvas and a 2000x1000 picture give 0.5
@@ -76,7 +78,9 @@ namespace SimpleFenveVio.DrawOperate
             }
             FiBackGroupType = 3;
 
+            ControlImage oldTemplateImage = FoTemplageImage;
             FoTemplageImage = new Bitmap(sImgPath);
+            if (oldTemplateImage != null) oldTemplateImage.Dispose();
 
             // The path is stored only after the bitmap loads, so if the Bitmap constructor throws,
             // the previous template path stays.
