@@ -306,7 +306,7 @@ namespace SimpleFenveVio.DrawOperate
         /// </summary>
         public void GetNext(StrokeCollection oDesList)
         {
-            if (FoUnDoList.Count == FiRetractIndex + 1)
+            if (FoUnDoList.Count <= FiRetractIndex + 1)
                 return ;
 
             for (var i = oDesList.Count - 1; i >= 0; --i)
