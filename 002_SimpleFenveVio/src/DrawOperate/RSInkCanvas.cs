@@ -21,6 +21,7 @@ using SimpleFenveVio.DrawObj;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 using System.IO;
+using System.Runtime.InteropServices;
 using SimpleFenveVio.DrawOperate.Normal;
 using SimpleFenveVio.Common;
 
@@ -375,6 +376,20 @@ namespace SimpleFenveVio.DrawOperate
 		#endregion
 
 		#region Touch事件
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
+		private void EnsureTouchSlot(int iId)
+		{
+			while (FoStoreCollectionList.Count <= iId) FoStoreCollectionList.Add(null);
+			while (FoCurStrokeList.Count <= iId) FoCurStrokeList.Add(null);
+			while (FpBrushPoint1List.Count <= iId) FpBrushPoint1List.Add(new Point());
+			while (FpBrushPoint2List.Count <= iId) FpBrushPoint2List.Add(new Point());
+			while (FpBrushPoint3List.Count <= iId) FpBrushPoint3List.Add(new Point());
+			while (FpBrushPoint4List.Count <= iId) FpBrushPoint4List.Add(new Point());
+			while (FfBrushBeforeWidthList.Count <= iId) FfBrushBeforeWidthList.Add(0);
+		}
+
 		/// <summary>
 		/// In select mode this starts a rectangle at the touch point; in ink draw mode it starts a
 		/// hand-built stroke per touch ID. It always marks the event handled so the InkCanvas does
@@ -429,6 +444,7 @@ namespace SimpleFenveVio.DrawOperate
 				// Pencil and brush pen both start a one-point stroke; OnTouchMove appends to the
 				// stored collection to extend it.
 				FbTouchOperate = true;
+				EnsureTouchSlot(e.TouchDevice.Id);
 				if (FoCurDrawGraphicInfo.FsDrawType == DrawGraphicInfo.DT_PEN)
 				{
 					if (FoCurDrawGraphicInfo.FsPenType == DrawGraphicInfo.DTPT_PENCIL)
@@ -457,7 +473,7 @@ namespace SimpleFenveVio.DrawOperate
 						FoCurStrokeList[e.TouchDevice.Id] = oStroke;
 						FoInkCanvas.Strokes.Add(oStroke);
 					}
-					else if (FoCurDrawGraphicInfo.FsPenType == DrawGraphicInfo.DTPT_BRUSHPEN)//八意书法笔
+					else if (FoCurDrawGraphicInfo.FsPenType == DrawGraphicInfo.DTPT_HIGHLIGHTPEN)//八意书法笔
 					{
 						StylusPointCollection oStylusPointCollection = new StylusPointCollection();
 
@@ -518,6 +534,7 @@ namespace SimpleFenveVio.DrawOperate
 				e.Handled = true;
 				// A null slot means this touch has no stroke in progress (it lifted or never
 				// started one), so nothing is appended.
+				EnsureTouchSlot(e.TouchDevice.Id);
 				if (FoStoreCollectionList[e.TouchDevice.Id] != null && FoCurDrawGraphicInfo.FsCurMode == DrawGraphicInfo.DRAWMODE)
 				{
 					FbTouchOperate = true;
@@ -652,6 +669,7 @@ namespace SimpleFenveVio.DrawOperate
 					{
 						// Clearing both slots ends the stroke for this touch ID, and the undo
 						// snapshot is taken only when a stroke was actually in progress.
+						EnsureTouchSlot(e.TouchDevice.Id);
 						if (FoStoreCollectionList[e.TouchDevice.Id] != null && FoCurStrokeList[e.TouchDevice.Id] != null)
 						{
 							FoStoreCollectionList[e.TouchDevice.Id] = null;
@@ -669,6 +687,7 @@ namespace SimpleFenveVio.DrawOperate
 				if (FbHaveEraser)
 				{
 					AddRetract();
+					FbHaveEraser = false;
 				}
 			}
 
@@ -894,6 +913,7 @@ namespace SimpleFenveVio.DrawOperate
 				if (FbHaveEraser)
 				{
 					AddRetract();
+					FbHaveEraser = false;
 				}
 			}
 		}
@@ -940,7 +960,10 @@ namespace SimpleFenveVio.DrawOperate
 
 			// The GDI+ bitmap is turned into a WPF BitmapSource so the WPF strokes can be drawn
 			// over it in one DrawingVisual.
-			BitmapSource oBackSource = Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+			IntPtr hBitmap = bitmap.GetHbitmap();
+			BitmapSource oBackSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+			DeleteObject(hBitmap);
+			bitmap.Dispose();
 
 			DrawingVisual oDrawingVisual = new DrawingVisual();
 			DrawingContext oDrawingContext = oDrawingVisual.RenderOpen();
@@ -1007,7 +1030,10 @@ namespace SimpleFenveVio.DrawOperate
 			bbback.Dispose();
 			G.Dispose();
 
-			BitmapSource oBackSource = Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+			IntPtr hBitmap = bitmap.GetHbitmap();
+			BitmapSource oBackSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+			DeleteObject(hBitmap);
+			bitmap.Dispose();
 
 			DrawingVisual oDrawingVisual = new DrawingVisual();
 			DrawingContext oDrawingContext = oDrawingVisual.RenderOpen();
