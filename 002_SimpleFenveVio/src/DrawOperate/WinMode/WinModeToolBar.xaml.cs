@@ -243,6 +243,7 @@ namespace SimpleFenveVio.DrawOperate.WinMode
                 if (!FbShowAllBtn)
                 {
                     FbShowAllBtn = true;
+                    FoTimer.Stop();
                     // The expanded width is 480 = 80 for the icon + 5 × (20 gap + 60 button). If
                     // that overruns the working area, Left moves back by 400 and the icon is laid
                     // out last at margin 400, so it stays at the same screen spot. Example: Left
@@ -330,6 +331,7 @@ namespace SimpleFenveVio.DrawOperate.WinMode
                         btnReturn.Visibility = Visibility.Collapsed;
                         btnSelect.Visibility = Visibility.Collapsed;
                         btnClose.Visibility = Visibility.Collapsed;
+                        FoTimer.Start();
                     }
                 }
                 else
@@ -348,6 +350,7 @@ namespace SimpleFenveVio.DrawOperate.WinMode
                         btnReturn.Visibility = Visibility.Collapsed;
                         btnSelect.Visibility = Visibility.Collapsed;
                         btnClose.Visibility = Visibility.Collapsed;
+                        FoTimer.Start();
                     }
                 }
             }
