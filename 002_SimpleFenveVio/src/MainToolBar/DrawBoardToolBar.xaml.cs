@@ -311,6 +311,7 @@ namespace SimpleFenveVio.MainToolBar
                 if (!FbShowAllBtn)
                 {
                     FbShowAllBtn = true;
+                    FoTimer.Stop();
                     // tmpn holds the folded width of 80, so Width - tmpn is the 400 pixels the bar
                     // grows.
                     int tmpn = (int)Width;
@@ -398,6 +399,7 @@ namespace SimpleFenveVio.MainToolBar
                         btnReturn.Visibility = Visibility.Hidden;
                         btnSelect.Visibility = Visibility.Hidden;
                         btnWindowMode.Visibility = Visibility.Hidden;
+                        FoTimer.Start();
                     }
                 }
                 else
@@ -418,6 +420,7 @@ namespace SimpleFenveVio.MainToolBar
                         btnReturn.Visibility = Visibility.Hidden;
                         btnSelect.Visibility = Visibility.Hidden;
                         btnWindowMode.Visibility = Visibility.Hidden;
+                        FoTimer.Start();
                     }
                 }
             }
