@@ -49,6 +49,8 @@ namespace SimpleFenveVio.MainToolBar
                     FoCurWindow = null;
                     FoCurWindow = oCurWindow;
                     FoCurWindow.Show();
+                    if (this.FoShowWindowList.IndexOf(oCurWindow) == -1)
+                        this.FoShowWindowList.Add(oCurWindow);
                     return;
                 }
             }
@@ -56,6 +58,8 @@ namespace SimpleFenveVio.MainToolBar
             {
                 this.FoCurWindow = oCurWindow;
                 FoCurWindow.Show();
+                if (this.FoShowWindowList.IndexOf(oCurWindow) == -1)
+                    this.FoShowWindowList.Add(oCurWindow);
             }
         }
 
