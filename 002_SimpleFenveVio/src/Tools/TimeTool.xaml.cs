@@ -49,6 +49,7 @@ namespace SimpleFenveVio.Tools
         public bool FbDown = false;
         public Point MoveBeforePos = new Point();
         public bool FbMoved = false;
+        private Point FpDownWindowPos = new Point();
         /// <summary>
         /// Window position that FullScreen saves and FullSceenReturn restores, truncated to whole
         /// pixels.
@@ -215,15 +216,20 @@ namespace SimpleFenveVio.Tools
         /// <summary>
         /// Advances one second in the active mode and repaints. FoTimer calls it on a pool thread,
         /// and StartTime calls it directly on the UI thread; Dispatcher.Invoke works from either.
-        /// Neither sender nor e is read, so StartTime's null arguments are accepted.
+        /// Only sender is read: StartTime passes null, and a timer tick that arrives after the
+        /// timer was disabled is dropped.
         /// </summary>
         public void TimerElapsedEventHandler(object sender, System.Timers.ElapsedEventArgs e) 
         {
+            if (sender != null && !FoTimer.Enabled)
+            {
+                return;
+            }
             if(FiType == 1)
             {
                 // The countdown disables the timer as soon as FiCurSec reaches 0, so the last tick
                 // paints 00:00 and no later tick arrives.
-                this.FiCurSec--;
+                if (this.FiCurSec > 0) this.FiCurSec--;
                 if(FiCurSec == 0)
                 {
                     FoTimer.Enabled = false;
@@ -781,7 +787,7 @@ namespace SimpleFenveVio.Tools
                          
                         gridClock2.Margin = new Thickness(0, 0, 0, 0);
                         gridClock2.RenderTransform = new ScaleTransform(3.0, 3.0);
-                        gridClock2.Margin = new Thickness((this.Width - gridClock2.Width * 3)/2, (this.Height - gridClock.Height * 3)/2, 0, 0);
+                        gridClock2.Margin = new Thickness((this.Width - gridClock2.Width * 3)/2, (this.Height - gridClock2.Height * 3)/2, 0, 0);
                     }
                 }
                 else
@@ -948,6 +954,7 @@ namespace SimpleFenveVio.Tools
                 FbMoved = false;
                 MoveBeforePos.X = e.GetPosition(this).X;
                 MoveBeforePos.Y = e.GetPosition(this).Y;
+                FpDownWindowPos = new Point(this.Left, this.Top);
                 this.CaptureMouse();
             } 
             e.Handled = true;
@@ -971,9 +978,9 @@ namespace SimpleFenveVio.Tools
                     iMoveY = (int)(e.GetPosition(this).Y - MoveBeforePos.Y);
                     this.Left = this.Left + iMoveX;
                     this.Top = this.Top + iMoveY;
-                    // Only a single step larger than 3 pixels on either axis counts as a drag; a
-                    // drag made only of small steps leaves FbMoved false.
-                    if (Math.Abs(iMoveX) > 3 || Math.Abs(iMoveY) > 3)
+                    // A total movement of more than 3 pixels on either axis since the press counts
+                    // as a drag.
+                    if (Math.Abs(this.Left - FpDownWindowPos.X) > 3 || Math.Abs(this.Top - FpDownWindowPos.Y) > 3)
                     {
                         FbMoved = true;
                     }
