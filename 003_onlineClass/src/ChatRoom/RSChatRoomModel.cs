@@ -34,8 +34,9 @@ namespace onlineClass.ChatRoom
                         data = robj["data"]["tcpUri"].ToString();
                     }
             }
-            catch
+            catch (System.Exception ex)
             {
+                System.Diagnostics.Trace.WriteLine("HttpGetChatRoomInfo failed: " + ex);
             }
             return data;
         }
