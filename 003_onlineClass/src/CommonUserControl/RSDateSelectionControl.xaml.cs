@@ -96,6 +96,10 @@ namespace onlineClass.CommonUserControl
 
         private void CalenSelectedDatesChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (e.AddedItems.Count == 0)
+            {
+                return;
+            }
             var seText = (DateTime)e.AddedItems[0];
             this.UCDate.RSText = seText.ToString("yyyy-MM-dd");
         }
