@@ -28,7 +28,7 @@ namespace onlineClass.CommonUserControl
 
         private static void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            d.SetValue(e.Property, e.NewValue);
+            d.SetCurrentValue(e.Property, e.NewValue);
         }
 
         /// <summary>
@@ -257,7 +257,10 @@ namespace onlineClass.CommonUserControl
 
         private void PwdText_TextChanged(object sender, TextChangedEventArgs e)
         {
-            m_strPwd = PwdText.Text;
+            if (PwdText.Text != strWater)
+            {
+                m_strPwd = PwdText.Text;
+            }
             if (PwdTextChanged != null && m_bShowPwd)
             {
                 PwdTextChanged(this, e);
