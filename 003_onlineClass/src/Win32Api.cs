@@ -76,6 +76,9 @@ namespace onlineClass
         public static extern bool UnhookWindowsHookEx(int idHook);
 
         [DllImport("user32.dll")]
+        public static extern int CallNextHookEx(int idHook, int nCode, int wParam, IntPtr lParam);
+
+        [DllImport("user32.dll")]
         public static extern bool GetCursorPos(out POINT lpPoint);
 
         [DllImport("user32.dll")]

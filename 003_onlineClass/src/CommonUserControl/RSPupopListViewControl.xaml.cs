@@ -91,11 +91,11 @@ namespace onlineClass.CommonUserControl
                 switch (wParam)
                 {
                     case Win32Api.WM_LBUTTONDOWN:
-                        // Position is relative to this window's top-left corner, so a negative X
-                        // or Y means the click was left of or above it; for example a click 5
-                        // pixels left of the window gives X = -5 and closes the list.
+                        // Position is relative to this window's top-left corner, so a point outside
+                        // 0..ActualWidth or 0..ActualHeight means the click landed outside it; for
+                        // example a click 5 pixels left of the window gives X = -5 and closes the list.
                         Point current_pos = System.Windows.Input.Mouse.GetPosition(this);
-                        if (current_pos.X < 0 || current_pos.Y < 0)
+                        if (current_pos.X < 0 || current_pos.Y < 0 || current_pos.X > this.ActualWidth || current_pos.Y > this.ActualHeight)
                         {
                             // Unhooked before Close so the hook stops calling into a closed
                             // window.
@@ -105,7 +105,7 @@ namespace onlineClass.CommonUserControl
                         break;
                 }
             }
-            return 0;
+            return Win32Api.CallNextHookEx(hHook, nCode, wParam, lParam);
             
         }
 
