@@ -41,7 +41,11 @@ namespace onlineClass.Controller
 
         private static string QuoteArgument(string arg)
         {
-            if (string.IsNullOrEmpty(arg) || arg.IndexOfAny(new[] { ' ', '\t', '\n', '\v', '"' }) < 0)
+            if (string.IsNullOrEmpty(arg))
+            {
+                return "\"\"";
+            }
+            if (arg.IndexOfAny(new[] { ' ', '\t', '\n', '\v', '"' }) < 0)
             {
                 return arg;
             }
@@ -167,7 +171,7 @@ namespace onlineClass.Controller
 
             (model as RSAliRtcModel).HttpAliRtcInfo("");
 
-            uint mask = 0x00000040;
+            uint mask = 0;
             Win32Api.Shellexecuteinfo info = new Win32Api.Shellexecuteinfo();
             info.cbSize = Marshal.SizeOf(info);
             info.lpVerb = "open";
@@ -210,7 +214,7 @@ namespace onlineClass.Controller
 
             (model as RSAliRtcModel).HttpAliRtcInfo("");
 
-            uint mask = 0x00000040;
+            uint mask = 0;
             Win32Api.Shellexecuteinfo info = new Win32Api.Shellexecuteinfo();
             info.cbSize = Marshal.SizeOf(info);
             info.lpVerb = "open";
