@@ -189,7 +189,6 @@ namespace onlineClass.Controller
         }
         private void RunZegoSdk()
         {
-            uint SEE_MASK_NOCLOSEPROCESS = 0x00000040;
    
             Win32Api.Shellexecuteinfo info;
             info = new Win32Api.Shellexecuteinfo();
@@ -197,7 +196,7 @@ namespace onlineClass.Controller
             info.lpVerb = "open";
             info.lpFile = @"RSonlineClassLiveAliRtc.exe";
             info.nShow = 0;//window.Hidden; 
-            info.fMask = SEE_MASK_NOCLOSEPROCESS;
+            info.fMask = 0;
             Win32Api.ShellExecuteEx(ref info);
         }
         public void InitSdk(object obj)
@@ -438,12 +437,12 @@ namespace onlineClass.Controller
             }
             if ((num3 >= 10) && (num3 <= 0x63))
             {
-                str = string.Format("{0}.{1}W", (int)(c / 0x2710), (int)((c % 0x2710) / 100));
+                str = string.Format("{0}.{1:D2}W", (int)(c / 0x2710), (int)((c % 0x2710) / 100));
                 return str;
             }
             if ((num3 >= 1) && (num3 <= 9))
             {
-                str = string.Format("{0}.{1}W", (int)(c / 0x2710), (int)((c % 0x2710) / 10));
+                str = string.Format("{0}.{1:D3}W", (int)(c / 0x2710), (int)((c % 0x2710) / 10));
             }
             return str;
         }
