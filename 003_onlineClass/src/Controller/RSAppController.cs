@@ -652,14 +652,13 @@ namespace onlineClass.Controller
         {
             if ((obj as string).Contains("钢琴"))
             {
-                uint SW_SHOWNORMAL = 64;
                 Win32Api.Shellexecuteinfo info = new Win32Api.Shellexecuteinfo();
                 info.lpDirectory = AppDomain.CurrentDomain.BaseDirectory + "RSPiano";
                 info.cbSize = System.Runtime.InteropServices.Marshal.SizeOf(info);
                 info.lpVerb = "open";
                 info.lpFile = AppDomain.CurrentDomain.BaseDirectory + "RSPiano\\RSpianoMain.exe";
                 info.nShow = 5;
-                info.fMask = SW_SHOWNORMAL;
+                info.fMask = 0;
                 Win32Api.ShellExecuteEx(ref info);
             }
         }
@@ -670,14 +669,13 @@ namespace onlineClass.Controller
 
         void RunLiveRoomUpLoad()
         {
-            uint SW_SHOWNORMAL = 64;
             Win32Api.Shellexecuteinfo info = new Win32Api.Shellexecuteinfo();
             info.cbSize = System.Runtime.InteropServices.Marshal.SizeOf(info);
             info.lpVerb = "open";
             info.lpFile = "RSLiveUpload.exe";
             info.lpParameters = Convert.ToString(RSShellData.g_iSelectUrl) + " " + RSShellData.g_AccessToken;
             info.nShow = 5;
-            info.fMask = SW_SHOWNORMAL;
+            info.fMask = 0;
             Win32Api.ShellExecuteEx(ref info);
         }
 
