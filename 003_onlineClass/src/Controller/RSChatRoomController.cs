@@ -72,8 +72,10 @@ namespace onlineClass.Controller
         private void ConnectChatRoom()
         {
             m_TCPAddress = m_model.HttpGetChatRoomInfo(m_ChatRoomToken);
+            m_Ip = null;
             InitChatRoom();
-            RunChatRoom();
+            if (m_Ip != null)
+                RunChatRoom();
         }
 
         private void InitChatRoom()
@@ -116,7 +118,9 @@ namespace onlineClass.Controller
         {
             IntPtr hglobex = Marshal.AllocHGlobal(Marshal.SizeOf(msg.info));
             Marshal.StructureToPtr(msg.info, hglobex, true);
-            return SendIMMessage((int)msg.typeU, hglobex);
+            int ret = SendIMMessage((int)msg.typeU, hglobex);
+            Marshal.FreeHGlobal(hglobex);
+            return ret;
         }
 
         public static void DllRoomInfo(IntPtr param)
