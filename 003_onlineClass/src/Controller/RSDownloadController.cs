@@ -181,8 +181,11 @@ namespace onlineClass.Controller
                 else
                 {
                     ShowDownloadListView();
-                    RSShellData.g_DownloadItemList[info.m_resId].m_ViewMode.m_iState = 2;
-                    RunDownloadModel(RSShellData.g_DownloadItemList[info.m_resId]);
+                    if (2 != RSShellData.g_DownloadItemList[info.m_resId].m_ViewMode.m_iState)
+                    {
+                        RSShellData.g_DownloadItemList[info.m_resId].m_ViewMode.m_iState = 2;
+                        RunDownloadModel(RSShellData.g_DownloadItemList[info.m_resId]);
+                    }
                 }
             }
         }
