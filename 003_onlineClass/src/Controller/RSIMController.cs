@@ -301,6 +301,7 @@ namespace onlineClass.Controller
             IntPtr pMessageU = Marshal.AllocHGlobal(Marshal.SizeOf(msg.info));
             Marshal.StructureToPtr(msg.info, pMessageU, true);
             int Iret = Controller.RSIMController.SendIMMessage((int)msg.typeU, pMessageU);
+            Marshal.FreeHGlobal(pMessageU);
             return Iret;
         }
 
