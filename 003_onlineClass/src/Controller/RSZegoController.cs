@@ -218,15 +218,12 @@ namespace onlineClass.Controller
 
         private void RunZegoSdk()
         {
-
-            const uint SEE_MASK_NOCLOSEPROCESS = 0x00000040;
-
             var info = new Win32Api.Shellexecuteinfo();
             info.cbSize = System.Runtime.InteropServices.Marshal.SizeOf(info);
             info.lpVerb = "open";
             info.lpFile = "RSonlineClassLive.exe";
             info.nShow = 0;
-            info.fMask = SEE_MASK_NOCLOSEPROCESS;
+            info.fMask = 0;
             Win32Api.ShellExecuteEx(ref info);
         }
         #endregion
@@ -424,11 +421,11 @@ namespace onlineClass.Controller
             }
             else if (e >= 10 && e <= 99)
             {
-                str = string.Format("{0}.{1}W", c / 10000, c % 10000 / 100);
+                str = string.Format("{0}.{1:D2}W", c / 10000, c % 10000 / 100);
             }
             else if (e >= 1 && e <= 9)
             {
-                str = string.Format("{0}.{1}W", c / 10000, c % 10000 / 10);
+                str = string.Format("{0}.{1:D3}W", c / 10000, c % 10000 / 10);
             }
 
             return str;
