@@ -1,8 +1,8 @@
 /*
  * Turns a message timestamp in Unix milliseconds, given as a string or a long, into display text
  * relative to now. The 'IM' parameter gives month-day and time for anything in the current
- * calendar year. Other parameters give a coarser scale: another year, a month-day date, or the
- * time of day. With 'notice', recent times become a localized word.
+ * calendar year. Other parameters give a coarser scale: another year, a month-day date, yesterday
+ * or the time of day. With 'notice', recent times become a localized word.
  */
 using System;
 using System.Globalization;
@@ -80,16 +80,16 @@ namespace onlineClass.Converter
                 TimeSpan _timeSpan = DateTime.Now - _dt;
 
                 //跨年份
-                if (_dtNow.Year - _dt.Year > 0)
+                if (_dtNow.Year - _dt.Year > 0 && _dt.Date != _dtNow.Date.AddDays(-1))
                 {
                     return Application.Current.FindResource("YearsMore").ToString();
                 }
                 //未跨年份且大于1天，显示月-日
-                else if (_timeSpan.TotalDays > 1 && _timeSpan.TotalDays < 366)
+                else if (_timeSpan.TotalDays > 1 && _timeSpan.TotalDays < 366 && _dt.Date != _dtNow.Date.AddDays(-1))
                 {
                     return string.Format("{0:D2}-{1:D2}", _dt.Month, _dt.Day);
                 }
-                else if ((int)_timeSpan.TotalDays > 0 && (int)_timeSpan.TotalDays < 1)
+                else if (_dt.Date == _dtNow.Date.AddDays(-1))
                 {
                     return Application.Current.FindResource("Yesterday").ToString();
                 }
