@@ -22,17 +22,17 @@ namespace onlineClass.Converter
                     }
                     else
                     {
-                        // 175 is returned boxed as an int, not as a double.
-                        return 175;
+                        // 175 is returned boxed as a double.
+                        return 175.0;
                     }
                 }
             }
             else
             {
-                return 175;
+                return 175.0;
             }
 
-            return 175;
+            return 175.0;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
