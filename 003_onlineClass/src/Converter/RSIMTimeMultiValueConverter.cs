@@ -75,7 +75,7 @@ namespace onlineClass.Converter
                 DateTime thisNow = System.TimeZone.CurrentTimeZone.ToLocalTime(System.DateTime.Now);
                 DateTime diaplayTime1 = System.TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(itemTicks);
                 TimeSpan displayTimespan = System.DateTime.Now - diaplayTime1;
-                if ((thisNow.Year - diaplayTime1.Year) > 0)
+                if ((thisNow.Year - diaplayTime1.Year) > 0 && (thisNow.Date - diaplayTime1.Date).Days != 1)
                 {
                     return System.Windows.Application.Current.FindResource("YearsMore").ToString();
                 }
@@ -83,7 +83,7 @@ namespace onlineClass.Converter
                 {
                     return string.Format("{0:D2}-{1:D2} {2:D2}:{3:D2}", diaplayTime1.Month, diaplayTime1.Day, diaplayTime1.Hour, diaplayTime1.Minute);
                 }
-                else if ((int)displayTimespan.TotalDays > 0 && (int)displayTimespan.TotalDays < 1 || (DateTime.Now.Day - diaplayTime1.Day) == 1)
+                else if ((int)displayTimespan.TotalDays > 0 && (int)displayTimespan.TotalDays < 1 || (thisNow.Date - diaplayTime1.Date).Days == 1)
                 {
                     return string.Format("{0} {1:D2}:{2:D2}", System.Windows.Application.Current.FindResource("Yesterday").ToString(), diaplayTime1.Hour, diaplayTime1.Minute);
                 }
