@@ -295,28 +295,28 @@ namespace onlineClass.Converter
             {
                 if (value.GetType() == typeof(bool))
                 {
-                    return 2;
+                    return (bool)value ? (object)2 : Binding.DoNothing;
                 }
             }
             if ((parameter as string) == "RemindTypeHour")
             {
                 if (value.GetType() == typeof(bool))
                 {
-                    return 3;
+                    return (bool)value ? (object)3 : Binding.DoNothing;
                 }
             }
             if ((parameter as string) == "RemindTypeDay")
             {
                 if (value.GetType() == typeof(bool))
                 {
-                    return 4;
+                    return (bool)value ? (object)4 : Binding.DoNothing;
                 }
             }
             if ((parameter as string) == "RemindTypeNo")
             {
                 if (value.GetType() == typeof(bool))
                 {
-                    return 1;
+                    return (bool)value ? (object)1 : Binding.DoNothing;
                 }
             }
 
