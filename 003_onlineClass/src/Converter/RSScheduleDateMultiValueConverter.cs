@@ -275,7 +275,7 @@ namespace onlineClass.Converter
                     }
                     else
                     {
-                        return null;
+                        return System.Windows.Visibility.Hidden;
                     }
                 }
                 else
