@@ -20,6 +20,11 @@ namespace onlineClass.Converter
                 return ((string)value);
             }
 
+            if (value == null)
+            {
+                return null;
+            }
+
             if (value.GetType() == typeof(long))
             {
                 DateTime dateTime = RSShellFun.TimeStampToDateTime((long)value, false);
