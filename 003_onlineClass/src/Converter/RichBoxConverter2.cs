@@ -217,6 +217,12 @@ namespace onlineClass.Converter
                     }
                 }
             }
+            // A sequence still open at the end of input is kept as text.
+            if (starTextNum2 != -1)
+            {
+                AddLable(txt2, para);
+                count += Encoding.Default.GetBytes(txt2).Length * 8;
+            }
             if (count >= 480)
             {
                 count = 480;
@@ -256,6 +262,11 @@ namespace onlineClass.Converter
                     starTextNum2 = i;
                     txt2 = "";
                     txt2 += _text;
+                    if (i == (txt.Length - 1))
+                    {
+                        AddLable(txt2, para);
+                        count += Encoding.Default.GetBytes(txt2).Length * 8;
+                    }
                 }
                 if (starTextNum2 == -1 && starTextNum != -1)
                 {
@@ -287,7 +298,7 @@ namespace onlineClass.Converter
 
 
                 //是emoji
-                if (_text != "[" && starTextNum2 != -1)
+                if (i != starTextNum2 && starTextNum2 != -1)
                 {
                     txt2 += _text;
                     if (_text == "]")
@@ -451,11 +462,14 @@ namespace onlineClass.Converter
 
             try
             {
-                System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(System.Convert.FromBase64String(strbase64)));
-                imageWidth = image.Width;
-                imageHeight = image.Height;
-                image.Save(pSelectfilename);
-                return pSelectfilename;
+                using (MemoryStream ms = new MemoryStream(System.Convert.FromBase64String(strbase64)))
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(ms))
+                {
+                    imageWidth = image.Width;
+                    imageHeight = image.Height;
+                    image.Save(pSelectfilename);
+                    return pSelectfilename;
+                }
             }
             catch { }
             return null;
