@@ -53,6 +53,10 @@ namespace onlineClass.CustomButton
             {
                 if (currentContents.Contains("<FlowDocument"))
                 {
+                    if (!IsFlowDocumentXaml(currentContents))//只加载富文本框文档的元素，其他对象不创建
+                    {
+                        return;
+                    }
                     FlowDocument doc = (FlowDocument)XamlReader.Load(xmlReader);
                     int width = 0;
                     int iwidth = 0;
@@ -65,7 +69,7 @@ namespace onlineClass.CustomButton
                         if (blo is Paragraph) //消息里面含有段落
                         {
                             iwidth = 0;
-                            foreach (Inline inl in (blo as Paragraph).Inlines)
+                            foreach (Inline inl in (blo as Paragraph).Inlines.ToList())
                             {
                                 if (inl is Run)//消息里含有文字、ERROR：空白的“段落”对象也会当作“Run”对象
                                 {
@@ -77,7 +81,11 @@ namespace onlineClass.CustomButton
                                 }
                                 else if (inl is InlineUIContainer)//消息里含有图片对象
                                 {
-                                    InlineUIContainer inlUI = new InlineUIContainer((System.Windows.Controls.Image)(inl as InlineUIContainer).Child);
+                                    InlineUIContainer oldUI = inl as InlineUIContainer;
+                                    System.Windows.Controls.Image img = (System.Windows.Controls.Image)oldUI.Child;
+                                    oldUI.Child = null;
+                                    InlineUIContainer inlUI = new InlineUIContainer(img);
+                                    iwidth += (int)(double.IsNaN(img.Width) ? (img.Source != null ? img.Source.Width : 0) : img.Width);
 
                                     ptmp.Inlines.Add(inlUI);
                                 }
@@ -274,6 +282,38 @@ namespace onlineClass.CustomButton
                 stringReader.Close();
             }
         }
+        private const string m_strPresentationNs = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
+        //XamlWriter.Save写出的富文本框文档用到的元素
+        private static readonly string[] m_strDocElements = { "FlowDocument", "Section", "Paragraph", "List", "ListItem", "Table", "TableColumn", "TableRowGroup", "TableRow", "TableCell",
+            "BlockUIContainer", "Figure", "Floater", "Run", "Span", "Bold", "Italic", "Underline", "Hyperlink", "LineBreak", "InlineUIContainer", "Image", "BitmapImage",
+            "TextDecorationCollection", "TextDecoration", "Pen", "SolidColorBrush" };
+        private static bool IsFlowDocumentXaml(string xaml)
+        {
+            using (XmlReader reader = XmlReader.Create(new StringReader(xaml)))
+            {
+                while (reader.Read())
+                {
+                    if (reader.NodeType != XmlNodeType.Element)
+                        continue;
+                    //元素及属性元素(如Image.Source)的类型须在上表中
+                    if (reader.NamespaceURI != m_strPresentationNs || !m_strDocElements.Contains(reader.LocalName.Split('.')[0]))
+                        return false;
+                    //xmlns只能是WPF和XAML命名空间；其他属性只能是普通值、xml:lang/xml:space与{x:Null}，不接受x:属性和标记扩展
+                    while (reader.MoveToNextAttribute())
+                    {
+                        if (reader.Prefix == "xmlns" || reader.Name == "xmlns")
+                        {
+                            if (reader.Value != m_strPresentationNs && reader.Value != "http://schemas.microsoft.com/winfx/2006/xaml")
+                                return false;
+                        }
+                        else if ((reader.NamespaceURI.Length > 0 && reader.Prefix != "xml")
+                            || (reader.Value.StartsWith("{") && !reader.Value.StartsWith("{}") && reader.Value != "{x:Null}"))
+                            return false;
+                    }
+                }
+            }
+            return true;
+        }
         private static void link_Click(object sender, RoutedEventArgs e)
         {
             Process.Start(new ProcessStartInfo((sender as Hyperlink).NavigateUri.AbsoluteUri));
@@ -289,7 +329,8 @@ namespace onlineClass.CustomButton
                 if (ir >= 0)
                 {
                     string left = str.Substring(++il, --ir);
-                    if (File.Exists(left))
+                    Uri leftUri;
+                    if (Uri.TryCreate(left, UriKind.Absolute, out leftUri) && leftUri.IsFile && !leftUri.IsUnc && File.Exists(left))
                     {
                         return left;
                     }
