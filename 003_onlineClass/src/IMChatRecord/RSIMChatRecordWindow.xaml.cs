@@ -187,12 +187,12 @@ namespace onlineClass.IMChatRecord
             //内容滚动区域的高度
             double ExH = s.ExtentHeight;
             // An offset of zero counts as not at the bottom. Otherwise, offset plus viewport must
-            // equal the extent exactly, for example 400 + 300 == 700. A disabled or hidden
+            // reach the extent to within one pixel, for example 400 + 300 >= 700 - 1. A disabled or hidden
             // scrollbar overrides both results below.
             if (VOffset != 0)
             {
                 //如果VOffset==0时没滚动
-                if (VOffset + ViewH == ExH)
+                if (VOffset + ViewH >= ExH - 1)
                 {
                     res = true;
                 }
