@@ -75,10 +75,10 @@ namespace onlineClass
                 {
                     // 鼠标左键单击
                     System.Windows.Point p = Mouse.GetPosition(this);
-                    // GetPosition is relative to the window's top-left corner, so a negative X or
-                    // Y means the click landed left of or above the window. Only those clicks
-                    // close it.
-                    if (p.X < 0 || p.Y < 0)
+                    // GetPosition is relative to the window's top-left corner, so a point outside
+                    // 0..ActualWidth or 0..ActualHeight means the click landed outside the window.
+                    // Only those clicks close it.
+                    if (p.X < 0 || p.Y < 0 || p.X > this.ActualWidth || p.Y > this.ActualHeight)
                     {
                         // 单击的坐标是窗体外坐标
                         Win32Api.UnhookWindowsHookEx(hHook);
