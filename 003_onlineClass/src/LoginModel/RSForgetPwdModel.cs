@@ -28,8 +28,16 @@ namespace onlineClass.LoginModel
             else
             {
                 JObject json = new JObject();
-                json = JObject.Parse(strRet);
-                int iRetCode = (int)json["code"];
+                int iRetCode;
+                try
+                {
+                    json = JObject.Parse(strRet);
+                    iRetCode = (int)json["code"];
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
                 string strMsg = ((System.Object)json["msg"]).ToString();
                 if (iRetCode == 1)
                 {
@@ -74,8 +82,16 @@ namespace onlineClass.LoginModel
             else
             {
                 JObject json = new JObject();
-                json = JObject.Parse(strRet);
-                int iRetCode = (int)json["code"];
+                int iRetCode;
+                try
+                {
+                    json = JObject.Parse(strRet);
+                    iRetCode = (int)json["code"];
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
                 string strMsg = ((System.Object)json["msg"]).ToString();
                 if (iRetCode == 1)
                 {
@@ -130,8 +146,16 @@ namespace onlineClass.LoginModel
             else
             {
                 JObject json = new JObject();
-                json = JObject.Parse(strRet);
-                int iRetCode = (int)json["code"];
+                int iRetCode;
+                try
+                {
+                    json = JObject.Parse(strRet);
+                    iRetCode = (int)json["code"];
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
                 string strMsg = ((System.Object)json["msg"]).ToString();
                 if (iRetCode == 1)
                 {
@@ -174,8 +198,16 @@ namespace onlineClass.LoginModel
             else
             {
                 JObject json = new JObject();
-                json = JObject.Parse(strRet);
-                int iRetCode = (int)json["code"];
+                int iRetCode;
+                try
+                {
+                    json = JObject.Parse(strRet);
+                    iRetCode = (int)json["code"];
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
                 string strMsg = ((System.Object)json["msg"]).ToString();
                 if (iRetCode == 1)
                 {
