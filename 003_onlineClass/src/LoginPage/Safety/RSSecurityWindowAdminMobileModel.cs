@@ -110,6 +110,7 @@ namespace onlineClass.LoginPage.Safety
             catch
             {
                 errMessage = string.Empty;
+                this.m_vm.strLabRet = RSShellData.g_StrServerConnectFailed;
             }
         }
 
