@@ -109,6 +109,7 @@ namespace onlineClass.LoginPage.Safety
             catch
             {
                 errMessage = string.Empty;
+                this.m_vm.strLabRet = RSShellData.g_StrServerConnectFailed;
             }
 
         }
