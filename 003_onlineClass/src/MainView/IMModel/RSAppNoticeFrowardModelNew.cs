@@ -31,9 +31,10 @@ namespace onlineClass.MainView.IMModel
                 IMPage.ViewModel.RSIMContentItemViewModel imContextViewModel = obj as IMPage.ViewModel.RSIMContentItemViewModel;
                 if (!string.IsNullOrEmpty(imContextViewModel.IMAppNoticeTemplete.AppNoticewebForwardUrl))
                 {
-                    if(imContextViewModel.IMAppNoticeTemplete.AppNoticewebForwardUrl.Contains("#AccessToken#"))
+                    string forwardUrl = imContextViewModel.IMAppNoticeTemplete.AppNoticewebForwardUrl;
+                    if(forwardUrl.Contains("#AccessToken#"))
                     {
-                        imContextViewModel.IMAppNoticeTemplete.AppNoticewebForwardUrl = imContextViewModel.IMAppNoticeTemplete.AppNoticewebForwardUrl.Replace("#AccessToken#",RSShellData.g_AccessToken);
+                        forwardUrl = forwardUrl.Replace("#AccessToken#",RSShellData.g_AccessToken);
                     }
 
                     if (imContextViewModel.IMAppNoticeTemplete.AppNoticewebForwardUrl.Contains("goToDownloadMobileApp"))
@@ -58,7 +59,7 @@ namespace onlineClass.MainView.IMModel
                         RSTabItemInfo info = new RSTabItemInfo();
                         info.strImgPath = imContextViewModel.StrOwnerHeader;
                         info.strShowTitle = imContextViewModel.IMAppNoticeTemplete.AppNoticeTitle;
-                        info.strUrl = imContextViewModel.IMAppNoticeTemplete.AppNoticewebForwardUrl;
+                        info.strUrl = forwardUrl;
                         var upperModel = imContextViewModel.IMAppNoticeTemplete.AppNoticeopenModel.ToLower();
                         if (upperModel.Contains("modal"))
                         {
@@ -84,7 +85,7 @@ namespace onlineClass.MainView.IMModel
                     if (imContextViewModel.IMAppNoticeTemplete.AppNoticeopenModel.ToLower().Contains("desktop_full")
                         && imContextViewModel.StrSessionId == "session_schedule")
                     {
-                        (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.JumpScheduleByIdEvent, imContextViewModel.IMAppNoticeTemplete.AppNoticewebForwardUrl);
+                        (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.JumpScheduleByIdEvent, forwardUrl);
                     }
                 }
             }
@@ -102,9 +103,10 @@ namespace onlineClass.MainView.IMModel
                         return;
                     }
 
-                    if (imContextViewModel.IMAppNoticeTemplete.ObsActions[0].AppNoticeActionforwardUrl.Contains("#AccessToken#"))
+                    string forwardUrl = imContextViewModel.IMAppNoticeTemplete.ObsActions[0].AppNoticeActionforwardUrl;
+                    if (forwardUrl.Contains("#AccessToken#"))
                     {
-                        imContextViewModel.IMAppNoticeTemplete.ObsActions[0].AppNoticeActionforwardUrl = imContextViewModel.IMAppNoticeTemplete.ObsActions[0].AppNoticeActionforwardUrl.Replace("#AccessToken#", RSShellData.g_AccessToken);
+                        forwardUrl = forwardUrl.Replace("#AccessToken#", RSShellData.g_AccessToken);
                     }
                     if (imContextViewModel.IMAppNoticeTemplete.ObsActions[0].AppNoticeActionforwardUrl.Contains("goToDownloadMobileApp"))
                     {
@@ -115,7 +117,7 @@ namespace onlineClass.MainView.IMModel
                     RSTabItemInfo info = new RSTabItemInfo();
                     info.strImgPath = imContextViewModel.StrOwnerHeader;
                     info.strShowTitle = imContextViewModel.StrOwnerName;
-                    info.strUrl = imContextViewModel.IMAppNoticeTemplete.ObsActions[0].AppNoticeActionforwardUrl;
+                    info.strUrl = forwardUrl;
                     var upperModel = imContextViewModel.IMAppNoticeTemplete.AppNoticeopenModel.ToLower();
                     if (upperModel.Contains("modal"))
                     {
@@ -150,9 +152,10 @@ namespace onlineClass.MainView.IMModel
                         return;
                     }
 
-                    if (imContextViewModel.IMAppNoticeTemplete.ObsActions[1].AppNoticeActionforwardUrl.Contains("#AccessToken#"))
+                    string forwardUrl = imContextViewModel.IMAppNoticeTemplete.ObsActions[1].AppNoticeActionforwardUrl;
+                    if (forwardUrl.Contains("#AccessToken#"))
                     {
-                        imContextViewModel.IMAppNoticeTemplete.ObsActions[1].AppNoticeActionforwardUrl = imContextViewModel.IMAppNoticeTemplete.ObsActions[1].AppNoticeActionforwardUrl.Replace("#AccessToken#", RSShellData.g_AccessToken);
+                        forwardUrl = forwardUrl.Replace("#AccessToken#", RSShellData.g_AccessToken);
                     }
                     if (imContextViewModel.IMAppNoticeTemplete.ObsActions[1].AppNoticeActionforwardUrl.Contains("goToDownloadMobileApp"))
                     {
@@ -163,7 +166,7 @@ namespace onlineClass.MainView.IMModel
                     RSTabItemInfo info = new RSTabItemInfo();
                     info.strImgPath = imContextViewModel.StrOwnerHeader;
                     info.strShowTitle = imContextViewModel.StrOwnerName;
-                    info.strUrl = imContextViewModel.IMAppNoticeTemplete.ObsActions[1].AppNoticeActionforwardUrl;
+                    info.strUrl = forwardUrl;
                     var upperModel = imContextViewModel.IMAppNoticeTemplete.AppNoticeopenModel.ToLower();
                     if (upperModel.Contains("modal"))
                     {
