@@ -361,7 +361,7 @@ namespace onlineClass.MainView.IMModel
             RSIMMessageReceiverListViewModel msginfovm = new RSIMMessageReceiverListViewModel();
             try
             {
-                SQLiteDataReader reader = ExecuteQuery(string.Format(sqlSelectMessageReadedTableByMsgid, msgid));
+                using (SQLiteDataReader reader = ExecuteQuery(string.Format(sqlSelectMessageReadedTableByMsgid, msgid)))
                 if (reader != null)
                 {
                     while (reader.Read())
@@ -445,7 +445,7 @@ namespace onlineClass.MainView.IMModel
             RSShellData.IMResDbDownLoadInfo info = new RSShellData.IMResDbDownLoadInfo();
             try
             {
-                SQLiteDataReader reader = ExecuteQuery(string.Format(sqlGetResInfoByMsgId , msgid));
+                using (SQLiteDataReader reader = ExecuteQuery(string.Format(sqlGetResInfoByMsgId , msgid)))
                 if (reader != null)
                 {
                     while (reader.Read())
@@ -646,7 +646,7 @@ namespace onlineClass.MainView.IMModel
 
             try
             {
-                if (ExecuteQuery(strSql, parameters) != null)
+                if (ExecuteNonQuery(strSql, parameters))
                 {
                     return true;
                 }
@@ -828,9 +828,9 @@ namespace onlineClass.MainView.IMModel
                     m_opmodel.FunAnalysisAppTemplete(vm);
                     if (vm.IMAppNoticeTemplete.ShowBayWindow)
                     {
-                        var command = m_Sqlconnection.CreateCommand();
-                        SQLiteDataReader reader = ExecuteQuery("select hasPupop from AppNotificationTable where msgid = @msgid",
-                            new SQLiteParameter("msgid", ToSqlText(vm.StrIMID)));
+                        using (var command = m_Sqlconnection.CreateCommand())
+                        using (SQLiteDataReader reader = ExecuteQuery("select hasPupop from AppNotificationTable where msgid = @msgid",
+                            new SQLiteParameter("msgid", ToSqlText(vm.StrIMID))))
                         if (reader != null)
                         {
                             bool hasPupop = false;
@@ -875,10 +875,10 @@ namespace onlineClass.MainView.IMModel
                 
                 if (vm.IMAppNoticeTemplete.ShowBayWindow)
                 {
-                    var command = m_Sqlconnection.CreateCommand();
-                    SQLiteDataReader reader =
+                    using (var command = m_Sqlconnection.CreateCommand())
+                    using (SQLiteDataReader reader =
                         ExecuteQuery("select hasPupop from AppNotificationTable where msgid = @msgid",
-                            new SQLiteParameter("msgid", ToSqlText(vm.StrIMID)));
+                            new SQLiteParameter("msgid", ToSqlText(vm.StrIMID))))
                     if (reader != null)
                     {
                         bool hasPupop = false;
@@ -1268,11 +1268,11 @@ namespace onlineClass.MainView.IMModel
                 {
                     using (var command = m_Sqlconnection.CreateCommand())
                     {
-                        SQLiteDataReader reader =
-                            ExecuteQuery("select sum(unreadMsg) from SessionListTable where disturb = false and sessionStatus = 1 and bHiddenSession = false");
+                        using (SQLiteDataReader reader =
+                            ExecuteQuery("select sum(unreadMsg) from SessionListTable where disturb = false and sessionStatus = 1 and bHiddenSession = false"))
                         while (reader.Read())
                         {
-                            var result = reader.GetInt32(0).ToString();
+                            var result = reader.IsDBNull(0) ? "0" : reader.GetInt32(0).ToString();
                             if (!string.IsNullOrEmpty(result))
                             {
                                 RSShellData.IunReadMsgCount = int.Parse(result);
@@ -1299,8 +1299,8 @@ namespace onlineClass.MainView.IMModel
                 {
                     using (var command = m_Sqlconnection.CreateCommand())
                     {
-                        SQLiteDataReader reader =
-                            ExecuteQuery(strSql, new SQLiteParameter("sessionId", ToSqlText(sessionid)));
+                        using (SQLiteDataReader reader =
+                            ExecuteQuery(strSql, new SQLiteParameter("sessionId", ToSqlText(sessionid))))
                         while (reader.Read())
                         {
                             return reader.GetString(0);
@@ -1327,7 +1327,7 @@ namespace onlineClass.MainView.IMModel
                 {
                     using (var command = m_Sqlconnection.CreateCommand())
                     {
-                        SQLiteDataReader reader = ExecuteQuery(sqlSelectAllSessionListTable);
+                        using (SQLiteDataReader reader = ExecuteQuery(sqlSelectAllSessionListTable))
                         if (reader != null)
                         {
                             while (reader.Read())
@@ -1387,9 +1387,9 @@ namespace onlineClass.MainView.IMModel
             RSChatSessionItemViewModel SessionItemVM, int Page, int Rows)
         {
             List<RSIMContentItemViewModel> notReadListMsgDraw = new List<RSIMContentItemViewModel>();
-            SQLiteDataReader reader = ExecuteQuery(string.Format("select * from MessageListTable where sessionId = @sessionId " +
+            using (SQLiteDataReader reader = ExecuteQuery(string.Format("select * from MessageListTable where sessionId = @sessionId " +
                                         "order by sendTimeStamp desc limit {0},{1}", Page, Rows),
-                                        new SQLiteParameter("sessionId", ToSqlText(SessionItemVM.SessionId)));
+                                        new SQLiteParameter("sessionId", ToSqlText(SessionItemVM.SessionId))))
             if (reader != null)
             {
                 while (reader.Read())
