@@ -209,7 +209,7 @@ namespace onlineClass.MainView.IMModel
             catch
             {
                 strErrMsg = RSShellData.g_StrServerConnectFailed;
-                return true;
+                return false;
             }
         }
         /// <summary>
@@ -739,7 +739,7 @@ namespace onlineClass.MainView.IMModel
 
                                 JToken attributesMap1 = RSShellFun.GetJTokenValue<JToken>(search_child[j], "attributesMap");
 
-                                if (attributesMap != null)
+                                if (attributesMap1 != null)
                                 {
                                     vmItem.ImgItem = RSShellFun.GetJTokenValue<string>(attributesMap1, "userHead");
                                     vmItem.SchoolId = RSShellFun.GetJTokenValue<string>(attributesMap1, "schoolId");
@@ -834,7 +834,7 @@ namespace onlineClass.MainView.IMModel
 
                                 JToken attributesMap1 = RSShellFun.GetJTokenValue<JToken>(search_child[j], "attributesMap");
 
-                                if (attributesMap != null)
+                                if (attributesMap1 != null)
                                 {
                                     vmItem.ImgItem = RSShellFun.GetJTokenValue<string>(attributesMap1, "userHead");
                                     vmItem.SchoolId = RSShellFun.GetJTokenValue<string>(attributesMap1, "schoolId");
@@ -1568,6 +1568,11 @@ namespace onlineClass.MainView.IMModel
                             SessionItem.SettingsVM.ObsGroupNotice.Add(vm);
                         }
                     }
+                }
+                else
+                {
+                    OperateHttpErrorCode(obj, msg);
+                    return false;
                 }
             }
             catch
