@@ -244,9 +244,9 @@ namespace onlineClass.MainView.IMModel
                 || vm.SessionStatus == (((uint)RSShellData.RSIMSessionStatus.SessionStatusInvalid) + 100).ToString())
             {   //群解散
                 this.FunDisbandGroupAndOutGroup(vm, RSShellData.RSIMSessionStatus.SessionStatusInvalid);
-                // This subtraction happens whether or not the session is muted, unlike the normal
-                // path below, which checks BDisturb.
-                RSShellData.IunReadMsgCount -= vm.MessageCount;
+                // FunReMoveSession, called above, has already taken the unread count out of the
+                // global total, so only the session's own count is cleared here.
+                vm.MessageCount = 0;
                 var length = new string[] { "sessionStatus", "unreadMsg" };
                 var cmd = new object[] { (int)RSShellData.RSIMSessionStatus.SessionStatusInvalid, 0 };
                 // Only the plain status value is stored, so a session saved as n plus 100 is saved
@@ -259,7 +259,7 @@ namespace onlineClass.MainView.IMModel
             {   //移除群
                 // Same steps as the branch above, for a user removed from the group.
                 this.FunDisbandGroupAndOutGroup(vm, RSShellData.RSIMSessionStatus.SessionStatusOutofGroup);
-                RSShellData.IunReadMsgCount -= vm.MessageCount;
+                vm.MessageCount = 0;
                 var length = new string[] { "sessionStatus", "unreadMsg" };
                 var cmd = new object[] { (int)RSShellData.RSIMSessionStatus.SessionStatusOutofGroup, 0 };
                 RSSQLLiteController.UpdateTabelTemplete2Cols("SessionListTable", length, cmd, "sessionId", vm.SessionId);
@@ -270,7 +270,7 @@ namespace onlineClass.MainView.IMModel
             {   //退出群
                 // Same steps again, for a user who quit the group.
                 this.FunDisbandGroupAndOutGroup(vm, RSShellData.RSIMSessionStatus.SessionStatusQuitGroup);
-                RSShellData.IunReadMsgCount -= vm.MessageCount;
+                vm.MessageCount = 0;
                 var length = new string[] { "sessionStatus", "unreadMsg" };
                 var cmd = new object[] { (int)RSShellData.RSIMSessionStatus.SessionStatusQuitGroup, 0 };
                 RSSQLLiteController.UpdateTabelTemplete2Cols("SessionListTable", length, cmd, "sessionId", vm.SessionId);
@@ -617,6 +617,7 @@ namespace onlineClass.MainView.IMModel
             // below the maximum of long; Next(0, 99999) adds 0 to 99,998 because its upper bound
             // is excluded.
             packet.msgid = Convert.ToInt64(msgid).ToString();
+            content.StrIMID = msgid.ToString();
             // This path always sends "text"; link detection happens only in SendBtnClick.
             packet.msgType = "text";//消息类型
             packet.sessionId = vm.SessionId;
@@ -1071,7 +1072,7 @@ namespace onlineClass.MainView.IMModel
                 vm.StrIMSendTimeStamp = RSShellFun.GetStrTimespamoNow();
                 packet.msg = vm.StrIMContent.TrimEnd('\r', '\n');//消息内容
                 packet.msgid = vm.StrIMID;//本地msgid,该格式用于消息回执并用于当前设备同步，class不变，格式为unixtime+'00000'+rand(0,99999)示例:156456471220505036
-                packet.msgType = "text";//消息类型
+                packet.msgType = vm.StrIMMsgType;//消息类型
                 packet.sessionId = vm.StrSessionId;
                 // Only the stored send time changes; the row itself was written on the first send.
                 RSSQLLiteController.UpdateTabelTemplete("MessageListTable", "sendTimeStamp", vm.StrIMSendTimeStamp, "msgid", vm.StrIMID);
@@ -2412,7 +2413,7 @@ namespace onlineClass.MainView.IMModel
                     result.sourceuid = RSShellFun.GetJTokenValue<string>(res, "id");
                     result.filesuffix = RSShellFun.GetJTokenValue<string>(res, "fileExt");
                     result.filesize = RSShellFun.GetJTokenValue<long>(res, "fileSize");
-                    result.filesuffix = RSShellFun.GetJTokenValue<string>(res, "filesuffix");
+                    result.filesuffix = RSShellFun.GetJTokenValue<string>(res, "filesuffix") ?? result.filesuffix;
                     return result;
                 }
             }
