@@ -218,7 +218,7 @@ namespace onlineClass.MainView.IMPage.IMUserControl
             }
             else
             {
-                Point p = e.GetPosition(RSShellFun.GetAncestor<Window>(this));
+                Point p = e.GetPosition(this);
                 p = PointToScreen(p);
 
                 // 设置显示表情窗口的owner
