@@ -36,6 +36,19 @@ namespace onlineClass.MainView.IMPage
         {
             InitializeComponent();
         }
+        protected override void OnClosed(EventArgs e)
+        {
+            if (hHook != 0)
+            {
+                Win32Api.UnhookWindowsHookEx(hHook);
+                hHook = 0;
+            }
+            if (staticInstance == this)
+            {
+                staticInstance = null;
+            }
+            base.OnClosed(e);
+        }
         private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             this.DragMove();
@@ -58,6 +71,7 @@ namespace onlineClass.MainView.IMPage
                     if (currentPosition.X < 0 || currentPosition.X > Width || currentPosition.Y < 0 || currentPosition.Y > Height)
                     {
                         Win32Api.UnhookWindowsHookEx(hHook);
+                        hHook = 0;
                         this.Close();
                         staticInstance = null;
                         System.GC.Collect();
