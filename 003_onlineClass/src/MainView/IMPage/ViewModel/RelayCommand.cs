@@ -22,7 +22,7 @@ namespace onlineClass.MainView.IMPage.ViewModel
         {
             if (m_canExecute == null)
             {
-                return false;
+                return true;
             }
             return m_canExecute();
         }
