@@ -223,8 +223,8 @@ namespace onlineClass.MainView
                 tabitem.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(TabItemMouseDown);
                 if (bClassTabControl)
                 {
-                    m_MainModel.AddClassTabCtrlCefsharpShowInfo(info.strShowTitle, info.strUrl, info.strObjName, m_tabClass.SelectedIndex);
-                    m_strPreSwitchBtnTabItemName = info.strShowTitle;
+                    m_MainModel.AddClassTabCtrlCefsharpShowInfo(info.strShowTitle, info.strUrl, info.strObjName, m_tabClass.Items.Count);
+                    m_strPreClassSwitchBtnTabItemName = info.strShowTitle;
 
                     Dictionary<String, RSCefsharpShowWindowInfo> DicInfo = m_MainModel.GetClassTabCtrlCefShowInfoDictionary();
                     DicInfo[info.strShowTitle].m_Page.SetShowPage(DicInfo[info.strShowTitle].m_RSCef);
@@ -235,7 +235,7 @@ namespace onlineClass.MainView
                 }
                 else
                 {
-                    m_MainModel.AddCefsharpShowInfo(info.strShowTitle, info.strUrl, info.strObjName, m_tabMain.SelectedIndex, info.openType);
+                    m_MainModel.AddCefsharpShowInfo(info.strShowTitle, info.strUrl, info.strObjName, m_tabMain.Items.Count, info.openType);
                     m_strPreSwitchBtnTabItemName = info.strShowTitle;
 
                     Dictionary<String, RSCefsharpShowWindowInfo> DicInfo = m_MainModel.GetDictionary();
