@@ -143,7 +143,7 @@ namespace onlineClass.MainView
                 ritem.CloseVisibility = Visibility.Visible;
                 ritem.CloseItem += new RoutedEventHandler(PART_Close_TabItem_Click);
                 ritem.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(TabItemMouseDown);
-                m_MainModel.AddCefsharpShowInfo(info.strShowTitle, info.strUrl, info.strObjName, m_tabMain.SelectedIndex, info.openType);
+                m_MainModel.AddCefsharpShowInfo(info.strShowTitle, info.strUrl, info.strObjName, m_tabMain.Items.Count, info.openType);
                 m_strPreSwitchBtnTabItemName = info.strShowTitle;
                 var Dictionary = m_MainModel.GetDictionary();
                 if (Dictionary[info.strShowTitle].m_RSCef != null)
