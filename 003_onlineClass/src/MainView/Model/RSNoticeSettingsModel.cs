@@ -181,7 +181,7 @@ namespace onlineClass.MainView.Model
             }
             catch (Exception e)
             {
-                e.ToString();
+                MessageBox.Show(e.Message);
             }
         }
 
@@ -272,7 +272,7 @@ namespace onlineClass.MainView.Model
             }
             catch (Exception e)
             {
-                e.ToString();
+                MessageBox.Show(e.Message);
             }
         }
 
