@@ -182,6 +182,7 @@ namespace onlineClass.MainView.Model
             catch (Exception ex)
             {
                 str = string.Empty;
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
@@ -224,10 +225,15 @@ namespace onlineClass.MainView.Model
                 obj = JObject.Parse(strContent);
                 int Status = (int)obj["code"];
                 string strMsg = obj["msg"].ToString();
+                if (Status != 1)
+                {
+                    System.Windows.MessageBox.Show(strMsg);
+                }
             }
             catch (Exception ex)
             {
                 str = string.Empty;
+                System.Windows.MessageBox.Show(ex.Message);
             }
             return;
         }
