@@ -84,6 +84,11 @@ namespace onlineClass.MainView.ModularPage.Notice
                 {
                     strFileID = uploadOkInfo.m_strid;
                 }
+                else
+                {
+                    CallMessageWin(Application.Current.FindResource("WorkBenchNoticePublishRet").ToString(), false);
+                    return;
+                }
             } 
 
             bool[] bclasss = new bool[] { _ckTeacher.IsChecked.Value, _ckStudent.IsChecked.Value, _ckParent.IsChecked.Value };
