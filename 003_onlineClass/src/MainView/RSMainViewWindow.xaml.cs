@@ -421,8 +421,9 @@ namespace onlineClass.MainView
         {
 			//  为全局的更多窗口信息赋值
 			m_MoreView = RSPopupMoreView.GetInstance();
-			m_MoreView.Left = Left + Grid_Main.ColumnDefinitions[0].ActualWidth;
-			m_MoreView.Top = Top + Height - m_MoreView.Height;
+			bool bMax = WindowState == WindowState.Maximized;
+			m_MoreView.Left = (bMax ? 0 : Left) + Grid_Main.ColumnDefinitions[0].ActualWidth;
+			m_MoreView.Top = (bMax ? 0 : Top) + (bMax ? ActualHeight : Height) - m_MoreView.Height;
 
 			//  更多窗口显示
 			m_MoreView.Show();
@@ -501,8 +502,9 @@ namespace onlineClass.MainView
 			//  弹出更多界面弹出窗口
 			//  为全局的更多窗口信息赋值
 			this.m_MoreView = RSPopupMoreView.GetInstance();
-			this.m_MoreView.Left = Left + this.Grid_Main.ColumnDefinitions[0].ActualWidth;
-			this.m_MoreView.Top = Top + Height - this.m_MoreView.Height;
+			bool bMax = WindowState == WindowState.Maximized;
+			this.m_MoreView.Left = (bMax ? 0 : Left) + this.Grid_Main.ColumnDefinitions[0].ActualWidth;
+			this.m_MoreView.Top = (bMax ? 0 : Top) + (bMax ? ActualHeight : Height) - this.m_MoreView.Height;
 
 			//  更多窗口显示
 			this.m_MoreView.Show();
