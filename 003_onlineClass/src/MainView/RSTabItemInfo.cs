@@ -46,9 +46,20 @@ namespace onlineClass.MainView
                 System.Drawing.Image Image = RSImageExtensions.GetImageFromNet(strImgPath, null, null);
                 if (Image != null)
                 {
-                    System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(Image);
-                    return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero,
-                    System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                    using (Image)
+                    using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(Image))
+                    {
+                        IntPtr hBitmap = bitmap.GetHbitmap();
+                        try
+                        {
+                            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero,
+                            System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                        }
+                        finally
+                        {
+                            Win32Api.DeleteObject(hBitmap);
+                        }
+                    }
                 }
                 return null;
             }
