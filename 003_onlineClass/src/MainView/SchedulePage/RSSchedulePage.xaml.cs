@@ -281,8 +281,8 @@ namespace onlineClass.MainView.SchedulePage {
         // GridShowContent
         public void ShowContent(object obj) {
             RSScheduleContentItemViewModel rSScheduleContentItemViewModel = obj as RSScheduleContentItemViewModel;
-            System.Windows.Point mousePoint = Mouse.GetPosition(RSShellFun.GetAncestor<Window>(this));
-            mousePoint = this.PointToScreen(mousePoint);
+            System.Windows.Point mousePoint = Mouse.GetPosition(this);
+            mousePoint = PresentationSource.FromVisual(this).CompositionTarget.TransformFromDevice.Transform(this.PointToScreen(mousePoint));
             RSScheduleItemContentWindow rSScheduleItemContentWindow = RSScheduleItemContentWindow.GetInstance();
             rSScheduleItemContentWindow.Left = mousePoint.X - 38;
             rSScheduleItemContentWindow.Top = mousePoint.Y - rSScheduleItemContentWindow.Height / 2 < 0 ? 0 : mousePoint.Y - rSScheduleItemContentWindow.Height / 2;
@@ -299,7 +299,9 @@ namespace onlineClass.MainView.SchedulePage {
             RSScheduleItemContentWindow.GetInstance().RSClose();
             RSScheduleContentItemViewModel rSScheduleContentItemViewModel = obj as RSScheduleContentItemViewModel;
             RSSchedulePublishViewModel rSSchedulePublishViewModel = new RSSchedulePublishViewModel();
-            await RSScheduleModel.GetInstance().HttpGetEditScheduleContent(rSSchedulePublishViewModel, rSScheduleContentItemViewModel.ScheduleID);
+            if (!await RSScheduleModel.GetInstance().HttpGetEditScheduleContent(rSSchedulePublishViewModel, rSScheduleContentItemViewModel.ScheduleID)) {
+                return;
+            }
             rSSchedulePublishViewModel.IsEdit = true;//进入编辑窗口
 
             RSPublishScheduleWindow rSPublishScheduleWindow = new RSPublishScheduleWindow();
@@ -349,7 +351,7 @@ namespace onlineClass.MainView.SchedulePage {
             RSSchedulePublishViewModel rSSchedulePublishViewModel = new RSSchedulePublishViewModel();
             //设置发布起始时间
             rSSchedulePublishViewModel.ScheduleStartTime = dateTime.ToString("yyyy-MM-dd") + " " + dateTime.ToString("HH:mm");
-            rSSchedulePublishViewModel.ScheduleEndTime = dateTime.ToString("yyyy-MM-dd") + " " + dateTime.AddHours(1).ToString("HH:mm");
+            rSSchedulePublishViewModel.ScheduleEndTime = dateTime.AddHours(1).ToString("yyyy-MM-dd") + " " + dateTime.AddHours(1).ToString("HH:mm");
             rSSchedulePublishViewModel.ScheduleStartTimeSp = RSShellFun.LocalDateTimeToUTCTimestamp(dateTime);
             rSSchedulePublishViewModel.ScheduleEndTimeSp = RSShellFun.LocalDateTimeToUTCTimestamp(dateTime.AddHours(1));
 
