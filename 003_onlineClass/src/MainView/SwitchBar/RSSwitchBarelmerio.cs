@@ -52,6 +52,7 @@ namespace onlineClass.MainView.SwitchBar
                 {
                     (ele as Border).MouseEnter += Button_DragEnter;
                     (ele as Border).MouseLeave += Button_DragLeave;
+                    (ele as Border).MouseLeftButtonDown -= Button_MouseLeftButtonDown;
                     (ele as Border).MouseLeftButtonDown += Button_MouseLeftButtonDown;
                 }
             }
@@ -163,6 +164,7 @@ namespace onlineClass.MainView.SwitchBar
             {
                 if (ele is Border)
                 {
+                    (ele as Border).MouseLeftButtonDown -= Button_MouseLeftButtonDown;
                     (ele as Border).MouseLeftButtonDown += Button_MouseLeftButtonDown;
                 }
             }
