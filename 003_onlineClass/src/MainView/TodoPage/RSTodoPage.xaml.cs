@@ -140,6 +140,7 @@ namespace onlineClass.MainView.TodoPage
         private async void tabList_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             RSTodoTaskListViewModel vm = (sender as System.Windows.Controls.TabControl).SelectedItem as RSTodoTaskListViewModel;
+            e.Handled = true;
 
             if (null == vm)
             {
@@ -171,8 +172,6 @@ namespace onlineClass.MainView.TodoPage
                     }
                 }
              }
-
-            e.Handled = true;
         }
         private async void BtnClicked(object sender, MouseButtonEventArgs e)
         {
@@ -228,7 +227,7 @@ namespace onlineClass.MainView.TodoPage
                         RSTodoTaskListViewModel tvm = UCContent.DataContext as RSTodoTaskListViewModel;
                        
                         int nPage = UCContent.PageCtrl.Page;
-                        if ((tvm.TodoTaskTabItemCount % 10 == 0) && ((nPage * 10) > tvm.TodoTaskTabItemCount))
+                        if (nPage > 1 && (tvm.TodoTaskTabItemCount % 10 == 0) && ((nPage * 10) > tvm.TodoTaskTabItemCount))
                         {
                             nPage = nPage - 1;
                         }
@@ -236,6 +235,9 @@ namespace onlineClass.MainView.TodoPage
                         //读取各类对应的任务列表
                         if (await m_TodoModel.HttpGetTaskTodoTabItemContent(tvm, nPage, 10))
                         {
+                            UCContent.PageCtrl.RecordCount = tvm.TodoTaskTabItemCount;
+                            UCContent.PageCtrl.PageCount = (tvm.TodoTaskTabItemCount + 9) / 10;
+                            UCContent.PageCtrl.Page = nPage;
                             UCContent.ScrollPage.ScrollToVerticalOffset(0);
                         }
                     }
@@ -286,7 +288,7 @@ namespace onlineClass.MainView.TodoPage
                     RSTodoTaskListViewModel tvm = UCContent.DataContext as RSTodoTaskListViewModel;
 
                     int nPage = UCContent.PageCtrl.Page;
-                    if ((tvm.TodoTaskTabItemCount % 10 == 0) && ((nPage * 10) > tvm.TodoTaskTabItemCount))
+                    if (nPage > 1 && (tvm.TodoTaskTabItemCount % 10 == 0) && ((nPage * 10) > tvm.TodoTaskTabItemCount))
                     {
                         nPage = nPage - 1;
                     }
@@ -294,6 +296,9 @@ namespace onlineClass.MainView.TodoPage
                     //读取各类对应的任务列表
                     if (await m_TodoModel.HttpGetTaskTodoTabItemContent(tvm, nPage, 10))
                     {
+                        UCContent.PageCtrl.RecordCount = tvm.TodoTaskTabItemCount;
+                        UCContent.PageCtrl.PageCount = (tvm.TodoTaskTabItemCount + 9) / 10;
+                        UCContent.PageCtrl.Page = nPage;
                         UCContent.ScrollPage.ScrollToVerticalOffset(0);
                     }
                 }
