@@ -110,7 +110,11 @@ namespace onlineClass.MainView.ViewModel
                 // Checks run in this order, and the first substring match wins, using
                 // case-sensitive Contains. For example, "docx" gives ImgWord, "pptx" gives ImgPPT,
                 // "mp4" gives ImgVideo, and "pdf" or "DOC" falls through to ImgNormalFile.
-                if (m_strFileType.Contains("doc"))
+                if (m_strFileType == null)
+                {
+                    return "../../Image/Res/ImgNormalFile.png";
+                }
+                else if (m_strFileType.Contains("doc"))
                 {
                     return "../../Image/Res/ImgWord.png";
                 }
