@@ -364,6 +364,7 @@ namespace onlineClass.MainViewModel
                             (System.Windows.Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.AppAccessTokenError, strmsg);
                         }
                     }      
+                    return false;
                 }
             }
 
