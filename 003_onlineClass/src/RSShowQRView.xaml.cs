@@ -39,7 +39,11 @@ namespace onlineClass
                 Format = ZXing.BarcodeFormat.QR_CODE,
                 Options = options
             };
-            IntPtr hBitMap = writer.Write(content).GetHbitmap();
+            IntPtr hBitMap;
+            using (var bitmap = writer.Write(content))
+            {
+                hBitMap = bitmap.GetHbitmap();
+            }
             ImageSource imageSource = Imaging.CreateBitmapSourceFromHBitmap(hBitMap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
             // GetHbitmap creates a GDI handle that the garbage collector does not free, so it is
             // released here after the BitmapSource is built.
