@@ -12,7 +12,7 @@ using System.ComponentModel;
 
 namespace onlineClass
 {
-    public class RSThemesImagePath
+    public class RSThemesImagePath : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
