@@ -69,7 +69,7 @@ namespace onlineClass
 
         public static RSUserXmlClass GetLastLoginUserInfo()
         {
-            if (iUser >= 0)
+            if (iUser >= 0 && iUser < users.Count)
             {
                 return users[iUser];
             }
