@@ -23,6 +23,7 @@ namespace onlineClass.UploadModel
             HttpWebResponse wr = null;
             string strResult = string.Empty;
             string strUrl = RSShellData.g_UrlIQ3ClassesUploadRes;
+            FileStream fileStream = null;
             try
             {
                 MemoryStream post_data = new MemoryStream();
@@ -31,7 +32,7 @@ namespace onlineClass.UploadModel
 
                 string boundary = "---------------" + DateTime.Now.Ticks.ToString("x");
                 byte[] beginBoundary = System.Text.Encoding.ASCII.GetBytes("--" + boundary + "\r\n");
-                FileStream fileStream = new FileStream(info.m_strfile, FileMode.Open, FileAccess.Read);
+                fileStream = new FileStream(info.m_strfile, FileMode.Open, FileAccess.Read);
 
                 byte[] endBoundary = System.Text.Encoding.ASCII.GetBytes("--" + boundary + "--\r\n");
 
@@ -69,7 +70,10 @@ namespace onlineClass.UploadModel
                 {
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
-                        (info.m_UI as ResourcesControl).m_vm.UploadSliderValue += bytesRead;
+                        if (info.m_UI.GetType() == typeof(ResourcesControl))
+                        {
+                            (info.m_UI as ResourcesControl).m_vm.UploadSliderValue += bytesRead;
+                        }
                     }));
                     Thread.Sleep(1);
                     post_data.Write(buffer, 0, bytesRead);
@@ -77,7 +81,10 @@ namespace onlineClass.UploadModel
 
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
-                    (info.m_UI as ResourcesControl).m_vm.UploadSliderVisibility = Visibility.Collapsed;
+                    if (info.m_UI.GetType() == typeof(ResourcesControl))
+                    {
+                        (info.m_UI as ResourcesControl).m_vm.UploadSliderVisibility = Visibility.Collapsed;
+                    }
                 }));
 
                 string itemFormat = "--" + boundary + "\r\nContent-Disposition: form-data; name=\"{0}\"\r\n\r\n{1}\r\n";
@@ -149,6 +156,13 @@ namespace onlineClass.UploadModel
             {
                 string EstrResult = ex.Message;
             }
+            finally
+            {
+                if (fileStream != null)
+                {
+                    fileStream.Close();
+                }
+            }
         }
 
         /// <summary>
@@ -219,6 +233,8 @@ namespace onlineClass.UploadModel
             string strResult = string.Empty;
             string strUrl = RSShellData.g_UrlResUploadCommon;
             RSShellData.fileInfo tempFileInfo = null;
+            FileStream fileStream = null;
+            Stream requestStream = null;
             try
             {
                 MemoryStream post_data = new MemoryStream();
@@ -227,7 +243,7 @@ namespace onlineClass.UploadModel
 
                 string boundary = "---------------" + DateTime.Now.Ticks.ToString("x");
                 byte[] beginBoundary = System.Text.Encoding.ASCII.GetBytes("--" + boundary + "\r\n");
-                FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
+                fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
 
                 byte[] endBoundary = System.Text.Encoding.ASCII.GetBytes("--" + boundary + "--\r\n");
 
@@ -288,7 +304,7 @@ namespace onlineClass.UploadModel
                 request.ContentLength = post_data.Length;
 
 
-                Stream requestStream = request.GetRequestStream();
+                requestStream = request.GetRequestStream();
                 post_data.Position = 0;
 
                 byte[] file = new byte[post_data.Length];
@@ -339,6 +355,23 @@ namespace onlineClass.UploadModel
             catch (Exception ex)
             {
                 string EstrResult = ex.Message;
+            }
+            finally
+            {
+                if (fileStream != null)
+                {
+                    fileStream.Close();
+                }
+                if (requestStream != null)
+                {
+                    try
+                    {
+                        requestStream.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
             }
 
             return tempFileInfo;
