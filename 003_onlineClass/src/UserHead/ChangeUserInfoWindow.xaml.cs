@@ -157,6 +157,10 @@ namespace onlineClass.UserHead
 
         private void Calen_SelectedDatesChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (e.AddedItems.Count == 0)
+            {
+                return;
+            }
             DateTime dates = (DateTime)e.AddedItems[0];
             if (this._popBirthday.IsOpen)
             {
@@ -169,6 +173,10 @@ namespace onlineClass.UserHead
 
         private void CalenTeaching_SelectedDatesChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (e.AddedItems.Count == 0)
+            {
+                return;
+            }
             DateTime dates = (DateTime)e.AddedItems[0];
             if (this._popTeaching.IsOpen)
             {
