@@ -617,6 +617,7 @@ namespace onlineClass.UserHead.Model
             }
             catch
             {
+                strRetShow = Application.Current.FindResource("ChangeUserInfoReturn0").ToString();
                 TempStrRet = string.Empty;
 
             }
@@ -715,6 +716,7 @@ namespace onlineClass.UserHead.Model
             }
             catch
             {
+                strRetShow = Application.Current.FindResource("ChangeUserInfoReturn0").ToString();
                 TempStrRet = string.Empty;
 
             }
