@@ -72,6 +72,12 @@ namespace onlineClass.UserHead
         {
             (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.RunMainViewWindowMarkEvent, false);
 
+            if (m_dispatcherTimer != null)
+            {
+                m_dispatcherTimer.Stop();
+                m_dispatcherTimer.Tick -= InvalidTimer;
+            }
+
             (sender as Window).Owner.Activate();
         }
 
@@ -312,7 +318,7 @@ namespace onlineClass.UserHead
         private void UploadHead_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
-            dlg.Filter = "Image files (*.jpg;*.bmp;*.jepg;*.png)|*.jpg*.jpeg;*.png;*.bmp|AllFiles (*.*)|*.*";
+            dlg.Filter = "Image files (*.jpg;*.bmp;*.jepg;*.png)|*.jpg;*.jpeg;*.png;*.bmp|AllFiles (*.*)|*.*";
 
             if (dlg.ShowDialog() == true)
             {
