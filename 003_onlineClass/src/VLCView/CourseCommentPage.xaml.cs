@@ -516,7 +516,7 @@ namespace onlineClass.VLCView
             string str = ((sender as Border).Child as Label).Content.ToString();
             for (int i = 0; i < m_sendComment.m_listTags.Count; i++)
             {
-                if(m_sendComment.m_listTags[i].Contains(str))
+                if(m_sendComment.m_listTags[i] == str)
                 {
                     index = i;
                     break;
