@@ -225,7 +225,7 @@ namespace onlineClass.VLCView
                 }
             }
 
-            if (id >= 0 && (id + 1) <= this.SPVideoList.Children.Count && this.SPVideoList.Children.Count > 1)
+            if (id >= 0 && (id + 1) < this.SPVideoList.Children.Count && this.SPVideoList.Children.Count > 1)
             {
                 //根据id获取当前播放的视频
                 var element = this.SPVideoList.Children[id + 1];
