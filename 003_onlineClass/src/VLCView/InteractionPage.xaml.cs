@@ -148,7 +148,7 @@ namespace onlineClass.VLCView
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            if (labUserChat.Text == "" || labUserChat.Text == null)
+            if (labUserChat.Text == "" || labUserChat.Text == null || labUserChat.Text == Application.Current.FindResource("VideoWinInteractionText").ToString())
             {
                 return;
             }
