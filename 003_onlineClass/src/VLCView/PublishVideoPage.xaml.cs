@@ -248,7 +248,7 @@ namespace onlineClass.VLCView
             int count = m_Info.m_listFile.Count;
             for (int i = 0; i < count; i++)
             {
-                if (m_Info.m_listFile[i].m_strFileName.Contains(name))
+                if (m_Info.m_listFile[i].m_strFileName == name)
                 {
                     m_Info.m_listFile.RemoveAt(i);
                     break;
