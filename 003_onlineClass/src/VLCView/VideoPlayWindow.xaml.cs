@@ -204,8 +204,8 @@ namespace onlineClass.VLCView
             //获得屏幕高
             Height = System.Windows.Forms.Screen.AllScreens[iIndex].WorkingArea.Height / RSShellFun.getDPI();
 
-            Left = System.Windows.Forms.Screen.AllScreens[iIndex].WorkingArea.Left;
-            Top = System.Windows.Forms.Screen.AllScreens[iIndex].WorkingArea.Top;
+            Left = System.Windows.Forms.Screen.AllScreens[iIndex].WorkingArea.Left / RSShellFun.getDPI();
+            Top = System.Windows.Forms.Screen.AllScreens[iIndex].WorkingArea.Top / RSShellFun.getDPI();
 
     
         }
@@ -237,8 +237,8 @@ namespace onlineClass.VLCView
             Width = System.Windows.Forms.Screen.AllScreens[iIndex].Bounds.Width / RSShellFun.getDPI();
             //获得屏幕高
             Height = System.Windows.Forms.Screen.AllScreens[iIndex].Bounds.Height / RSShellFun.getDPI();
-            Left = System.Windows.Forms.Screen.AllScreens[iIndex].Bounds.Left;
-            Top = System.Windows.Forms.Screen.AllScreens[iIndex].Bounds.Top;
+            Left = System.Windows.Forms.Screen.AllScreens[iIndex].Bounds.Left / RSShellFun.getDPI();
+            Top = System.Windows.Forms.Screen.AllScreens[iIndex].Bounds.Top / RSShellFun.getDPI();
 
 
 
