@@ -60,7 +60,7 @@ namespace onlineClass.VLCViewModel
             }
             catch
             {
-                string temp = string.Empty;
+                m_CourseInfo = new RSShellData.CourseInfo();
             }
         }
 
@@ -336,7 +336,7 @@ namespace onlineClass.VLCViewModel
             }
 
             Newtonsoft.Json.Linq.JObject j_obj = new Newtonsoft.Json.Linq.JObject();
-            j_obj = Newtonsoft.Json.Linq.JObject.Parse(result);
+            try { j_obj = Newtonsoft.Json.Linq.JObject.Parse(result); } catch { return; }
 
             int code = (int)j_obj["code"];
             string msg = j_obj["msg"].ToString();
@@ -923,7 +923,7 @@ namespace onlineClass.VLCViewModel
             }
 
             Newtonsoft.Json.Linq.JObject j_obj = new Newtonsoft.Json.Linq.JObject();
-            j_obj = Newtonsoft.Json.Linq.JObject.Parse(result);
+            try { j_obj = Newtonsoft.Json.Linq.JObject.Parse(result); } catch { return; }
 
             int code = (int)j_obj["code"];
             string msg = j_obj["msg"].ToString();
