@@ -99,9 +99,13 @@ namespace onlineClass.VLCViewModel
                 }
             
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-                string strMsg = string.Empty;
+                string strMsg = ex.Message;
+                Application.Current.Dispatcher.Invoke(delegate
+                {
+                    MessageBox.Show(strMsg);
+                });
             }
 
 
