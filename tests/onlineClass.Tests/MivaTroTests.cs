@@ -195,6 +195,16 @@ namespace onlineClass.Tests
         }
 
         [Fact]
+        public void ExitCallsOutliveAnErrorPage()
+        {
+            // MivaTroClose and the notice buttons run these on the UI thread: an HTML error page must not throw
+            m_reply = "<html><body>502 Bad Gateway</body></html>";
+            Assert.False(RSHttpIO.EndLivingSendChatsInfo());
+            RSHttpIO.GetEndingInfo();
+            Assert.Equal(-1, RSHttpIO.SendNotice("x"));
+        }
+
+        [Fact]
         public void LivingParamGivesTheIMTokenAndRoom()
         {
             RSShellData.g_AliLiveRoomInfo.IMToken = "old";
