@@ -85,5 +85,13 @@ namespace onlineClass.Tests
             Assert.Equal("sendMobilePhone=138&inputCode=5678", m_server.Last("/code").Body);
             Assert.Equal("sendMobilePhone=138&newPwd=Abcdef12", m_server.Last("/newpwd").Body);
         }
+
+        // a proxy's error page instead of JSON: the account check fails rather than throwing
+        [Fact]
+        public void AccountCheckFailsOnAReplyThatIsNotJson()
+        {
+            m_server.Replies["/account"] = "<html><body>502 Bad Gateway</body></html>";
+            Assert.False(new RSForgetPwdPage1ViewModel().m_Model.CheckAccount("teacher01"));
+        }
     }
 }
