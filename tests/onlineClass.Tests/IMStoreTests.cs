@@ -90,6 +90,18 @@ namespace onlineClass.Tests
             Assert.Equal(5, item.IMSenderID);
         }
 
+        // every session muted: the unread sum is empty, so the total becomes none instead of keeping the last count
+        [Fact]
+        public void UnreadTotalIsNoneWhenEverySessionIsMuted()
+        {
+            OpenStore();
+            RSShellData.IunReadMsgCount = 4;
+            var g1 = Session("g1", "IM_GROUP", "Group one", 2);
+            g1.BDisturb = true;
+            RSSQLLiteController.SyncSessionList(new List<RSChatSessionItemViewModel> { g1 }, new RSChatSessionViewViewModel());
+            Assert.Equal(0, RSShellData.IunReadMsgCount);
+        }
+
         [Fact]
         public void MessageOfAnUnknownSessionAddsAGroupSession()
         {
