@@ -198,5 +198,16 @@ namespace onlineClass.Tests
             m_server.Replies["/upload"] = "{\"code\":0,\"msg\":\"no\"}";
             Assert.Null(new onlineClass.UploadModel.RSUploadModel().RSUploadRes(m_file, "u1", null));
         }
+
+        [Fact]
+        public void UploadToAnUnreachableServerFreesTheFile()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            RSShellData.g_UrlResUploadCommon = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/upload";
+            probe.Stop();
+            Assert.Null(new onlineClass.UploadModel.RSUploadModel().RSUploadRes(m_file, "u1", null));
+            new FileStream(m_file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+        }
     }
 }

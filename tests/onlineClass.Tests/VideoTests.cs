@@ -127,6 +127,7 @@ namespace onlineClass.Tests
             RSShellData.g_UrlShareLinkQRUrl = m_server.Url + "/share";
             RSShellData.g_UrlIQ3ClassesCourseComment = m_server.Url + "/comment";
             RSShellData.g_UrlIQ3ClassesCourseCommentTags = m_server.Url + "/tags";
+            RSShellData.g_UrlIQ3ClassesChatRecords = m_server.Url + "/chat";
         }
 
         public void Dispose()
@@ -156,6 +157,15 @@ namespace onlineClass.Tests
             var model = new onlineClass.VLCViewModel.VideoPlayModel();
             model.Get3ClassesCourseComment(5);
             Assert.Equal(new[] { "t1", "t2" }, model.m_ListCommentTags);
+        }
+
+        [Fact]
+        public void ChatRecordsErrorPageLeavesTheRecordsAsTheyWere()
+        {
+            m_server.Replies["/chat"] = "<html>502 Bad Gateway</html>";
+            var model = new onlineClass.VLCViewModel.VideoPlayModel();
+            model.Get3ClassesChatRecords(5, 1, 20);
+            Assert.Empty(model.m_ChatRecords.m_ListRows);
         }
     }
 }
