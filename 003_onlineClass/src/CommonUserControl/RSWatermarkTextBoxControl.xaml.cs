@@ -64,7 +64,7 @@ namespace onlineClass.CommonUserControl
 
         private static void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            d.SetValue(e.Property, e.NewValue);
+            d.SetCurrentValue(e.Property, e.NewValue);
         }
 
         private void txtWatermark_LostFocus(object sender, RoutedEventArgs e)
