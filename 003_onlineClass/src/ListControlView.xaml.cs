@@ -87,7 +87,7 @@ namespace onlineClass
                     }
                 }
             }
-            return 0;
+            return Win32Api.CallNextHookEx(hHook, nCode, wParam, lParam);
         }
 
         /// <summary>  
