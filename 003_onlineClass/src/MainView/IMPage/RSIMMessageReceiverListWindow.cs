@@ -78,7 +78,7 @@ namespace onlineClass.MainView.IMPage
                     }
                 }
             }
-            return 0;
+            return Win32Api.CallNextHookEx(hHook, nCode, wParam, lParam);
         }
     }
 }
