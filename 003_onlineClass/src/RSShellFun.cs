@@ -298,7 +298,11 @@ namespace onlineClass
             // The GDI handle from GetHbitmap is passed to Win32Api.DeleteObject once the
             // BitmapSource has been created. This method has no try block, so encoding errors
             // reach the caller.
-            IntPtr ptr = wr.Write(content).GetHbitmap();
+            IntPtr ptr;
+            using (var bitmap = wr.Write(content))
+            {
+                ptr = bitmap.GetHbitmap();
+            }
             BitmapSource b = Imaging.CreateBitmapSourceFromHBitmap(ptr, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
             Win32Api.DeleteObject(ptr);
             return b;
