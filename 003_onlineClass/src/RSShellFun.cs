@@ -202,9 +202,20 @@ namespace onlineClass
                 System.Drawing.Image image = RSImageExtensions.GetImageFromNet(RSShellData.g_UserHeadImgPath);
                 if (image != null)
                 {
-                    Bitmap bit = new Bitmap(image);
-                    return Imaging.CreateBitmapSourceFromHBitmap(bit.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty,
-                        BitmapSizeOptions.FromEmptyOptions());
+                    using (image)
+                    using (Bitmap bit = new Bitmap(image))
+                    {
+                        IntPtr ptr = bit.GetHbitmap();
+                        try
+                        {
+                            return Imaging.CreateBitmapSourceFromHBitmap(ptr, IntPtr.Zero, Int32Rect.Empty,
+                                BitmapSizeOptions.FromEmptyOptions());
+                        }
+                        finally
+                        {
+                            Win32Api.DeleteObject(ptr);
+                        }
+                    }
                 }
                 else
                     return null;
