@@ -48,6 +48,14 @@ namespace onlineClass.Tests
             Assert.Empty(RSXMLClass.users);
         }
 
+        // no saved account and the index at its default 0: there is no last login user
+        [Fact]
+        public void NoSavedUserGivesNoLastLoginUser()
+        {
+            RSXMLClass.SetXmlSelectid(0);
+            Assert.Null(RSXMLClass.GetLastLoginUserInfo());
+        }
+
         [Theory]
         [InlineData(1, "http://127.0.0.1:8081")]
         public void UrlMapFollowsTheServerChoice(int iSelectUrl, string gateway)
