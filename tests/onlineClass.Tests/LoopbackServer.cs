@@ -35,16 +35,19 @@ namespace onlineClass.Tests
                 while (true)
                 {
                     var ctx = m_listener.GetContext();
-                    string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-                    if (body.Length == 0) body = ctx.Request.Url.Query.TrimStart('?');
-                    string path = ctx.Request.Url.AbsolutePath;
-                    lock (Requests) Requests.Add((path, WebUtility.UrlDecode(body), ctx.Request.Headers["AccessToken"]));
-                    string reply;
-                    if (!Replies.TryGetValue(path, out reply)) reply = "{\"code\":1,\"msg\":\"ok\"}";
-                    byte[] data = Encoding.UTF8.GetBytes(reply);
-                    ctx.Response.ContentType = "application/json";
-                    ctx.Response.OutputStream.Write(data, 0, data.Length);
-                    ctx.Response.Close();
+                    lock (m_listener) // Dispose waits until the reply in hand has gone out
+                    {
+                        string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                        if (body.Length == 0) body = ctx.Request.Url.Query.TrimStart('?');
+                        string path = ctx.Request.Url.AbsolutePath;
+                        lock (Requests) Requests.Add((path, WebUtility.UrlDecode(body), ctx.Request.Headers["AccessToken"]));
+                        string reply;
+                        if (!Replies.TryGetValue(path, out reply)) reply = "{\"code\":1,\"msg\":\"ok\"}";
+                        byte[] data = Encoding.UTF8.GetBytes(reply);
+                        ctx.Response.ContentType = "application/json";
+                        ctx.Response.OutputStream.Write(data, 0, data.Length);
+                        ctx.Response.Close();
+                    }
                 }
             }
             catch (Exception) { }
@@ -57,7 +60,7 @@ namespace onlineClass.Tests
 
         public void Dispose()
         {
-            m_listener.Close();
+            lock (m_listener) m_listener.Close();
         }
     }
 }
