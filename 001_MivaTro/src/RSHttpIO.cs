@@ -537,7 +537,7 @@ namespace MivaTro
                         RSShellData.g_AliLiveRoomInfo.IMPort = int.Parse(s1.Substring(index2 + 1));
 
                         (System.Windows.Application.Current as App).MainController.m_SockClient.SendSocketCmd("#RS#ALRMIF",
-                                       (object)RSShellData.g_AliLiveRoomInfo);
+                                       RSShellData.g_AliLiveRoomInfo);
                     }
                 }
                 catch
