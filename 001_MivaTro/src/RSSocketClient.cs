@@ -182,11 +182,11 @@ namespace MivaTro
                     // A fresh 2 MiB buffer for each read. Because TCP keeps no message boundaries,
                     // one Receive may hold several frames or only part of one.
                     byte[] recvBytes = new byte[2097152];
-                    int nlinght = m_clientSock.Receive(recvBytes);
-                    if (nlinght > 0)
+                    int nRecvLength = m_clientSock.Receive(recvBytes);
+                    if (nRecvLength > 0)
                     {
                         // The whole buffer is decoded, including the unused zero bytes after the
-                        // nlinght received bytes.
+                        // nRecvLength received bytes.
                         string strClient = Encoding.UTF8.GetString(recvBytes);
                         // Frame starts are the positions of every #RS# marker, so a marker inside
                         // a payload would also be taken as a frame start.
@@ -197,10 +197,10 @@ namespace MivaTro
                             // The payload runs to the next marker or to the received byte count.
                             // Example: "#RS#ROOMCT123" received as 13 bytes gives marker 0 and
                             // length 13 - 0 - 10 = 3, so the payload is "123".
-                            int lenth = i + 1 < inIndex.Length ? inIndex[i + 1] - inIndex[i] - 10 : Encoding.UTF8.GetCharCount(recvBytes, 0, nlinght) - inIndex[i] - 10;
+                            int length = i + 1 < inIndex.Length ? inIndex[i + 1] - inIndex[i] - 10 : Encoding.UTF8.GetCharCount(recvBytes, 0, nRecvLength) - inIndex[i] - 10;
                             if (substr == "#RS#DEVCKA")
                             {
-                                string subInfo = strClient.Substring(inIndex[i] + 10, lenth);
+                                string subInfo = strClient.Substring(inIndex[i] + 10, length);
                                 // The payload text is turned back into bytes as ASCII and then
                                 // mapped onto the 16-byte struct; ByteToStruct returns null when
                                 // fewer bytes are present.
@@ -220,7 +220,7 @@ namespace MivaTro
                             }
                             else if (substr == "#RS#ROOMCT")
                             {
-                                string info = strClient.Substring(inIndex[i] + 10, lenth);
+                                string info = strClient.Substring(inIndex[i] + 10, length);
                                 Application.Current.Dispatcher.Invoke((Action)(() =>
                                 {
                                     m_OnRecvFrame(substr, info);
@@ -229,7 +229,7 @@ namespace MivaTro
                             }
                             else if (substr == "#RS#CHATIF")//接收聊天消息
                             {
-                                string info = strClient.Substring(inIndex[i] + 10, lenth);
+                                string info = strClient.Substring(inIndex[i] + 10, length);
                                 // The UTF-8 bytes of the payload are fitted into the 306-byte chat
                                 // struct, cut or zero-padded to size.
                                 byte[] arrByte1 = Encoding.UTF8.GetBytes(info);
