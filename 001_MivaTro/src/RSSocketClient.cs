@@ -312,8 +312,7 @@ namespace MivaTro
             GCHandle handle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             try
             {
-                T result = (T)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(T));
-                return result;
+                return (T)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(T));
             }
             finally
             {
