@@ -31,9 +31,9 @@ namespace MivaTro
 
                 ExponentialEase ease = new ExponentialEase { EasingMode = EasingMode.EaseOut };
 
-                ThicknessAnimation m_animation = new ThicknessAnimation();
-                m_animation.EasingFunction = ease;
-                m_animation.From = new Thickness(0, 0 - _Num * this.Height, 0, 0);
+                ThicknessAnimation animation = new ThicknessAnimation();
+                animation.EasingFunction = ease;
+                animation.From = new Thickness(0, 0 - _Num * this.Height, 0, 0);
                 var oldTop = MarginTop.Top;
         
                 var newTop = 0 - value * this.Height;
@@ -52,12 +52,12 @@ namespace MivaTro
                 var newTop2 = MarginTop.Top;
               
 
-                m_animation.To = MarginTop;
+                animation.To = MarginTop;
                 // oldTop equals the old resting offset, so an unchanged value starts no animation.
                 if (oldTop != newTop2)
                 {
-                    m_animation.Duration = TimeSpan.FromMilliseconds(2300);
-                    stackPanel.BeginAnimation(MarginProperty, m_animation);
+                    animation.Duration = TimeSpan.FromMilliseconds(2300);
+                    stackPanel.BeginAnimation(MarginProperty, animation);
                 }
                 // MarginTop is left at -value*Height, which the next call reads as the old
                 // position.
