@@ -8,12 +8,12 @@ namespace MivaTro
     {
         public static void AddChatsInfo(string userName, string content)
         {
-            JObject joCharsInfo = new JObject();
-            joCharsInfo["userName"] = userName;
-            joCharsInfo["sendTimeStr"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            joCharsInfo["contentType"] = 1;
-            joCharsInfo["content"] = content;
-            RSShellData.g_chatJsonArr.Add(joCharsInfo);
+            JObject joChatsInfo = new JObject();
+            joChatsInfo["userName"] = userName;
+            joChatsInfo["sendTimeStr"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            joChatsInfo["contentType"] = 1;
+            joChatsInfo["content"] = content;
+            RSShellData.g_chatJsonArr.Add(joChatsInfo);
         }
     }
 }
