@@ -27,11 +27,11 @@ namespace MivaTro.UserControls
         /// <summary>
         /// Redeclares Document as a dependency property so it can be data-bound, because the base
         /// RichTextBox.Document cannot be. It defaults to null, and every change goes through
-        /// OnDucumentChanged.
+        /// OnDocumentChanged.
         /// </summary>
         public static readonly DependencyProperty DocumentProperty =
             DependencyProperty.Register("Document", typeof(FlowDocument), typeof(RSRichTextBox),
-                new FrameworkPropertyMetadata(null, new PropertyChangedCallback(OnDucumentChanged)));
+                new FrameworkPropertyMetadata(null, new PropertyChangedCallback(OnDocumentChanged)));
         /// <summary>
         /// The new modifier hides the base property: code typed as RSRichTextBox reads the bound
         /// value, while code typed as RichTextBox sees the displayed document.
@@ -43,7 +43,7 @@ namespace MivaTro.UserControls
         /// control displays. Through the RSRichTextBox type it would set this dependency property
         /// again instead.
         /// </summary>
-        private static void OnDucumentChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
+        private static void OnDocumentChanged(DependencyObject target, DependencyPropertyChangedEventArgs e)
         {
             ((RichTextBox)target).Document = (FlowDocument)e.NewValue;
         }
