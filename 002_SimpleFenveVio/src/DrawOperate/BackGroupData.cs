@@ -63,8 +63,8 @@ namespace SimpleFenveVio.DrawOperate
             double rationsize = System.Math.Min(hsize, vsize);
             FiBackImgWidth = (int)(FoBackImage.Width * rationsize);
             FiBackImgHeight = (int)(FoBackImage.Height * rationsize);
-            FiBackImgLeft = (int)((w - FiBackImgWidth) / 2);
-            FiBackImgTop = (int)((h - FiBackImgHeight) / 2);
+            FiBackImgLeft = (w - FiBackImgWidth) / 2;
+            FiBackImgTop = (h - FiBackImgHeight) / 2;
         }
          
         public void SetBackGroupTemplate(string sImgPath, int w, int h, float iZoom)
@@ -101,10 +101,10 @@ namespace SimpleFenveVio.DrawOperate
             {
                 tempTotalHeight = tempTotalHeight + dDefaultH;//添加纵享宽度 
             }
-            FoTemplateRect.Width = (float)tempTotalWidth + 1;
-            FoTemplateRect.Height = (float)tempTotalHeight + 1;
-            FoTemplateRect.X = (float)(w - FoTemplateRect.Width) / 2;
-            FoTemplateRect.Y = (float)(h - FoTemplateRect.Height) / 2;
+            FoTemplateRect.Width = tempTotalWidth + 1;
+            FoTemplateRect.Height = tempTotalHeight + 1;
+            FoTemplateRect.X = (w - FoTemplateRect.Width) / 2;
+            FoTemplateRect.Y = (h - FoTemplateRect.Height) / 2;
         }
 
         /// <summary>
@@ -130,10 +130,10 @@ namespace SimpleFenveVio.DrawOperate
             {
                 tempTotalHeight = tempTotalHeight + dDefaultH;//添加纵享宽度 
             }
-            FoTemplateRect.Width = (float)tempTotalWidth + 1;
-            FoTemplateRect.Height = (float)tempTotalHeight + 1;
-            FoTemplateRect.X = (float)(w - FoTemplateRect.Width) / 2;
-            FoTemplateRect.Y = (float)(h - FoTemplateRect.Height) / 2;
+            FoTemplateRect.Width = tempTotalWidth + 1;
+            FoTemplateRect.Height = tempTotalHeight + 1;
+            FoTemplateRect.X = (w - FoTemplateRect.Width) / 2;
+            FoTemplateRect.Y = (h - FoTemplateRect.Height) / 2;
         }
 
         /// <summary>

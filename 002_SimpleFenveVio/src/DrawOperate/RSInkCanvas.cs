@@ -178,7 +178,7 @@ namespace SimpleFenveVio.DrawOperate
 				{
 					// Pencil tip is a square twice the stored width, for example FiPencilWidth 3
 					// gives a 6 by 6 tip.
-					FoInkCanvas.DefaultDrawingAttributes.Width = (double)(FoCurDrawGraphicInfo.FiPencilWidth * 2);
+					FoInkCanvas.DefaultDrawingAttributes.Width = FoCurDrawGraphicInfo.FiPencilWidth * 2;
 					FoInkCanvas.DefaultDrawingAttributes.Height = FoInkCanvas.DefaultDrawingAttributes.Width;
 					FoInkCanvas.DefaultDrawingAttributes.Color = System.Windows.Media.Color.FromArgb(FoCurDrawGraphicInfo.FiPencilColor.A, FoCurDrawGraphicInfo.FiPencilColor.R, FoCurDrawGraphicInfo.FiPencilColor.G, FoCurDrawGraphicInfo.FiPencilColor.B);
 					FoInkCanvas.DefaultDrawingAttributes.IsHighlighter = false;
@@ -187,7 +187,7 @@ namespace SimpleFenveVio.DrawOperate
 				{
 					// Brush pen tip is twice as tall as it is wide, for example FiBrushPenWidth 4
 					// gives 4 wide by 8 high.
-					FoInkCanvas.DefaultDrawingAttributes.Width = (double)FoCurDrawGraphicInfo.FiBrushPenWidth;
+					FoInkCanvas.DefaultDrawingAttributes.Width = FoCurDrawGraphicInfo.FiBrushPenWidth;
 					FoInkCanvas.DefaultDrawingAttributes.Height = FoInkCanvas.DefaultDrawingAttributes.Width * 2;
 					FoInkCanvas.DefaultDrawingAttributes.Color = System.Windows.Media.Color.FromArgb(FoCurDrawGraphicInfo.FiBrushPenColor.A, FoCurDrawGraphicInfo.FiBrushPenColor.R, FoCurDrawGraphicInfo.FiBrushPenColor.G, FoCurDrawGraphicInfo.FiBrushPenColor.B);
 					FoInkCanvas.DefaultDrawingAttributes.IsHighlighter = false;
@@ -196,7 +196,7 @@ namespace SimpleFenveVio.DrawOperate
 				{
 					// The highlight pen keeps IsHighlighter false, so it draws like the other
 					// pens, with its own width and color.
-					FoInkCanvas.DefaultDrawingAttributes.Width = (double)(FoCurDrawGraphicInfo.FiHighlightPenWidth);
+					FoInkCanvas.DefaultDrawingAttributes.Width = FoCurDrawGraphicInfo.FiHighlightPenWidth;
 					FoInkCanvas.DefaultDrawingAttributes.Height = FoInkCanvas.DefaultDrawingAttributes.Width;
 					FoInkCanvas.DefaultDrawingAttributes.Color = System.Windows.Media.Color.FromArgb(FoCurDrawGraphicInfo.FiHighlightPenColor.A, FoCurDrawGraphicInfo.FiHighlightPenColor.R, FoCurDrawGraphicInfo.FiHighlightPenColor.G, FoCurDrawGraphicInfo.FiHighlightPenColor.B);
 					FoInkCanvas.DefaultDrawingAttributes.IsHighlighter = false;
@@ -204,8 +204,8 @@ namespace SimpleFenveVio.DrawOperate
 			}
 			else if (FoCurDrawGraphicInfo.FsDrawType == DrawGraphicInfo.DT_POLYGON)
 			{
-				FoInkCanvas.DefaultDrawingAttributes.Width = (double)(FoCurDrawGraphicInfo.FiPolygonPenWidth);
-				FoInkCanvas.DefaultDrawingAttributes.Height = (double)(FoCurDrawGraphicInfo.FiPolygonPenWidth);
+				FoInkCanvas.DefaultDrawingAttributes.Width = FoCurDrawGraphicInfo.FiPolygonPenWidth;
+				FoInkCanvas.DefaultDrawingAttributes.Height = FoCurDrawGraphicInfo.FiPolygonPenWidth;
 				FoInkCanvas.DefaultDrawingAttributes.Color = System.Windows.Media.Color.FromArgb(FoCurDrawGraphicInfo.FiPolygonPenColor.A, FoCurDrawGraphicInfo.FiPolygonPenColor.R, FoCurDrawGraphicInfo.FiPolygonPenColor.G, FoCurDrawGraphicInfo.FiPolygonPenColor.B);
 				FoInkCanvas.DefaultDrawingAttributes.IsHighlighter = false;
 			}
@@ -277,7 +277,7 @@ namespace SimpleFenveVio.DrawOperate
 		public void ChangeToEraser()
 		{
 			FoCurDrawGraphicInfo.FsCurMode = DrawGraphicInfo.ERASERMODE;
-			FoInkCanvas.EraserShape = new EllipseStylusShape((double)(FoCurDrawGraphicInfo.FiEraserWidth), (double)(FoCurDrawGraphicInfo.FiEraserWidth));
+			FoInkCanvas.EraserShape = new EllipseStylusShape(FoCurDrawGraphicInfo.FiEraserWidth, FoCurDrawGraphicInfo.FiEraserWidth);
 			// Passing through Ink makes EditingMode actually change even when already erasing, so
 			// the InkCanvas applies the new EraserShape.
 			FoInkCanvas.EditingMode = InkCanvasEditingMode.Ink;
