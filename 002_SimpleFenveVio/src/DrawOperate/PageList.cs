@@ -132,7 +132,7 @@ namespace SimpleFenveVio.DrawOperate
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
                 GC.Collect();
-                oPage.FoPageImage.Source =(System.Windows.Media.ImageSource )CommonFunction.GetImage(oPage.FsPagePreviewFile);          
+                oPage.FoPageImage.Source = CommonFunction.GetImage(oPage.FsPagePreviewFile);          
             }
         }
         public void HidePreveiwSetImage()
