@@ -18,21 +18,21 @@ namespace SimpleFenveVio
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.updatecloudToken = new System.Windows.Forms.Timer(this.components);
-            this.thihide = new System.Windows.Forms.Timer(this.components);
+            this.keepOffScreen = new System.Windows.Forms.Timer(this.components);
+            this.hideAfterLoad = new System.Windows.Forms.Timer(this.components);
             this.timer1 = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             // 
-            // updatecloudToken
+            // keepOffScreen
             // 
-            this.updatecloudToken.Enabled = true;
-            this.updatecloudToken.Interval = 900000;
-            this.updatecloudToken.Tick += new System.EventHandler(this.UpdatecloudToken_Tick);
+            this.keepOffScreen.Enabled = true;
+            this.keepOffScreen.Interval = 900000;
+            this.keepOffScreen.Tick += new System.EventHandler(this.KeepOffScreen_Tick);
             // 
-            // thihide
+            // hideAfterLoad
             // 
-            this.thihide.Interval = 500;
-            this.thihide.Tick += new System.EventHandler(this.Thihide_Tick);
+            this.hideAfterLoad.Interval = 500;
+            this.hideAfterLoad.Tick += new System.EventHandler(this.HideAfterLoad_Tick);
             // 
             // SendReceiveCopyMsg
             // 
@@ -50,8 +50,8 @@ namespace SimpleFenveVio
 
         #endregion
 
-        private System.Windows.Forms.Timer updatecloudToken;
-        private System.Windows.Forms.Timer thihide;
+        private System.Windows.Forms.Timer keepOffScreen;
+        private System.Windows.Forms.Timer hideAfterLoad;
         private System.Windows.Forms.Timer timer1;
     }
 }

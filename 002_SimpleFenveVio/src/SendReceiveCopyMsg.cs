@@ -51,7 +51,7 @@ namespace SimpleFenveVio
         /// Each tick moves the form back to (-9999, -9999), keeping it off the visible desktop
         /// wherever it was.
         /// </summary>
-        private void UpdatecloudToken_Tick(object sender, EventArgs e)
+        private void KeepOffScreen_Tick(object sender, EventArgs e)
         {
             Left = -9999;
             Top = -9999;
@@ -235,18 +235,18 @@ namespace SimpleFenveVio
         }
 
 
-        private void Thihide_Tick(object sender, EventArgs e)
+        private void HideAfterLoad_Tick(object sender, EventArgs e)
         {
             // The timer is disabled before hiding so the hide runs only once.
-            thihide.Enabled = false;
+            hideAfterLoad.Enabled = false;
             Hide();
         }
 
         private void SendReceiveCopyMsg_Load(object sender, EventArgs e)
         {
             // Started on Load, the 500 ms timer hides the form right after it first appears.
-            thihide.Enabled = true;
-            thihide.Start();
+            hideAfterLoad.Enabled = true;
+            hideAfterLoad.Start();
         }
     }
 }
