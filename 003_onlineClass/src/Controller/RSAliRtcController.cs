@@ -202,7 +202,7 @@ namespace onlineClass.Controller
         public void InitSdk(object obj)
         {
             m_Socket.SendSocketCmd("#RS#APPSDK", RSShellData.g_LivingSdkinfo);
-            System.Threading.Thread.Sleep((int)100);
+            System.Threading.Thread.Sleep(100);
             RSShellData.g_AliLiveRoomInfo.ChannelID = RSShellData.g_AliRtcInfo.channelId;
             RSShellData.g_AliLiveRoomInfo.AppID = RSShellData.g_AliRtcInfo.appId;
             RSShellData.g_AliLiveRoomInfo.GSLB = RSShellData.g_AliRtcInfo.gslb[0];
@@ -217,7 +217,7 @@ namespace onlineClass.Controller
 
             m_Socket.SendSocketCmd("#RS#ALRMIF", RSShellData.g_AliLiveRoomInfo);
              
-            System.Threading.Thread.Sleep((int)100);
+            System.Threading.Thread.Sleep(100);
             m_View.PlayVideo(null);
 
         }
@@ -340,12 +340,12 @@ namespace onlineClass.Controller
             string str2 = str5.Substring(0, tmpidxt);
             Newtonsoft.Json.Linq.JObject res = new Newtonsoft.Json.Linq.JObject();
             res = Newtonsoft.Json.Linq.JObject.Parse(str2);
-            string scode = ((object)res["code"]).ToString();
+            string scode = res["code"].ToString();
             if(scode== "vote")
             {
                 if (res.Property("data") != null)
                 {
-                    string sdata = ((object)res["data"]).ToString();
+                    string sdata = res["data"].ToString();
                     if (sdata== "voting")
                     {
                         string str6 = Encoding.UTF8.GetString(((MivaTro.RSShellData.RSChatRetInfo)ob).userName);
@@ -369,7 +369,7 @@ namespace onlineClass.Controller
                 string strtemp = str6.Substring(0, tmpidx);
                
                   
-                str5 = strtemp + ":" + ((object)res["data"]).ToString();
+                str5 = strtemp + ":" + res["data"].ToString();
                 ShowChat(str5);
 
             }
@@ -381,15 +381,15 @@ namespace onlineClass.Controller
             }
             else if (scode == "system")
             {
-                string str9 = ((object)res["data"]).ToString();
+                string str9 = res["data"].ToString();
             }else if (scode == "gift")
             {
             }
             else if (scode == "hush")
             {
                 bool showLike = false;
-                string type = ((object)res["data"]["type"]).ToString();
-                if(((object)res["data"]["status"]).ToString()=="open")
+                string type = res["data"]["type"].ToString();
+                if(res["data"]["status"].ToString()=="open")
                 {
                     showLike = false;
                 }
@@ -406,7 +406,7 @@ namespace onlineClass.Controller
             {
                 if (res.Property("data") != null)
                 {
-                    string tipText = ((object)res["data"]).ToString();
+                    string tipText = res["data"].ToString();
                 }
     }
         }
@@ -432,17 +432,17 @@ namespace onlineClass.Controller
             }
             if ((num3 >= 100) && (num3 <= 0x3e7))
             {
-                str = string.Format("{0}.{1}W", (int)(c / 0x2710), (int)((c % 0x2710) / 0x3e8));
+                str = string.Format("{0}.{1}W", c / 0x2710, (c % 0x2710) / 0x3e8);
                 return str;
             }
             if ((num3 >= 10) && (num3 <= 0x63))
             {
-                str = string.Format("{0}.{1:D2}W", (int)(c / 0x2710), (int)((c % 0x2710) / 100));
+                str = string.Format("{0}.{1:D2}W", c / 0x2710, (c % 0x2710) / 100);
                 return str;
             }
             if ((num3 >= 1) && (num3 <= 9))
             {
-                str = string.Format("{0}.{1:D3}W", (int)(c / 0x2710), (int)((c % 0x2710) / 10));
+                str = string.Format("{0}.{1:D3}W", c / 0x2710, (c % 0x2710) / 10);
             }
             return str;
         }

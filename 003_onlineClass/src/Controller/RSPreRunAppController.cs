@@ -38,8 +38,8 @@ namespace onlineClass.Controller
             RSShellData.g_bCanUpdata = bupdata;
             (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.AppCheckUpdataRetEvent,bupdata);
             if (bupdata) {          
-                int iver = (int)(model.m_iUpdateVersion / 100);
-                int iver1 = (int)(int.Parse(RSShellData.g_AppVersion) / 100);
+                int iver = model.m_iUpdateVersion / 100;
+                int iver1 = int.Parse(RSShellData.g_AppVersion) / 100;
                 RSMessageBoxNormalChanelOk temp = new RSMessageBoxNormalChanelOk();
                 temp.getViewModel().strTitle = Application.Current.FindResource("MessageBoxUploadTitle").ToString();
                 temp.getViewModel().strBtnOk = Application.Current.FindResource("UpdateBtnOk").ToString();
