@@ -335,11 +335,11 @@ namespace onlineClass.Controller
 #region"ZegoSdk"
         public void GetIMChat(object ob)
         {
-            string str5 = Encoding.UTF8.GetString(((MivaTro.RSShellData.RSChatRetInfo)ob).message);
-            int tmpidxt = str5.IndexOf('\0');
-            string str2 = str5.Substring(0, tmpidxt);
+            string strMessage = Encoding.UTF8.GetString(((MivaTro.RSShellData.RSChatRetInfo)ob).message);
+            int tmpidxt = strMessage.IndexOf('\0');
+            string strJson = strMessage.Substring(0, tmpidxt);
             Newtonsoft.Json.Linq.JObject res = new Newtonsoft.Json.Linq.JObject();
-            res = Newtonsoft.Json.Linq.JObject.Parse(str2);
+            res = Newtonsoft.Json.Linq.JObject.Parse(strJson);
             string scode = res["code"].ToString();
             if(scode== "vote")
             {
@@ -348,11 +348,11 @@ namespace onlineClass.Controller
                     string sdata = res["data"].ToString();
                     if (sdata== "voting")
                     {
-                        string str6 = Encoding.UTF8.GetString(((MivaTro.RSShellData.RSChatRetInfo)ob).userName);
-                        int tmpidx = str6.IndexOf('\0');
-                        string strtemp = str6.Substring(0, tmpidx);
+                        string strRawUserName = Encoding.UTF8.GetString(((MivaTro.RSShellData.RSChatRetInfo)ob).userName);
+                        int tmpidx = strRawUserName.IndexOf('\0');
+                        string strtemp = strRawUserName.Substring(0, tmpidx);
 
-                        str5 = strtemp + ":" + "举手";
+                        strMessage = strtemp + ":" + "举手";
                     }
                     else if (sdata == "start")
                     {
@@ -364,13 +364,13 @@ namespace onlineClass.Controller
             }
             else if (scode == "chat")
             {
-                string str6 = Encoding.UTF8.GetString(((MivaTro.RSShellData.RSChatRetInfo)ob).userName);
-                int tmpidx = str6.IndexOf('\0');
-                string strtemp = str6.Substring(0, tmpidx);
+                string strRawUserName = Encoding.UTF8.GetString(((MivaTro.RSShellData.RSChatRetInfo)ob).userName);
+                int tmpidx = strRawUserName.IndexOf('\0');
+                string strtemp = strRawUserName.Substring(0, tmpidx);
                
                   
-                str5 = strtemp + ":" + res["data"].ToString();
-                ShowChat(str5);
+                strMessage = strtemp + ":" + res["data"].ToString();
+                ShowChat(strMessage);
 
             }
             else  if (scode == "like")
@@ -381,7 +381,7 @@ namespace onlineClass.Controller
             }
             else if (scode == "system")
             {
-                string str9 = res["data"].ToString();
+                string strSystem = res["data"].ToString();
             }else if (scode == "gift")
             {
             }
@@ -424,23 +424,23 @@ namespace onlineClass.Controller
         private  string FormatLiveRoomPopularity(int c)
         {
             string str = "0";
-            int num3 = (c + 50) / 0x2710;
-            if (num3 > 0x3e7)
+            int iTenThousands = (c + 50) / 0x2710;
+            if (iTenThousands > 0x3e7)
             {
                 str = string.Format("999W+", new object[0]);
                 return str;
             }
-            if ((num3 >= 100) && (num3 <= 0x3e7))
+            if ((iTenThousands >= 100) && (iTenThousands <= 0x3e7))
             {
                 str = string.Format("{0}.{1}W", c / 0x2710, (c % 0x2710) / 0x3e8);
                 return str;
             }
-            if ((num3 >= 10) && (num3 <= 0x63))
+            if ((iTenThousands >= 10) && (iTenThousands <= 0x63))
             {
                 str = string.Format("{0}.{1:D2}W", c / 0x2710, (c % 0x2710) / 100);
                 return str;
             }
-            if ((num3 >= 1) && (num3 <= 9))
+            if ((iTenThousands >= 1) && (iTenThousands <= 9))
             {
                 str = string.Format("{0}.{1:D3}W", c / 0x2710, (c % 0x2710) / 10);
             }
