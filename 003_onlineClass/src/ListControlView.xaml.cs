@@ -69,7 +69,7 @@ namespace onlineClass
         private int MouseHookProc(int nCode, int wParam, IntPtr lParam)
         {
             // Only an nCode of 0 (HC_ACTION) carries a mouse message to act on.
-            if (nCode == 0)
+            if (nCode == Win32Api.HC_ACTION)
             {
                 if (wParam == Win32Api.WM_LBUTTONDOWN)
                 {

@@ -64,7 +64,7 @@ namespace onlineClass.Cefsharp
             {
                 CefClass.ChromeWidgetMessageInterceptor.SetupLoop(this.chromiumWebBrowser, (System.Windows.Forms.Message message) =>
                 {
-                    if (message.Msg == 513)
+                    if (message.Msg == Win32Api.WM_LBUTTONDOWN)
                     {
                         var position = new System.Drawing.Point((int)message.LParam);
 

@@ -64,7 +64,7 @@ namespace onlineClass.Cefsharp
             {
                 ChromeWidgetMessageInterceptor.SetupLoop(this.chromiumWebBrowser, (Action<Message>)(message =>
                 {
-                    if (message.Msg == 513)
+                    if (message.Msg == Win32Api.WM_LBUTTONDOWN)
                     {
                         System.Drawing.Point pos = new System.Drawing.Point(message.LParam.ToInt32());
                         if (((DragDropHandler)this.chromiumWebBrowser.DragHandler).draggableRegion.IsVisible(pos))
