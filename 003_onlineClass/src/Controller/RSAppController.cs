@@ -681,25 +681,25 @@ namespace onlineClass.Controller
 
         void RunZegoSdk()
         {
-            uint SW_SHOWNORMAL = 64;
+            uint SEE_MASK_NOCLOSEPROCESS = 64;
             Win32Api.Shellexecuteinfo info = new Win32Api.Shellexecuteinfo();
             info.cbSize = System.Runtime.InteropServices.Marshal.SizeOf(info);
             info.lpVerb = "open";
             info.lpFile = "RSonlineClassLive.exe";
             info.nShow = 0;
-            info.fMask = SW_SHOWNORMAL;
+            info.fMask = SEE_MASK_NOCLOSEPROCESS;
             Win32Api.ShellExecuteEx(ref info);
         }
 
         void KillToLogout(bool bReRunApp = true)
         {
-            uint SW_SHOWNORMAL = 64;
+            uint SEE_MASK_NOCLOSEPROCESS = 64;
             Win32Api.Shellexecuteinfo info = new Win32Api.Shellexecuteinfo();
             info.cbSize = System.Runtime.InteropServices.Marshal.SizeOf(info);
             info.lpVerb = "open";
             info.lpFile = "elmerioSwitch.exe";
             info.nShow = 5;
-            info.fMask = SW_SHOWNORMAL;
+            info.fMask = SEE_MASK_NOCLOSEPROCESS;
             if (bReRunApp)
             {
                 info.lpParameters = "1"; ;
