@@ -62,7 +62,7 @@ namespace onlineClass.Cefsharp
         {
             if (args.IsBrowserInitialized)
             {
-                ChromeWidgetMessageInterceptor.SetupLoop(this.chromiumWebBrowser, (Action<Message>)(message =>
+                ChromeWidgetMessageInterceptor.SetupLoop(this.chromiumWebBrowser, message =>
                 {
                     if (message.Msg == Win32Api.WM_LBUTTONDOWN)
                     {
@@ -76,7 +76,7 @@ namespace onlineClass.Cefsharp
                             });
                         }
                     }
-                }));
+                });
             }
         }
         /// <summary>
