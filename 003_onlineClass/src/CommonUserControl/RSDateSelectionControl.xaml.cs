@@ -135,8 +135,7 @@ namespace onlineClass.CommonUserControl
                 this.STime.Visibility = Visibility.Visible;
                 this.Calen.Visibility = Visibility.Hidden;
                 this.switchSelect.Content = Application.Current.FindResource("DateSelectionBtnDate").ToString();
-                object a = STime.listH.SelectedItem;
-                STime.listH.ScrollIntoView(a);
+                STime.listH.ScrollIntoView(STime.listH.SelectedItem);
             }
         }
         /// <summary>

@@ -259,7 +259,6 @@ namespace onlineClass.Controller
                 }));
                 
                 Dictionary<string, RSCefsharpShowWindowInfo> dic = m_Modular.GetModel().GetDictionary();
-                object o = (dic[RSShellData.g_strNavigationPageKey[9]].m_Page.PageShow.Content as RSSchedulePage).DataContext;
                 (dic[RSShellData.g_strNavigationPageKey[9]].m_Page.PageShow.Content as RSSchedulePage).SetExtraData(obj);
             }
             else if(cmd == RSShellData.AppNotifyCmd.CmdJumpTaskById)
