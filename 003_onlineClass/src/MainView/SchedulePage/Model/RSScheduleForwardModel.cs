@@ -27,7 +27,7 @@ namespace onlineClass.MainView.SchedulePage.Model
             RSScheduleDrawerPage pge = new RSScheduleDrawerPage();
             pge.DataContext = vm;
             //推送一份当前所选页面到抽屉
-            (Application.Current as App).AppController.OperateEvent(AppOperateEvent.DrawerPageEvent, (object)pge);
+            (Application.Current as App).AppController.OperateEvent(AppOperateEvent.DrawerPageEvent, pge);
         }
     }
 }

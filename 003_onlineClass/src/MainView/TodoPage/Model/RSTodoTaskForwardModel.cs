@@ -40,7 +40,7 @@ namespace onlineClass.MainView.TodoPage.Model
             ivm.TaskTodoDoneClicked += this.TaskTodoDoneClicked;
             ivm.DownloadBtnClicked += RSDownloadModel.GetInstance().TaskTodoResDownloadBtnClicked;
             //推送一份当前所选页面到抽屉
-            (Application.Current as App).AppController.OperateEvent(AppOperateEvent.DrawerPageEvent, (object)pge);
+            (Application.Current as App).AppController.OperateEvent(AppOperateEvent.DrawerPageEvent, pge);
         }
 
         private async void TaskTodoDoneClicked(object vm)
