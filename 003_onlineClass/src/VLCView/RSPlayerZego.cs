@@ -76,7 +76,7 @@ namespace onlineClass.VLCView
         {
             g_PullStreamInfo.Command = 3;
             g_PullStreamInfo.SetValue = (int)m_vm.SoundSilderValue;
-            m_vol = (long)m_vm.SoundSilderValue;
+            m_vol = m_vm.SoundSilderValue;
             (Application.Current as App).AppController.OperateEvent(AppOperateEvent.SDKPullStreamEvent, null);
             
         }
