@@ -425,7 +425,7 @@ namespace onlineClass.MainView.IMPage.ViewModel
 
         public delegate void ChatViewSendButtonClickedExecute(object obj);
         public event ChatViewSendButtonClickedExecute ChatViewSendButtonClicked;
-        private void ChatViewSendButtonClickedExecute2(object sender)
+        private void ChatViewSendButtonClickedButtonExecute(object sender)
         {
             if (ChatViewSendButtonClicked != null)
                 ChatViewSendButtonClicked(sender);
@@ -443,7 +443,7 @@ namespace onlineClass.MainView.IMPage.ViewModel
         {
             get
             {
-                return new RelayCommand(ChatViewSendButtonClickedExecute2, CanButtonClickedExecute);
+                return new RelayCommand(ChatViewSendButtonClickedButtonExecute, CanButtonClickedExecute);
             }
         }
     }
