@@ -473,7 +473,7 @@ namespace SimpleFenveVio.DrawOperate
 						FoCurStrokeList[e.TouchDevice.Id] = oStroke;
 						FoInkCanvas.Strokes.Add(oStroke);
 					}
-					else if (FoCurDrawGraphicInfo.FsPenType == DrawGraphicInfo.DTPT_HIGHLIGHTPEN)//八意书法笔
+					else if (FoCurDrawGraphicInfo.FsPenType == DrawGraphicInfo.DTPT_HIGHLIGHTPEN)//荧光笔
 					{
 						StylusPointCollection oStylusPointCollection = new StylusPointCollection();
 
