@@ -27,14 +27,9 @@ namespace onlineClass.LoginModel
             }
             else
             {
-                JObject json = new JObject();
+                JObject json;
                 int iRetCode;
-                try
-                {
-                    json = JObject.Parse(strRet);
-                    iRetCode = (int)json["code"];
-                }
-                catch (Exception)
+                if (!ParseRetCode(strRet, out json, out iRetCode))
                 {
                     return false;
                 }
@@ -81,14 +76,9 @@ namespace onlineClass.LoginModel
             }
             else
             {
-                JObject json = new JObject();
+                JObject json;
                 int iRetCode;
-                try
-                {
-                    json = JObject.Parse(strRet);
-                    iRetCode = (int)json["code"];
-                }
-                catch (Exception)
+                if (!ParseRetCode(strRet, out json, out iRetCode))
                 {
                     return false;
                 }
@@ -145,14 +135,9 @@ namespace onlineClass.LoginModel
             }
             else
             {
-                JObject json = new JObject();
+                JObject json;
                 int iRetCode;
-                try
-                {
-                    json = JObject.Parse(strRet);
-                    iRetCode = (int)json["code"];
-                }
-                catch (Exception)
+                if (!ParseRetCode(strRet, out json, out iRetCode))
                 {
                     return false;
                 }
@@ -197,14 +182,9 @@ namespace onlineClass.LoginModel
             }
             else
             {
-                JObject json = new JObject();
+                JObject json;
                 int iRetCode;
-                try
-                {
-                    json = JObject.Parse(strRet);
-                    iRetCode = (int)json["code"];
-                }
-                catch (Exception)
+                if (!ParseRetCode(strRet, out json, out iRetCode))
                 {
                     return false;
                 }
@@ -232,6 +212,23 @@ namespace onlineClass.LoginModel
                     (m_objectViewModel as RSForgetPwdPage2ViewModel).ReSetPwdRet = strMsg;
                     return false;
                 }
+            }
+        }
+
+        //解析返回数据的code，返回的不是JSON时为false
+        private static bool ParseRetCode(string strRet, out JObject json, out int iRetCode)
+        {
+            json = null;
+            iRetCode = 0;
+            try
+            {
+                json = JObject.Parse(strRet);
+                iRetCode = (int)json["code"];
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
             }
         }
 
