@@ -19,25 +19,12 @@ namespace onlineClass.Tests
             RSShellData.g_UserNameID = "7";
             var build = typeof(onlineClass.Controller.MivaTroConrtoller).GetMethod("AliRtcParameters", BindingFlags.NonPublic | BindingFlags.Static);
             string args = (string)build.Invoke(null, new object[] { "42" });
+            // An empty argument (no chat-room token yet) keeps its place, so Main still reads 12 arguments.
+            RSShellData.g_RSChatRoomLoginToken = "";
+            string argsNoToken = (string)build.Invoke(null, new object[] { "42" });
             RSShellData.g_iSelectUrl = iOldSelectUrl;
             Assert.Equal("1 tok app \"ch 1\" \"u\\\"2\" n 99 t https://gslb 42 imtok 7", args);
-        }
-
-        // An empty argument (no chat-room token yet) keeps its place, so Main still reads 12 arguments.
-        [Fact]
-        public void LiveWindowArgumentsKeepAnEmptyOneInPlace()
-        {
-            int iOldSelectUrl = RSShellData.g_iSelectUrl;
-            RSShellData.g_iSelectUrl = 0;
-            RSShellData.g_AccessToken = "tok";
-            RSShellData.g_AliRtcInfo = new RSShellData.RSAliRtcInfo { appId = "app", channelId = "ch", userId = "u", nonce = "n", timeStamp = "99", token = "t" };
-            RSShellData.g_AliRtcInfo.gslb.Add("https://gslb");
-            RSShellData.g_RSChatRoomLoginToken = "";
-            RSShellData.g_UserNameID = "7";
-            var build = typeof(onlineClass.Controller.MivaTroConrtoller).GetMethod("AliRtcParameters", BindingFlags.NonPublic | BindingFlags.Static);
-            string args = (string)build.Invoke(null, new object[] { "42" });
-            RSShellData.g_iSelectUrl = iOldSelectUrl;
-            Assert.Equal("0 tok app ch u n 99 t https://gslb 42 \"\" 7", args);
+            Assert.Equal("1 tok app \"ch 1\" \"u\\\"2\" n 99 t https://gslb 42 \"\" 7", argsNoToken);
         }
 
         // The popularity above ten thousand keeps the leading zeros of its fraction.
