@@ -394,7 +394,7 @@ namespace onlineClass.LoginPage
             {           
                 RSUserXmlClass t_User = new RSUserXmlClass();
                 t_User.name = UserName.Text;                //姓名
-                t_User.pwd = RSEncryption.DesEncrypt(PwdBox.Password); //密码      
+                t_User.pwd = (bool)Check_Pwd.IsChecked ? RSEncryption.DesEncrypt(PwdBox.Password) : string.Empty; //密码(只在记住密码时保存)
 
                 if ((bool)Check_Auto.IsChecked)
                 {
