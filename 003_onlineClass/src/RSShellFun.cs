@@ -755,7 +755,7 @@ namespace onlineClass
                 char isEmojiCharacter = chars[i];
                 if (0xD800 <= isEmojiCharacter && isEmojiCharacter <= 0xDBFF)
                 { // 高位
-                    if (source.Length > 1)
+                    if (i + 1 < len)
                     {
                         char ls = chars[i + 1]; // 低位
                         // Combines a high and low surrogate into one code point. For example, D83D
