@@ -52,6 +52,19 @@ namespace onlineClass.Tests
             Assert.Equal(2, model.m_log.listinfo.Count);
         }
 
+        // switching to a school whose one app is the teacher system leaves the 3-class UI (-1) for 0
+        [Fact]
+        public void SchoolWithOnlyTheTeacherAppLeavesTheClassCombineModular()
+        {
+            m_server.Replies["/apptype"] = "{\"code\":1,\"msg\":\"ok\",\"data\":[{\"appAlias\":\"teacher\"}]}";
+            RSShellData.g_UrlRunAppType = m_server.Url + "/apptype";
+            RSShellData.g_SoftVer = -1;
+
+            new ChangeUserInfoModel().GetAppRunType();
+
+            Assert.Equal(0, RSShellData.g_SoftVer);
+        }
+
         [Fact]
         public void ChangePasswordSendsBothPasswordsAsMd5()
         {

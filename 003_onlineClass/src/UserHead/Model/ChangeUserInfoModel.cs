@@ -353,6 +353,10 @@ namespace onlineClass.UserHead.Model
                         {
                             RSShellData.g_SoftVer = -1;
                         }
+                        else
+                        {
+                            RSShellData.g_SoftVer = 0;
+                        }
                     }
                 }
 
