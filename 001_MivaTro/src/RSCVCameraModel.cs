@@ -106,11 +106,12 @@ namespace MivaTro
             Win32Api.OutputDebugString("cv:VideoCapture CRSCVAppearance.BitmapToBitmapImage(bmp)");
             try
             {
-                if (bmpResource != null && imageSoure.IsVisible)
+                if (bmpResource != null)
                 {
                     App.Current.Dispatcher.Invoke(delegate
                     {
-                        imageSoure.Source = bmpResource;
+                        if (imageSoure.IsVisible)
+                            imageSoure.Source = bmpResource;
                     });
                 }
             }
