@@ -76,10 +76,10 @@ namespace onlineClass.MainView.ModularPage.Notice
                 return;
             }
             string strFileID = RSShellFun.NewUUID();
-            if(m_vm.ObsAttItem.Count > 0)
+            foreach (string strAttItem in m_vm.ObsAttItem)
             {
                 RSUploadModel uploadModel = new RSUploadModel();
-                RSShellData.fileInfo uploadOkInfo = uploadModel.RSUploadRes(m_vm.ObsAttItem[0], strFileID, null);
+                RSShellData.fileInfo uploadOkInfo = uploadModel.RSUploadRes(strAttItem, strFileID, null);
                 if(uploadOkInfo != null)
                 {
                     strFileID = uploadOkInfo.m_strid;
