@@ -88,17 +88,22 @@ namespace onlineClass.Tests
             m_server.Replies["/rtc"] = "{\"code\":1,\"msg\":\"\",\"data\":{\"appId\":\"app\",\"channelId\":\"room9\",\"userId\":\"u1\",\"nonce\":\"n\",\"timeStamp\":123,\"token\":\"t\",\"gslb\":[\"https://gslb\"]}}";
             RSShellData.g_AliRtcInfo = new RSShellData.RSAliRtcInfo();
             var model = new onlineClass.LivingRoom.RSAliRtcModel();
-            model.HttpGetApiInfo("42");
+            Assert.True(model.HttpGetApiInfo("42"));
             Assert.Equal("42", HttpUtility.ParseQueryString(m_server.Last("/room").Body)["iaId"]);
             Assert.Equal("chat-tok", RSShellData.g_RSChatRoomLoginToken);
             Assert.Equal("room9", RSShellData.g_strLivingRoomID);
 
-            model.HttpAliRtcInfo("windows");
+            Assert.True(model.HttpAliRtcInfo("windows"));
             Assert.Equal("room9", HttpUtility.ParseQueryString(m_server.Last("/rtc").Body)["channelId"]);
             Assert.Equal("windows", HttpUtility.ParseQueryString(m_server.Last("/rtc").Body)["loginWay"]);
             Assert.Equal("app", RSShellData.g_AliRtcInfo.appId);
             Assert.Equal("123", RSShellData.g_AliRtcInfo.timeStamp);
             Assert.Equal("https://gslb", RSShellData.g_AliRtcInfo.gslb[0]);
+
+            // the next class's RTC info replaces the servers, which the live window reads as gslb[0]
+            m_server.Replies["/rtc"] = m_server.Replies["/rtc"].Replace("https://gslb", "https://gslb2");
+            Assert.True(model.HttpAliRtcInfo("windows"));
+            Assert.Equal(new[] { "https://gslb2" }, RSShellData.g_AliRtcInfo.gslb);
         }
 
         [Fact]
@@ -106,8 +111,11 @@ namespace onlineClass.Tests
         {
             RSShellData.g_strLivingRoomID = "old";
             m_server.Replies["/room"] = "{\"code\":0,\"msg\":\"no\"}";
-            new onlineClass.LivingRoom.RSAliRtcModel().HttpGetApiInfo("42");
+            Assert.False(new onlineClass.LivingRoom.RSAliRtcModel().HttpGetApiInfo("42"));
             Assert.Equal("old", RSShellData.g_strLivingRoomID);
+            // an error page is a failure too, so the launchers start no live window for it
+            m_server.Replies["/rtc"] = "<html>502</html>";
+            Assert.False(new onlineClass.LivingRoom.RSAliRtcModel().HttpAliRtcInfo(""));
         }
     }
 }

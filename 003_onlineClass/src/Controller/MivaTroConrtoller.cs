@@ -114,8 +114,12 @@ namespace onlineClass.Controller
                 classid = obj as string;
             }
             model = new RSAliRtcModel();
-            (model as RSAliRtcModel).HttpGetApiInfo(classid);
-            (model as RSAliRtcModel).HttpAliRtcInfo("windows");
+            if (!(model as RSAliRtcModel).HttpGetApiInfo(classid) || !(model as RSAliRtcModel).HttpAliRtcInfo("windows"))
+            {
+                //房间信息没有取到: 不用上一个房间的信息进聊天室
+                MessageBox.Show(RSShellData.g_StrServerConnectFailed);
+                return;
+            }
             (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.InitChatRoomEvent, classid);
         }
 
@@ -131,7 +135,11 @@ namespace onlineClass.Controller
             {
                 classid = obj as string;
             }
-            model.HttpGetApiInfo();
+            if (!model.HttpGetApiInfo())
+            {
+                MessageBox.Show(RSShellData.g_StrServerConnectFailed);
+                return;
+            }
             uint mask = 0x00000040;
             Win32Api.Shellexecuteinfo info = new Win32Api.Shellexecuteinfo();
             info.cbSize = Marshal.SizeOf(info);
@@ -157,10 +165,11 @@ namespace onlineClass.Controller
             (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.MainViewShowHideEvent, null);
             model = new RSAliRtcModel();
             string classid;
+            bool bInfoOk = true;
             if (obj.GetType() == typeof(int))
             {
                 classid = Convert.ToString((int)obj);
-                (model as RSAliRtcModel).HttpGetApiInfo(classid);
+                bInfoOk = (model as RSAliRtcModel).HttpGetApiInfo(classid);
             }
             else
             {
@@ -169,7 +178,12 @@ namespace onlineClass.Controller
                 RSShellData.g_strLivingRoomID = (obj as RSShellData.RSJYAliRtcFromJS).roomid;
             }
 
-            (model as RSAliRtcModel).HttpAliRtcInfo("");
+            if (!bInfoOk || !(model as RSAliRtcModel).HttpAliRtcInfo(""))
+            {
+                //直播信息没有取到: 不启动直播窗口(主界面只是最小化)
+                MessageBox.Show(RSShellData.g_StrServerConnectFailed);
+                return;
+            }
 
             uint mask = 0;
             Win32Api.Shellexecuteinfo info = new Win32Api.Shellexecuteinfo();
@@ -200,10 +214,11 @@ namespace onlineClass.Controller
             (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.MainViewShowHideEvent, null);
             model = new RSAliRtcModel();
             string classid;
+            bool bInfoOk = true;
             if (obj.GetType() == typeof(int))
             {
                 classid = Convert.ToString((int)obj);
-                (model as RSAliRtcModel).HttpGetApiInfo(classid);
+                bInfoOk = (model as RSAliRtcModel).HttpGetApiInfo(classid);
             }
             else
             {
@@ -212,7 +227,12 @@ namespace onlineClass.Controller
                 RSShellData.g_strLivingRoomID = (obj as RSShellData.RSJYAliRtcFromJS).roomid;
             }
 
-            (model as RSAliRtcModel).HttpAliRtcInfo("");
+            if (!bInfoOk || !(model as RSAliRtcModel).HttpAliRtcInfo(""))
+            {
+                //直播信息没有取到: 不启动直播窗口(主界面只是最小化)
+                MessageBox.Show(RSShellData.g_StrServerConnectFailed);
+                return;
+            }
 
             uint mask = 0;
             Win32Api.Shellexecuteinfo info = new Win32Api.Shellexecuteinfo();

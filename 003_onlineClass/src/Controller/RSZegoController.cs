@@ -153,7 +153,11 @@ namespace onlineClass.Controller
 
             RSVideoPlayInfo info = obj as RSVideoPlayInfo;
 
-            m_Model.HttpGetApiInfo();
+            if (!m_Model.HttpGetApiInfo())
+            {
+                MessageBox.Show(RSShellData.g_StrServerConnectFailed);
+                return;
+            }
 
             //赋值直播的基本信息
             RSShellData.g_LivingSdkinfo.AppID = RSShellData.g_ZegoSDKAppKey;

@@ -9,7 +9,7 @@ namespace onlineClass.LivingRoom
         /// <summary>
         /// http获取信令ApiKey，用于聊天室服务器登陆
         /// </summary>
-        public void HttpGetApiInfo()
+        public bool HttpGetApiInfo()
         {
             string strReturnData = string.Empty;
             string strPostUrl = RSShellData.g_UrlLivingRoomInfo;
@@ -56,12 +56,14 @@ namespace onlineClass.LivingRoom
                     // 房间号
                     if (jo["data"]["roomId"] != null)
                         RSShellData.g_strLivingRoomID = jo["data"]["roomId"].ToString();
+                    return true;
                 }
             }
             catch (Exception)
             {
                 string strErr = strReturnData;
             }
+            return false;
         }
     }
 }

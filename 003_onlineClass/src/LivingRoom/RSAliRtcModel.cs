@@ -11,7 +11,7 @@ namespace onlineClass.LivingRoom
         /// http获取阿里云SDK互动API参数
         /// RSShellData.g_AliRtcInfo
         /// </summary>
-        public void HttpGetApiInfo(string id)
+        public bool HttpGetApiInfo(string id)
         {
             string strReturnData = string.Empty;
             string strPostUrl = RSShellData.g_UrlLivingRoomInfo;
@@ -73,12 +73,14 @@ namespace onlineClass.LivingRoom
                     //roomId
                     if (jo["data"]["roomId"] != null)
                         RSShellData.g_strLivingRoomID = jo["data"]["roomId"].ToString();
+                    return true;
                 }
             }
             catch (Exception)
             {
                 string strErr = strReturnData;
             }
+            return false;
 
         }
 
@@ -86,7 +88,7 @@ namespace onlineClass.LivingRoom
         /// http获取阿里云rtc信息
         /// RSShellData.g_AliRtcInfo
         /// </summary>
-        public void HttpAliRtcInfo(string loginWay = "")
+        public bool HttpAliRtcInfo(string loginWay = "")
         {
             string strReturnData = string.Empty;
             string strPostUrl = RSShellData.g_UrlAliRtcInfo;
@@ -134,17 +136,20 @@ namespace onlineClass.LivingRoom
                     var gslbVal = jo.SelectToken("data.gslb");
                     if (gslbVal != null)
                     {
+                        RSShellData.g_AliRtcInfo.gslb.Clear();
                         for (int i = 0; i < gslbVal.Count(); i++)
                         {
                             RSShellData.g_AliRtcInfo.gslb.Add(gslbVal[i].ToString());
                         }
                     }
+                    return true;
                 }
             }
             catch (Exception)
             {
                 string strErr = strReturnData;
             }
+            return false;
         }
     }
 }
