@@ -129,10 +129,12 @@ namespace onlineClass.Controller
             {
                 broot = false;
             }
-            m_Model.Get3ClassesResNetDiskList(500, id);
+            bool bListOk = m_Model.Get3ClassesResNetDiskList(500, id);
             
             Application.Current.Dispatcher.BeginInvoke(new Action(() => {
                 m_View.SetPageList(m_Model.m_NetDeskPage, broot);               
+                if (!bListOk)
+                    MessageBox.Show(RSShellData.g_StrServerConnectFailed);
             }), new object[] { });
         }
     }

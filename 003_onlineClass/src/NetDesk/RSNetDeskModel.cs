@@ -15,7 +15,7 @@ namespace onlineClass.NetDesk
         /// <summary>
         /// 获取3.0的网盘（只获取文件夹）
         /// </summary>
-        public virtual void Get3ClassesResNetDiskList(int rows, string strfolderId)
+        public virtual bool Get3ClassesResNetDiskList(int rows, string strfolderId)
         {
             // 返回值
             string sHttpResult = string.Empty;
@@ -82,9 +82,10 @@ namespace onlineClass.NetDesk
                 catch
                 {
                     sHttpResult = string.Empty;
+                    return false;
                 }
             } while ((page * rows) < total);
-
+            return true;
 
         }
 

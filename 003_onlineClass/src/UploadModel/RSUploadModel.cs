@@ -24,6 +24,7 @@ namespace onlineClass.UploadModel
             string strResult = string.Empty;
             string strUrl = RSShellData.g_UrlIQ3ClassesUploadRes;
             FileStream fileStream = null;
+            bool bUploadOk = false;
             try
             {
                 MemoryStream post_data = new MemoryStream();
@@ -150,6 +151,7 @@ namespace onlineClass.UploadModel
                         }
                         (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.UploadSingleFileCallBackEvent, tempFileInfo);
                     }));
+                    bUploadOk = true;
                 }
             }
             catch (Exception ex)
@@ -162,6 +164,16 @@ namespace onlineClass.UploadModel
                 {
                     fileStream.Close();
                 }
+            }
+            if (!bUploadOk)
+            {
+                //上传失败: 提示, 再问是否把这个文件从发布列表去掉
+                string strFileName = info.m_strfile.Substring(info.m_strfile.LastIndexOf("\\") + 1);
+                Application.Current.Dispatcher.Invoke(new Action(() =>
+                {
+                    MessageBox.Show(RSShellData.g_StrServerConnectFailed);
+                    (Application.Current as App).AppController.OperateEvent(RSShellData.AppOperateEvent.DeleteResourcesControlEvent, strFileName);
+                }));
             }
         }
 
